@@ -1,0 +1,44 @@
+/*
+ * Throws an object when the sprite's Cookie Toss animation reaches frame 4. It plays the toss
+ * sound and instantiates prefabCan with randomized motion.
+ */
+using System;
+using UnityEngine;
+
+public class SMW_CSTossCookie : MonoBehaviour
+{
+    public FigSprite sprite;
+    public GameObject prefabCan;
+    public string soundTossCan = "ThrowCan";
+
+    void Start()
+    {
+        sprite.RegisterFrameDelegate(AnimFinished);
+    }
+
+    #region ANIM_FRAME_DELEGATES
+
+    void AnimFinished(string inAnimSetName, string inAnimName, int inFrameNum)
+    {
+        switch (inAnimName)
+        {
+            case "Cookie Toss":
+                if (inFrameNum == 4)
+                {
+                    SoundManager.instance.PlaySFX(soundTossCan);
+                    // The spawn point is fixed in world space, not relative to the thrower. xSpeed
+                    // falls between -3.5 and -2, so the object always heads left, and spin is 15
+                    // to 45.
+                    GameObject myObj = (GameObject)Instantiate(prefabCan,
+                        new Vector3(-48, 25, 0),
+                        Quaternion.EulerAngles(new Vector3(0, 0, 50)));
+                    SMW_WrapTransform m = myObj.GetComponent<SMW_WrapTransform>();
+                    m.xSpeed = -2 + (-1.5f * UnityEngine.Random.value);
+                    m.ySpeed = 1.5f;
+                    m.spin = 15 + 30 * UnityEngine.Random.value;
+                }
+                break;
+        }
+    }
+    #endregion
+}
