@@ -15,7 +15,7 @@ public class FigPumpObject : FigInputResponder
 	public bool paused = false;
 	public bool alwaysPump = false;
 
-	public void PumpRegister( UpdateType inUpdateType, int inPriority = 100 )
+	public void PumpRegister( UpdateType inUpdateType = UpdateType.Update, int inPriority = 100 )
 	{
 		this.pumpPriority = inPriority;
 		
