@@ -275,11 +275,11 @@ public class FigButton : FigTouchable
 	
 	public void Update()
 	{
-		if (FigPlatformManager.instance.isController || FigInputManager.iCadeActive)
+		if (hideOniCadeActivate && (FigPlatformManager.instance.isController || FigInputManager.iCadeActive))
 		{
 			iCadeActivate(true);
 		}
-		else
+		else if (hideOniCadeActivate)
 		{
 			iCadeActivate(false);
 		}

@@ -24,6 +24,8 @@ public class FigDialogBoxDialogSet : FigEditableArrayItemBase
 
 public class FigDialogBox : FigInputResponder
 {	
+	public static FigDialogBox instance;
+	
 	public FigSprite bgSprite;
 	public FigSpriteLabel text;
 	public FigScreenFader faderOnShow;
@@ -52,6 +54,11 @@ public class FigDialogBox : FigInputResponder
 	public float shiftLineDest;
 	public float initialTextY;
 	public float lineHeight;
+	
+	public void Awake()
+	{
+		instance = this;
+	}
 	
 	// Start is called once before the first execution of Update after the MonoBehaviour is created
 	public void Start ()
@@ -184,6 +191,8 @@ public class FigDialogBox : FigInputResponder
 		
 		text.text = string.Empty;
 		cDialogChar = 0;
+		cShownLines = 0;
+		scrollToNextLineTimer = 0.0f;
 		dialogCharTimer = dialogCharTime;
 		text.transform.localPosition = new Vector3(text.transform.localPosition.x, initialTextY, text.transform.localPosition.z);
 		shiftLineDest = text.transform.localPosition.y;

@@ -68,6 +68,7 @@ public class FigQuadDebrisObj
         position = new Vector3(0.0f, 0.0f, 0.0f);
         killSway = false;
         cSin = 0.0f;
+        bounceNum = 0;
     }
 }
 
@@ -486,10 +487,7 @@ public class FigQuadDebrisManager : FigPumpObject
                             updateRot = false;
                         }
                     }
-                    if (d.scale != 1)
-                    {
-                        tempTransform.localScale = new Vector3(d.scale, d.scale, d.scale);
-                    }
+                    tempTransform.localScale = new Vector3(d.scale, d.scale, d.scale);
 
                     // 6 verts needed to describe 2 tris which make 1 quad - 2 unique verts share a position
                     Vector3 pt0 = new Vector3(0 - (dw / 2), dh / 2, 0f);

@@ -72,7 +72,7 @@ public class FigQualityManager : MonoBehaviour
 
         List<FigVar>[] lists = new List<FigVar>[] { defaultVars, lowVars, mediumVars, highVars, ultraVars };
 
-        for (int i = (int)currentQuality; i >= 0; i--)
+        for (int i = (int)currentQuality + 1; i >= 0; i--)
         {
             foreach (FigVar item in lists[i])
             {

@@ -53,7 +53,7 @@ public class FigStateEntry : FigEditableArrayItemBase
 	
 	public string					changeSetAtExit			= string.Empty;
 	/// <summary>
-	/// Names a sibling to activate after this entry exits; empty or "None" means no switch.
+	/// Names a top-level state to activate after this entry exits; empty or "None" means no switch.
 	/// setSubStateAtExit is honoured only for nested entries.
 	/// </summary>
 	public string					setStateAtExit			= string.Empty;
@@ -180,19 +180,6 @@ public class FigStateMachine : MonoBehaviour
 		if(injectable) return;
 		figState				= gameObject.GetComponent<FigState>();
 		
-		// A named initial set is activated without running initClassesOnChange; with no name, the
-		// first set is used and those classes are initialised. This happens before injection, but
-		// cStateSet is the same set object whose states array is replaced below, so it sees the
-		// merged list.
-		if(initialStateSetName != string.Empty)
-		{
-			ChangeStateSet(initialStateSetName, false);
-		}
-		else
-		{
-			ChangeStateSet(stateSets[0].name);	
-		}
-
 		// Injection pass: in each set, every INJECT entry is removed, and the template's
 		// qualifying "Inject" entries are inserted at that entry's original index.
 		foreach(FigStateEntrySet ss in stateSets)
@@ -275,6 +262,7 @@ public class FigStateMachine : MonoBehaviour
 				InitEntry(entry, figState);
 			}
 		}
+		ChangeStateSet(initialStateSetName != string.Empty ? initialStateSetName : stateSets[0].name);
 	}
 	
 	/// <summary>
@@ -356,7 +344,7 @@ public class FigStateMachine : MonoBehaviour
 				}
 				cStateSet = state;
 				cStateSet.isRed = true;
-				// Only activeStateName is cleared here; currentState is left as it was.
+				currentState = null;
 				activeStateName = string.Empty;
 
 				if(inInit)
@@ -558,7 +546,7 @@ public class FigStateMachine : MonoBehaviour
 	
 	/// <summary>
 	/// With no parent, searches the active set's top-level entries; otherwise the parent's direct
-	/// sub-states. This is how setStateAtExit finds a sibling at the exiting entry's own level.
+	/// sub-states. This is how setSubStateAtExit finds a sibling at the exiting entry's own level.
 	/// </summary>
 	public FigStateEntry GetStateEntryWithName(string inName, FigStateEntry inParentEntry = null)
 	{
@@ -629,15 +617,13 @@ public class FigStateMachine : MonoBehaviour
 			//switch next state if requested
 			if(inEntry.setStateAtExit != string.Empty && inEntry.setStateAtExit != "None")
 			{
-				FigStateEntry setState = GetStateEntryWithName(inEntry.setStateAtExit, inEntry.parentEntry);
+				FigStateEntry setState = GetStateEntryWithName(inEntry.setStateAtExit);
 				if(setState != null)
 				{
 					ActivateState(setState);
 					setStateSet = true;
 				}
 			}
-			// For a nested entry, both names are looked up in the same sibling list under
-			// parentEntry.
 			if(inEntry.parentEntry != null && inEntry.setSubStateAtExit != string.Empty && inEntry.setSubStateAtExit != "None")
 			{
 				Debug.Log("SetSubState " + inEntry.setSubStateAtExit);
@@ -671,8 +657,7 @@ public class FigStateMachine : MonoBehaviour
 		if(!switching)
 		{
 			Debug.Log("Activating state: " + inEntry.name);
-			// A top-level activation first exits the current top-level entry; a nested activation
-			// only exits the entering entry's own current sub-state.
+			// An activation first exits the entry that is current at its level.
 			if(inEntry.parentEntry == null)
 			{
 				if(currentState != null)
@@ -682,9 +667,9 @@ public class FigStateMachine : MonoBehaviour
 			}
 			else
 			{
-				if(inEntry.currentSubState != null)
+				if(inEntry.parentEntry.currentSubState != null)
 				{
-					ExitState(inEntry.currentSubState);
+					ExitState(inEntry.parentEntry.currentSubState);
 				}
 			}
 			if(inEntry.enterAction != null)

@@ -1,9 +1,9 @@
 /*
  * Drives timed visual effects on a transform and an optional FigSprite or FigSpriteLabel. A
  * FigTween holds named events, and each event is a list of FigTweenAction. PlayEvent unwinds
- * whatever is running, then puts actions without waitForPrevious into the active queue and the
+ * whatever is running, then puts actions before the first waitForPrevious into the active queue and the
  * rest into a wait queue. Each Update calls Process on every started active action and drops the
- * finished ones. When the active queue empties, the next waiting action moves over. Each action
+ * finished ones. When the active queue empties, the next chain of waiting actions moves over. Each action
  * saves its start state in Init, interpolates from it in Process, and on finishing UnInit restores
  * the start or snaps to the target.
  */
@@ -71,8 +71,8 @@ public class FigTweenAction
 	public void Init(Transform inTransform, FigSprite inSprite, FigSpriteLabel inLabel)
 	{
 		timeStart = Time.time;
-		// Start values are captured only when not overridden. The label block runs after the
-		// sprite block, so when both are set the label's colours win.
+		// Start values are captured only when not overridden. The label's colours are taken only
+		// when there is no sprite.
 		if(!overrideStartSettings)
 		{
 			posStart = inTransform.position;
@@ -83,7 +83,7 @@ public class FigTweenAction
 				alphaStart = inSprite.color.a;
 				colorStart = inSprite.color;
 			}
-			if(inLabel != null)
+			else if(inLabel != null)
 			{
 				alphaStart = inLabel.color.a;
 				alpha2Start = inLabel.color2.a;
@@ -180,12 +180,12 @@ public class FigTweenAction
 		switch(actionType)
 		{
 			case FigTweenActionType.Bob:
-				// The amplitude fades linearly to zero while the angle sweeps bobTotalAngles. Both
+				// The amplitude stays constant while the angle sweeps bobTotalAngles. Both
 				// axes share one sine, so the motion runs along a straight line. Example: percent
 				// 0.25 with 1800 degrees gives an angle of 450 and a sine of 1, so the offset is
-				// 0.75 times bobWidth.
-				float xPos = bobWidth * (1f - percent) * Mathf.Sin(percent*bobTotalAngles*Mathf.Deg2Rad); // width is just translated to x
-				float yPos = bobHeight * (1 - percent) * Mathf.Sin(percent*bobTotalAngles*Mathf.Deg2Rad); // height is translated to y
+				// bobWidth.
+				float xPos = bobWidth * Mathf.Sin(percent*bobTotalAngles*Mathf.Deg2Rad); // width is just translated to x
+				float yPos = bobHeight * Mathf.Sin(percent*bobTotalAngles*Mathf.Deg2Rad); // height is translated to y
 				if(isLocal) inTransform.localPosition = new Vector3(localPosStart.x + xPos, localPosStart.y + yPos, localPosStart.z);
 				else inTransform.position = new Vector3(posStart.x + xPos, posStart.y + yPos, posStart.z);
 			break;
@@ -201,9 +201,9 @@ public class FigTweenAction
 			break;
 			
 			case FigTweenActionType.Punch:
-				// Starts at punchScale and eases back to the saved scale, so punchScale is an
-				// absolute scale, not a multiplier.
-				inTransform.localScale = Vector3.Lerp(punchScale, localScaleStart, percent);
+				// Starts at the saved scale times punchScale in x and y, z kept, and eases back to the
+				// saved scale.
+				inTransform.localScale = Vector3.Lerp(new Vector3(localScaleStart.x * punchScale.x, localScaleStart.y * punchScale.y, localScaleStart.z), localScaleStart, percent);
 			break;
 			
 			case FigTweenActionType.PositionTo:
@@ -264,7 +264,7 @@ public class FigTween : MonoBehaviour
 	/// </summary>
 	private List<FigTweenAction> actionQueue = new List<FigTweenAction>();
 	/// <summary>
-	/// Actions with waitForPrevious, kept in event order and released only when the active queue is
+	/// Actions from the first waitForPrevious one on, kept in event order and released only when the active queue is
 	/// empty.
 	/// </summary>
 	private List<FigTweenAction> actionWaitQueue = new List<FigTweenAction>();
@@ -302,9 +302,9 @@ public class FigTween : MonoBehaviour
 				playingEvent = fEvent;
 				
 				// Add all the actions of the event to the queue
+				bool shouldWait = false;
 				foreach(FigTweenAction action in fEvent.actions)
 				{
-					bool shouldWait = false;
 					if(action.waitForPrevious) shouldWait = true;
 					if(!shouldWait)
 					{
@@ -366,9 +366,8 @@ public class FigTween : MonoBehaviour
 				int count = 0;
 				foreach(FigTweenAction action in actionWaitQueue)
 				{
-					// Only actions with waitForPrevious set are put in the wait queue, so this
-					// loop always stops after the first one. Waiting actions therefore run
-					// strictly one at a time, in event order.
+					// Releases the next waiting action with the actions after it, up to the next
+					// one with waitForPrevious.
 					if(action.waitForPrevious && count > 0) break;
 					actionQueue.Add(action);
 					action.timeStart = -1; 

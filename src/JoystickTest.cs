@@ -14,7 +14,7 @@ public class JoystickTest : MonoBehaviour
 {
 	/// <summary>
 	/// Null when the platform has no named bindings, which OnGUI shows as a message in place of
-	/// both strings; otherwise it is a string of pipe-separated entries that is empty when nothing
+	/// this string; otherwise it is a string of pipe-separated entries that is empty when nothing
 	/// is pressed.
 	/// </summary>
 	private string mappedInputInfo;
@@ -79,10 +79,8 @@ public class JoystickTest : MonoBehaviour
 		else
 		{					
 			GUI.Label(new Rect(0, Screen.height / 2, Screen.width, 50), mappedInputInfo, guiStyle);
-			// The raw line is drawn only in this branch, so the numbered axes and buttons are not
-			// shown on a platform without named bindings.
-			GUI.Label(new Rect(0, Screen.height / 2 + 50, Screen.width, 50), rawInputInfo, guiStyle);
 		}
+		GUI.Label(new Rect(0, Screen.height / 2 + 50, Screen.width, 50), rawInputInfo, guiStyle);
 	}
 
 	/// <summary>

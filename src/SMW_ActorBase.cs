@@ -1146,7 +1146,7 @@ public class SMW_ActorBase : FigNodeStateMachineActor
 		
 		if(VarExists("SpawnTotalMax"))
 		{
-			remainingSpawnCount = GetVar("SpawnTotalMax").Int() - cCrate.Int();
+			remainingSpawnCount = GetVar("SpawnTotalMax").Int() - GetVar("SpawnTotalCount").Int();
 			
 			if(GetVar("SpawnTotalCount").Int() >= GetVar("SpawnTotalMax").Int())
 			{

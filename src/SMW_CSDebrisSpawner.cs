@@ -42,9 +42,9 @@ public class SMW_CSDebrisSpawner : MonoBehaviour
     {
         if (objDelay <= 0)
         {
-            // The test is <=, so objSpawnCount + 1 pieces spawn: with 5, spawns happen at counts 0
-            // through 5. The counter keeps rising afterwards, but nothing more spawns.
-            if (currentSpawnCount <= objSpawnCount)
+            // objSpawnCount pieces spawn: with 5, spawns happen at counts 0 through 4. The
+            // counter keeps rising afterwards, but nothing more spawns.
+            if (currentSpawnCount < objSpawnCount)
             {
                 GameObject randomObj = objList[UnityEngine.Random.Range(0, objList.Length)];
                 Vector3 nextPos = new Vector3(

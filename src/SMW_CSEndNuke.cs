@@ -2,7 +2,7 @@
  * Drives a falling bomb in the ending. On start it takes the camera, plays the nuke sound and, if
  * it is above y = 0, starts falling. Once it reaches y = 0 it keeps sinking under fixed motion
  * values and sets off repeated explosions. When transitionDelay runs out it starts the ending
- * cutscene and destroys itself. The first trigger contact damages the player once.
+ * cutscene and destroys itself. The first WojiraMouth or Player contact damages the player once.
  */
 using UnityEngine;
 
@@ -70,8 +70,6 @@ public class SMW_CSEndNuke : SMW_WrapTransform
                     SoundManager.instance.PlaySFX("Vehicle - Explosion", transform.position);
                 }
 
-                // The delay is counted in real frame time (Time.deltaTime), not the deltaTime
-                // passed in.
                 if (transitionDelay <= 0)
                 {
                     SMW_CutsceneControl.instance.StartEnding();
@@ -79,7 +77,7 @@ public class SMW_CSEndNuke : SMW_WrapTransform
                 }
                 else
                 {
-                    transitionDelay -= Time.deltaTime;
+                    transitionDelay -= deltaTime;
                 }
             }
         }
@@ -106,12 +104,12 @@ public class SMW_CSEndNuke : SMW_WrapTransform
     }
 
     /// <summary>
-    /// No tag check is made: the first trigger contact of any collider subtracts damageAmount from
-    /// the player and destroys the nuke. hitWorm blocks repeats until the next spawn.
+    /// Only a WojiraMouth or Player contact subtracts damageAmount from the player and destroys
+    /// the nuke. hitWorm blocks repeats until the next spawn.
     /// </summary>
     void OnTriggerEnter(Collider inCollider)
     {
-        if (hitWorm == true)
+        if (hitWorm == true || (inCollider.tag != "WojiraMouth" && inCollider.tag != "Player"))
         {
             return;
         }

@@ -47,19 +47,14 @@ public class SMW_DataManager : FigSave
 
     public static SMW_DataManager instance = null;
 
-    /// <summary>
-    /// Several ability getters return fixed values and ignore the saved field: fireball, triple
-    /// fireball, ice spit, EMP jump and freeze beam always report false, and the ice spike level is
-    /// always 0. Only acid, fire and the EMP level come from saved data.
-    /// </summary>
     public bool GetSpitFireball()
     {
-        return false;
+        return spitFireball;
     }
 
     public bool GetSpitFireballX3()
     {
-        return false;
+        return spitFireballX3;
     }
 
     public bool GetSpitAcid()
@@ -74,23 +69,19 @@ public class SMW_DataManager : FigSave
 
     public bool GetSpitIce()
     {
-        return false;
+        return spitIce;
     }
 
     public bool GetEMPJump()
     {
-        return false;
+        return empJump;
     }
 
     public bool GetFreezeBeam()
     {
-        return false;
+        return freezeBeamEarned;
     }
 
-    /// <summary>
-    /// Because the ice spike level is fixed at 0, this equals empLevel when that is 0 or more;
-    /// empLevel 2 gives 2, and a negative empLevel gives 0.
-    /// </summary>
     public int GetTailGemsMax()
     {    
         return Mathf.Max(GetEMPLevel(), GetIceSpikeLevel());
@@ -103,7 +94,7 @@ public class SMW_DataManager : FigSave
 
     public int GetIceSpikeLevel()
     {
-        return 0;
+        return iceSpikeLevel;
     }
 
 	/// <summary>

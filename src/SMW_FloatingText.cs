@@ -1,5 +1,5 @@
 /*
- * Moves a text label steadily down in y while fading its alpha from 1 to 0 over fadeTime seconds,
+ * Moves a text label steadily up in y while fading its alpha from 1 to 0 over fadeTime seconds,
  * then destroys the object. It registers for pump updates in Start and works from the pumped
  * deltaTime; with fadeTime 2, alpha is 0.5 after one second.
  */
@@ -28,7 +28,7 @@ public class SMW_FloatingText : FigPumpObject
         label.color = new Color(label.color.r, label.color.g, label.color.b, fadeTimer / fadeTime);
         transform.position = new Vector3(
             transform.position.x,
-            transform.position.y - (floatSpeed * deltaTime),
+            transform.position.y + (floatSpeed * deltaTime),
             transform.position.z);
 
         fadeTimer -= deltaTime;

@@ -44,8 +44,8 @@ public class SMW_GiantRobot_RockMissiles : SMW_WrapTransform
 	public override void OnSpawned()
 	{
 		base.OnSpawned();
-		// direction is taken from the y rotation once, at spawn time.
-		direction = transform.eulerAngles.y;
+		// direction is taken from the z rotation once, at spawn time.
+		direction = transform.eulerAngles.z;
 		hitWorm	= false;
 	}
 	

@@ -103,6 +103,7 @@ public class SMW_MenuPause : FigMenu
 		}
 		
 		Debug.Log("Showing Leaderboard for: "+name);
+		currentLeaderBoard = name;
 		
 		highScore.text	= FigSync.instance.GetLeadboardScoreWithName(name).ToString();
 		currentLevel.text = level;

@@ -9,6 +9,7 @@ public class SMW_MenuPurchasingFail : FigMenu
 		base.Show();
 		FigInputManager.instance.pauseInput = true;
 		Time.timeScale = 1;
+		StartCoroutine(StayOnFailPurchaseScreen());
 	}
 	
 	public override void Hide()

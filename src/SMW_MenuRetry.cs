@@ -91,6 +91,7 @@ public class SMW_MenuRetry : FigMenu
 			{
 				SMW_DataManager.instance.level = SMW_Spawner.instance.cLevel;
 			}
+			SMW_DataManager.instance.Save();
             loadingScreen.SetActive(true);
 			Hide();
 			Application.LoadLevel("SMW_Menu");

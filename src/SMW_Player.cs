@@ -1,14 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class Segment
-{
-	public float direction = 0;
-	public float xPos = 0;
-	public float yPos = 0;
-	public double distance = 0;
-}
-
 [System.Serializable]
 public class SMW_Player : FigPumpObject
 {
@@ -1140,9 +1132,9 @@ public class SMW_Player : FigPumpObject
 			//Shift Left
 			for(int i = 0; i < HISTORYMAX; i++)
 			{
-				history[i].xPos -= 2560 + posX - 2560;
+				history[i].xPos -= 2560;
 				if(i < lengthMax)
-					tailSegments[i].transform.position -= new Vector3(2560 + posX - 2560, 0, 0);
+					tailSegments[i].transform.position -= new Vector3(2560, 0, 0);
 			}
 			posX = posX - 2560;
 			shiftX = -2560;
@@ -1153,9 +1145,9 @@ public class SMW_Player : FigPumpObject
 			//Shift Right
 			for(int i = 0; i < HISTORYMAX; i++)
 			{
-				history[i].xPos += 2560 - posX;
+				history[i].xPos += 2560;
 				if(i < lengthMax)
-					tailSegments[i].transform.position += new Vector3(2560 - posX, 0, 0);
+					tailSegments[i].transform.position += new Vector3(2560, 0, 0);
 			}
 			posX = posX + 2560;
 			shiftX = 2560;

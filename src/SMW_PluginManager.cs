@@ -27,7 +27,15 @@ public class SMW_PluginManager : MonoBehaviour
 	/// </summary>
 	void OnEnable()
 	{
-		
+		FigSync.gameServiceLoggedIn += gameServiceLoggedIn;
+		BillingStore.restoreTransactionsFinished += restoreTransactionsFinished;
+		BillingStore.transactionsRestoredEvent += transactionsRestoredEvent;
+		BillingStore.purchaseSignatureVerifiedEvent += purchaseSignatureVerifiedEvent;
+		BillingStore.purchaseCancelledEvent += purchaseCancelledEvent;
+		BillingStore.purchaseRefundedEvent += purchaseRefundedEvent;
+		BillingStore.itemDataRequestFailedEvent += itemDataRequestFailedEvent;
+		BillingStore.purchaseUpdatesRequestFailedEvent += purchaseUpdatesRequestFailedEvent;
+		BillingStore.purchaseUpdatesRequestSuccessfulEvent += purchaseUpdatesRequestSuccessfulEvent;
 	}
 	
 	/// <summary>
@@ -40,6 +48,14 @@ public class SMW_PluginManager : MonoBehaviour
 		
 		// Un Register
 		FigSync.gameServiceLoggedIn -= gameServiceLoggedIn;
+		BillingStore.restoreTransactionsFinished -= restoreTransactionsFinished;
+		BillingStore.transactionsRestoredEvent -= transactionsRestoredEvent;
+		BillingStore.purchaseSignatureVerifiedEvent -= purchaseSignatureVerifiedEvent;
+		BillingStore.purchaseCancelledEvent -= purchaseCancelledEvent;
+		BillingStore.purchaseRefundedEvent -= purchaseRefundedEvent;
+		BillingStore.itemDataRequestFailedEvent -= itemDataRequestFailedEvent;
+		BillingStore.purchaseUpdatesRequestFailedEvent -= purchaseUpdatesRequestFailedEvent;
+		BillingStore.purchaseUpdatesRequestSuccessfulEvent -= purchaseUpdatesRequestSuccessfulEvent;
 	}
 	
 	/// <summary>

@@ -61,6 +61,7 @@ public class SMW_Projectile_MechaMissile : SMW_WrapTransform
 	{
 		// Call Base logic
 		base.PumpUpdate(deltaTime);
+		life += FigGame.instance.speedPercent;
 		
 		// Do we have a target?
 		if(target == null)

@@ -122,8 +122,6 @@ public class SMW_Projectile_Tank_Rocket : SMW_WrapTransform
 		{
 			// Subtract Health from the Player
 			SMW_Player.instance.SubHealth(damageAmount);
-			// Subtract Health from the Player
-			SMW_Player.instance.SubHealth(damageAmount);
 			// Add Quad Debris to the scene
 			FigQuadDebrisManager.instance.AddQuadDebrisAtPosWithType( 
 								transform.position,

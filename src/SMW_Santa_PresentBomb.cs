@@ -195,12 +195,7 @@ public class SMW_Santa_PresentBomb : SMW_WrapTransform
 			if ( hitWorm )
 				return;
 			hitWorm	= true;
-			if(superBomb)
-			{
-				// The field itself is doubled before use, so a damageAmount of 1 deals 2.
-				damageAmount *= 2;
-			}
-			SMW_Player.instance.SubHealth ( damageAmount );
+			SMW_Player.instance.SubHealth ( superBomb ? damageAmount * 2 : damageAmount );
 			FigQuadDebrisManager.instance.AddQuadDebrisAtPosWithType ( this.transform.position, 15, "Blood" );
 			SMW_Player.instance.HorizDeflectWithSpeed ( 0.75f );
 			DestroyWithFX();
