@@ -60,13 +60,13 @@ public class SMW_Egg : FigInputResponder
 			SoundManager.instance.PlaySFX("Worm - Egg Break End");
             // The extra explosion sound and the debris are produced only at medium quality or
             // above.
-            if (FigQualityManager.instance.currentQuality >= FigQuality.Medium)
+            if (FigQualityManager.instance.currentQuality >= FigQualityLevel.Medium)
             {
                 SoundManager.instance.PlaySFX("Vehicle - Explosion");
             }
             sprite.SetAnimWithName("Explode");
             MonoSingleton<SMW_FXManager>.instance.Play("Explosion", transform.position);
-            if (FigQualityManager.instance.currentQuality >= FigQuality.Medium)
+            if (FigQualityManager.instance.currentQuality >= FigQualityLevel.Medium)
             {
                 for (int i = 0; i < 10; i++)
                 {

@@ -1,0 +1,4 @@
+namespace Flicker
+{
+	public delegate void ActionDelegate();
+}

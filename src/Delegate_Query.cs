@@ -1,0 +1,1 @@
+public delegate bool Delegate_Query(FSVDict inVars);

@@ -1,0 +1,7 @@
+public enum FigButtonType
+{
+	Button,
+	Slider,
+	Carousel,
+	List
+}

@@ -1,0 +1,5 @@
+public enum FigCutsceneEventType
+{
+	DIALOG,
+	WAIT
+}

@@ -1,0 +1,6 @@
+public enum FigLogMode
+{
+	NONE,
+	RECORD,
+	PLAYBACK
+}

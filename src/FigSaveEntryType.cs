@@ -1,0 +1,9 @@
+public enum FigSaveEntryType
+{
+	Bool,
+	String,
+	Float,
+	Int,
+	Long,
+	Color
+}

@@ -1,0 +1,6 @@
+public enum FigStateActionType
+{
+	Enter,
+	Exit,
+	Update
+}

@@ -1,0 +1,6 @@
+public enum FigStateEnterType
+{
+	QUERY,
+	RUNONCE,
+	ALWAYS
+}

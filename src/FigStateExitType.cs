@@ -1,0 +1,6 @@
+public enum FigStateExitType
+{
+	QUERY,
+	DELAY,
+	NEVER
+}

@@ -1,0 +1,5 @@
+public enum FigStateQueryType
+{
+	Enter,
+	Exit
+}

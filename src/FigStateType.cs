@@ -1,0 +1,6 @@
+public enum FigStateType
+{
+	NORMAL,
+	INJECT,
+	PASSTHROUGH
+}

@@ -1,0 +1,7 @@
+public enum FigStateVariableType
+{
+	Float,
+	Int,
+	String,
+	Bool
+}

@@ -1,0 +1,5 @@
+public enum FigSyncService
+{
+	None,
+	GooglePlay
+}
