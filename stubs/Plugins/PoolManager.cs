@@ -1,4 +1,4 @@
-// Stand-in for the PoolManager plug-in: named pools that spawn (reuse or instantiate) and despawn (deactivate) instances.
+// Stand-in for the PoolManager plug-in: named pools that spawn (reuse or instantiate, under the pool's group) and despawn (deactivate) instances.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -34,9 +34,21 @@ public class SpawnPool
 	readonly Dictionary<Transform, Transform> prefabOf = new Dictionary<Transform, Transform>();
 	readonly Dictionary<Transform, List<Transform>> despawned = new Dictionary<Transform, List<Transform>>();
 
+	Transform groupTransform;
+
 	public SpawnPool(string poolName)
 	{
 		this.poolName = poolName;
+	}
+
+	public Transform group
+	{
+		get
+		{
+			if (groupTransform == null)
+				groupTransform = new GameObject(poolName + "Pool").transform;
+			return groupTransform;
+		}
 	}
 
 	public Transform Spawn(Transform prefab)
@@ -63,6 +75,7 @@ public class SpawnPool
 		else
 		{
 			inst = (Transform)Object.Instantiate(prefab, pos, rot);
+			inst.parent = group;
 			prefabOf[inst] = prefab;
 		}
 		spawned.Add(inst);
