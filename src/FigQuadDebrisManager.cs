@@ -307,7 +307,7 @@ public class FigQuadDebrisManager : FigPumpObject
             AddQuadDebrisAtPosWithType(testTransform.position, testEmitCount, testSystemName);
         }
 
-        bool updateRot = false;
+        bool updateRot = true;
         float dw = 1;
         float dh = 1;
         bool colorUpdated = false;
