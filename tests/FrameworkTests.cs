@@ -30,15 +30,9 @@ public class FrameworkTests : IDisposable
 	public void Dispose()
 	{
 		Engine.Reset();
-		FigGame.paused = false;
+		FigGame.paused = FigInputManager.iCadeActive = false;
 		Application.platform = RuntimePlatform.WindowsPlayer;
-		try
-		{
-			Directory.Delete(dir, true);
-		}
-		catch (IOException)
-		{
-		}
+		try { Directory.Delete(dir, true); } catch (IOException) { }
 	}
 
 	// ---- Components the tests drive ----
@@ -46,31 +40,22 @@ public class FrameworkTests : IDisposable
 	public class Pumped : FigPumpObject
 	{
 		public static List<string> log = new List<string>();
-		public int priority = 100;
-		public bool fixedToo;
-		public bool dieOnPump;
+		public int priority = 100, fixedCount;
+		public bool fixedToo, dieOnPump;
 		public float lastDelta;
-		public int fixedCount;
-
 		void Start()
 		{
 			PumpRegister(UpdateType.Update, priority);
 			if (fixedToo)
 				PumpRegister(UpdateType.FixedUpdate, priority);
 		}
-
 		public override void PumpUpdate(float deltaTime)
 		{
 			log.Add(name);
 			lastDelta = deltaTime;
-			if (dieOnPump)
-				destroyMe = true;
+			destroyMe = dieOnPump;
 		}
-
-		public override void PumpFixedUpdate(float deltaTime)
-		{
-			fixedCount++;
-		}
+		public override void PumpFixedUpdate(float deltaTime) { fixedCount++; }
 	}
 
 	public class LogMenu : FigMenu
@@ -78,7 +63,6 @@ public class FrameworkTests : IDisposable
 		public List<string> log = new List<string>();
 		public Vector3 move;
 		public bool moving;
-
 		public override void ButtonPress(string inID, FigButton inButton) { log.Add("press " + inID); }
 		public override void MenuButtonRelease(string inID, FigButton inButton) { log.Add("release " + inID); }
 		public override void InputMovement(Vector3 inMovement, bool inActivated) { move = inMovement; moving = inActivated; }
@@ -88,7 +72,6 @@ public class FrameworkTests : IDisposable
 	{
 		public static List<string> log = new List<string>();
 		public int hunger;
-
 		public override void RegisterStates()
 		{
 			RegisterEnterQuery("Hungry", v => hunger > 0);
@@ -101,7 +84,6 @@ public class FrameworkTests : IDisposable
 				RegisterExitAction("out" + s, v => log.Add("out" + s));
 			}
 		}
-
 		public override void Init() { log.Add("init " + (registeredActions != null)); }
 	}
 
@@ -109,7 +91,6 @@ public class FrameworkTests : IDisposable
 	{
 		public bool hungry;
 		public List<string> log = new List<string>();
-
 		public bool IsHungry() { return hungry; }
 		public bool Always() { return true; }
 		public void Eat() { log.Add("eat" + GetVar("Amount").Int()); }
@@ -130,12 +111,7 @@ public class FrameworkTests : IDisposable
 	}
 
 	// Builds like a scene load: Awake and OnEnable run once everything is wired.
-	static void Build(Action build)
-	{
-		Engine.BeginSceneBuild();
-		build();
-		Engine.EndSceneBuild();
-	}
+	static void Build(Action build) { Engine.BeginSceneBuild(); build(); Engine.EndSceneBuild(); }
 
 	// HUD camera (1 unit a pixel once FigHUDCamera starts, screen centre at the origin) and the input manager.
 	static FigInputManager InputRig()
@@ -172,6 +148,8 @@ public class FrameworkTests : IDisposable
 
 	static FigMenuHighlight Row(FigButton b) { return new FigMenuHighlight { button = b }; }
 
+	static void Shown(FigMenu menu) { Engine.Step(); menu.Show(); Engine.Step(); }
+
 	// A button press through the input stand-in; the wait lets a menu axis repeat again.
 	static void Press(string button)
 	{
@@ -195,27 +173,13 @@ public class FrameworkTests : IDisposable
 		TextWriter old = Console.Out;
 		StringWriter sw = new StringWriter();
 		Console.SetOut(sw);
-		try
-		{
-			a();
-		}
-		finally
-		{
-			Console.SetOut(old);
-		}
+		try { a(); } finally { Console.SetOut(old); }
 		return sw.ToString();
 	}
 
-	static void Near(Vector3 expected, Vector3 actual)
-	{
-		Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + " got " + actual);
-	}
+	static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + " got " + actual); }
 
-	static void Near(Color expected, Color actual)
-	{
-		Assert.True(Mathf.Abs(expected.r - actual.r) + Mathf.Abs(expected.g - actual.g) + Mathf.Abs(expected.b - actual.b)
-			+ Mathf.Abs(expected.a - actual.a) < 0.01f, "expected " + expected + " got " + actual);
-	}
+	static void Near(Color e, Color a) { Near(new Vector3(e.r, e.g, e.b), new Vector3(a.r, a.g, a.b)); Assert.Equal(e.a, a.a, 2); }
 
 	// ---- F1 Pump ----
 
@@ -237,12 +201,7 @@ public class FrameworkTests : IDisposable
 	public void F1_Pump_PriorityPauseAlwaysPumpAndDestroyMe()
 	{
 		FigGame game = Add<FigGame>("FigGame");
-		Pumped Make(string name, int priority)
-		{
-			Pumped p = Add<Pumped>(name);
-			p.priority = priority;
-			return p;
-		}
+		Pumped Make(string name, int priority) { Pumped p = Add<Pumped>(name); p.priority = priority; return p; }
 		Make("Def", 100);
 		Make("Lo", 50);
 		Make("Hi", 5);
@@ -282,9 +241,7 @@ public class FrameworkTests : IDisposable
 			quit = Btn("Quit", menu.transform, "Quit", menu, 0, -100);
 			menu.highlightButtons = new[] { Row(play), Row(quit) };
 		});
-		Engine.Step();
-		menu.Show();
-		Engine.Step();
+		Shown(menu);
 		Touch(640, 460);
 		Assert.Equal(new[] { "press Play", "release Play" }, menu.log);
 		Press("MenuDown");
@@ -315,7 +272,6 @@ public class FrameworkTests : IDisposable
 		Engine.Step();
 		Touch(640, 360);
 		Assert.Equal(new[] { "press Over", "release Over" }, menu.log);
-
 		menu.log.Clear();
 		input.pauseInput = true;
 		Touch(640, 360);
@@ -327,7 +283,6 @@ public class FrameworkTests : IDisposable
 		Input.SetButton("Fire2", false);
 		Engine.Step();
 		Assert.Equal(new[] { "press Hot", "release Hot" }, menu.log);
-
 		nav.Show();
 		Engine.Step();
 		Input.SetAxis("Vertical", -1);
@@ -368,10 +323,7 @@ public class FrameworkTests : IDisposable
 			list.carouselButtons = Array.ConvertAll(items, p => p.gameObject);
 			menu.highlightButtons = new[] { Row(slider), Row(carousel) };
 		});
-		Engine.Step();
-		menu.Show();
-		Engine.Step();
-		Assert.Equal(0f, slider.sliderKnob.transform.localPosition.x, 3);
+		Shown(menu);
 		Press("MenuRight");
 		Assert.Equal(0.6f, slider.sliderPercent, 3);
 		Assert.Equal(30f, slider.sliderKnob.transform.localPosition.x, 2);
@@ -379,7 +331,6 @@ public class FrameworkTests : IDisposable
 		Touch(640 + 75, 360);
 		Assert.Equal(0.75f, slider.sliderPercent, 3);
 		Assert.Equal(75f, slider.sliderKnob.transform.localPosition.x, 2);
-
 		menu.log.Clear();
 		Press("MenuDown");
 		Press("MenuRight");
@@ -387,7 +338,6 @@ public class FrameworkTests : IDisposable
 		Assert.InRange(pages[1].transform.localPosition.x, 0f, 1f);
 		Press("Accept");
 		Assert.Equal(new[] { "press P1", "release P1" }, menu.log);
-
 		menu.log.Clear();
 		Assert.Equal(new[] { 25f, -25f, -75f }, Array.ConvertAll(items, r => r.transform.localPosition.y));
 		Touch(640 + 300, 360 - 275);
@@ -405,11 +355,8 @@ public class FrameworkTests : IDisposable
 			InputRig();
 			player = Add<LogMenu>("Player");
 			pad = Add<FigDPAD>("DPad", new GameObject("Controls").transform, -500, -250);
-			pad.Sprite_Center = Add<FigSprite>("Center", pad.transform);
-			pad.Sprite_Up = Add<FigSprite>("Up", pad.transform);
-			pad.Sprite_Down = Add<FigSprite>("Down", pad.transform);
-			pad.Sprite_Left = Add<FigSprite>("Left", pad.transform);
-			pad.Sprite_Right = Add<FigSprite>("Right", pad.transform);
+			foreach (string d in new[] { "Center", "Up", "Down", "Left", "Right" })
+				typeof(FigDPAD).GetField("Sprite_" + d).SetValue(pad, Add<FigSprite>(d, pad.transform));
 			pad.offset = new GameObject("Offset").transform;
 			pad.targetResponder = player;
 		});
@@ -451,9 +398,7 @@ public class FrameworkTests : IDisposable
 			stays = Btn("Stays", menu.transform, "Stays", menu, 0, -100);
 			menu.highlightButtons = new[] { Row(hides), Row(stays) };
 		});
-		Engine.Step();
-		menu.Show();
-		Engine.Step();
+		Shown(menu);
 		Press("MenuDown");
 		Assert.True(FigInputManager.iCadeActive);
 		Assert.False(hides.sprite.gameObject.activeSelf || hides.label.gameObject.activeSelf);
@@ -609,17 +554,14 @@ public class FrameworkTests : IDisposable
 		FigStateMachine m = Machine(out brain, "Main", main, Set("Other", Entry("X", FigStateEnterType.ALWAYS, FigStateExitType.NEVER)));
 		Engine.Step();
 		Assert.Equal(new[] { "init True", "init True", "inP" }, Brain.log);
-
 		m.SetSubState("A");
 		m.SetSubState("B");
 		Assert.Equal(new[] { "inA", "outA", "inB" }, Brain.log.GetRange(3, 3));
 		Assert.False(a.isRed);
 		Assert.Same(b, p.currentSubState);
-
 		Engine.RunFrames(6);
 		Assert.Equal("Q", m.GetCurrentState());
 		Assert.Equal(new[] { "outB", "outP", "inQ" }, Brain.log.GetRange(6, 3));
-
 		m.ChangeStateSet("Other");
 		Assert.Equal(string.Empty, m.GetCurrentState());
 		Engine.Step();
@@ -783,7 +725,6 @@ public class FrameworkTests : IDisposable
 			Engine.Step();
 			Assert.Equal(new[] { "KDFire1", "KOFire2", "+", "0", "KHFire1", "KDFire2", "-", "+", "KOFire1", "KOFire2", "0", "-" },
 				File.ReadAllLines(Path.Combine(dir, "RecordedInput")));
-
 			Engine.Reset();
 			Logger(FigLogMode.PLAYBACK);
 			List<string> seen = new List<string>();

@@ -24,7 +24,7 @@ public class MenuTests : IDisposable
 	public void Dispose()
 	{
 		Engine.Reset();
-		FigGame.paused = false;
+		ResetStatics();
 		try
 		{
 			Directory.Delete(dir, true);
@@ -40,13 +40,20 @@ public class MenuTests : IDisposable
 	{
 		Engine.Reset();
 		PlayerPrefs.Folder = dir;
+		ResetStatics();
+		Scenes.Register();
+		Engine.LoadScene("SMW_Menu");
+		Engine.RunFrames(2);
+	}
+
+	// The game's static state that outlives its objects (menu-axis repeat times are kept by name, and
+	// Time.time starts again at 0 after Engine.Reset).
+	static void ResetStatics()
+	{
 		FigGame.paused = false;
 		FigInputManager.iCadeActive = false;
 		((IDictionary)typeof(FigInputManager).GetField("axisAsButtonDict", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		typeof(GameServices).GetProperty("IsSignedIn").SetValue(null, false);
-		Scenes.Register();
-		Engine.LoadScene("SMW_Menu");
-		Engine.RunFrames(2);
 	}
 
 	// Each a button press through the host's commands, then a wait so that the next menu move is taken.
