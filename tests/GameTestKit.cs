@@ -1,0 +1,96 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+// Shared by the game-scene tests: each test starts from a reset engine, a fresh save folder and the framework's
+// static input state; SMW_Main is built by the host's own scene code and driven by its typed commands.
+public abstract class GameTestKit : IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "smw-game-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTestKit()
+	{
+		Engine.Reset();
+		Directory.CreateDirectory(dir);
+		PlayerPrefs.Folder = dir;
+		FigGame.paused = false;
+		FigInputManager.iCadeActive = false;
+		((IDictionary)typeof(FigInputManager).GetField("axisAsButtonDict", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		FigGame.paused = false;
+		try
+		{
+			Directory.Delete(dir, true);
+		}
+		catch (IOException)
+		{
+		}
+	}
+
+	// Saved values first, as pairs ("Level", 3, "ProgressionName", "Standard_Demo" …), then SMW_Main loaded as the
+	// menu loads it.
+	protected static void LoadMain(params object[] saved)
+	{
+		for (int i = 0; i < saved.Length; i += 2)
+		{
+			if (saved[i + 1] is string)
+				PlayerPrefs.SetString((string)saved[i], (string)saved[i + 1]);
+			else
+				PlayerPrefs.SetInt((string)saved[i], (int)saved[i + 1]);
+		}
+		Scenes.Register();
+		Engine.LoadScene("SMW_Main");
+		Engine.RunFrames(2);
+	}
+
+	// As a player starts: the skip button skips the intro in two stages (when it plays), four presses crack
+	// the egg; then the worm and the spawner run.
+	protected static SMW_Player Hatch()
+	{
+		if (SMW_CutsceneControl.instance.buttonSkip.activeSelf)
+			Run("press Fire1", "press Fire1", "wait 5");
+		Run("press Fire1", "press Fire1", "press Fire1", "press Fire1", "wait 5");
+		return SMW_Player.instance;
+	}
+
+	// Steers the worm round (MenuLeft) until it heads up, then gives gas until it is out of the ground.
+	protected static void Launch(SMW_Player worm)
+	{
+		Input.SetButton("MenuLeft", true);
+		for (int i = 0; i < 300 && Mathf.Abs(Mathf.DeltaAngle(worm.direction, 90)) > 15; i++)
+			Engine.Step();
+		Input.SetButton("MenuLeft", false);
+		Input.SetButton("Fire1", true);
+		for (int i = 0; i < 300 && !worm.airborne; i++)
+			Engine.Step();
+		Input.SetButton("Fire1", false);
+	}
+
+	protected static void Run(params string[] commands)
+	{
+		foreach (string command in commands)
+			HostCommands.Execute(command);
+	}
+
+	protected static string Capture(Action a)
+	{
+		TextWriter old = Console.Out;
+		StringWriter sw = new StringWriter();
+		Console.SetOut(sw);
+		try
+		{
+			a();
+		}
+		finally
+		{
+			Console.SetOut(old);
+		}
+		return sw.ToString();
+	}
+}
