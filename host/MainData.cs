@@ -47,11 +47,13 @@ public static class MainData
 		return p;
 	}
 
-	// Objects every progression knows; levels raise their counts. The robot stands at a fixed place.
+	// Objects every progression knows; levels raise their counts. The robot stands at a fixed place. The ending's
+	// nuke and bomber never spawn by themselves (count and max 0): SpawnWithID places them.
 	static readonly string objects = Obj("Human", 4, 6, 3) + Obj("Cow", 1, 2, 6) + Obj("Tank", 0, 0, 8)
 		+ Obj("EMPCrystal", 1, 1, 4, "<heightRange><useRandom>true</useRandom><min>20</min><max>40</max></heightRange>")
 		+ Obj("PresentBomb", 0, 0, 8, "<heightRange><min>640</min></heightRange>")
-		+ Obj("GiantRobot", 0, 0, 1, "<forceSpawnPosition>true</forceSpawnPosition><spawnPosition>1280,0,0</spawnPosition>");
+		+ Obj("GiantRobot", 0, 0, 1, "<forceSpawnPosition>true</forceSpawnPosition><spawnPosition>1280,0,0</spawnPosition>")
+		+ Obj("Nuke", 0, 0, 0, "<heightRange><min>640</min></heightRange>") + Obj("Bomber", 0, 0, 0, "<heightRange><min>480</min></heightRange>");
 
 	static readonly SMW_SpawnerProgressionLevelProp spit = Prop("SpitAcid", 0, true);
 	static readonly SMW_SpawnerProgressionLevelProp emp = Prop("EmpLevel", 1, false);

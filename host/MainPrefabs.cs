@@ -14,7 +14,7 @@ using WellFired;
 // mouth or each other.
 public static class MainPrefabs
 {
-	public static GameObject human, cow, tank, robot, crystal, present, bullet, acidSpit, fireSpit, iceSpike, missile;
+	public static GameObject human, cow, tank, robot, crystal, present, nuke, bomber, bullet, acidSpit, fireSpit, iceSpike, missile;
 	public static GameObject explosion, debris, eggPiece, floatingText, offscreenTag, tailSegment, tailGem, empRing, chunk;
 	public static FigSpriteAnimationSet walkerAnims, fxAnims;
 	static Transform root;
@@ -86,6 +86,20 @@ public static class MainPrefabs
 			bomb.landSound = "Obj - Present Land";
 			bomb.explodeSound = string.Empty;
 			bomb.landAnim = string.Empty;
+
+			// The ending: the nuke falls, lands, explodes and starts the ending; the bomber takes the camera.
+			nuke = Obj("Nuke");
+			Sprite(nuke, Anims("Nuke", "Idle", "Fall"), "Idle", 24, 48);
+			Box(nuke, 24, 48, 400, true);
+			SMW_CSEndNuke endNuke = nuke.AddComponent<SMW_CSEndNuke>();
+			endNuke.gravity = -0.2f;
+			endNuke.damageAmount = 20;
+			endNuke.transitionDelay = 2;
+			endNuke.landSound = endNuke.landAnim = string.Empty;
+			endNuke.explodeSound = "Vehicle - Explosion";
+			bomber = Obj("Bomber");
+			Sprite(bomber, null, "Idle", 96, 32);
+			bomber.AddComponent<SMW_CSEndBomber>();
 
 			human = Critter("Human", SMW_ActorBaseType.Human, 16, 32);
 			cow = Critter("Cow", SMW_ActorBaseType.Animal, 32, 24);

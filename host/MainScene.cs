@@ -355,9 +355,10 @@ public static class MainScene
 		GameObject spawnerObj = Obj("Spawner", null, 0, 0, false);
 		SMW_Spawner spawner = spawnerObj.AddComponent<SMW_Spawner>();
 		spawner.progressions = MainData.Progressions();
-		spawner.prefabs.AddRange(new GameObject[] { MainPrefabs.human, MainPrefabs.cow, MainPrefabs.tank, MainPrefabs.crystal, MainPrefabs.present, MainPrefabs.robot });
+		spawner.prefabs.AddRange(new GameObject[] { MainPrefabs.human, MainPrefabs.cow, MainPrefabs.tank, MainPrefabs.crystal, MainPrefabs.present, MainPrefabs.robot,
+			MainPrefabs.nuke, MainPrefabs.bomber });
 		spawner.critterGroup = Obj("Critters", spawnerObj.transform).transform;
-		spawner.bulletGroup = Obj("Bullets", spawnerObj.transform).transform;
+		spawner.bulletGroup = PoolManager.Pools["Bullet"].group;
 		GameObject hick1 = Critter(MainPrefabs.human, "RedNeck1", "Hick1", spawner, 1400, 16);
 		hick1.AddComponent<SMW_CSHick1SpeechTrigger>();
 		Critter(MainPrefabs.human, "RedNeck2", "Hick2", spawner, 1450, 16).AddComponent<SMW_CSHick2SpeechTrigger>();

@@ -1,0 +1,466 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The game-scene jobs G11-G21 of JOBS.md, then the rules they rest on (damage, the ending nuke): SMW_Main is built
+// by the host's scene code, driven by typed commands and the game's own entry points.
+public class GameTests2 : GameTestKit
+{
+	static T Find<T>(string name = null) where T : Component
+	{
+		return Resources.FindObjectsOfTypeAll(typeof(T)).Cast<T>().First(c => name == null || c.name == name);
+	}
+
+	static T[] Live<T>() where T : Component
+	{
+		return UnityEngine.Object.FindObjectsOfType<T>();
+	}
+
+	static string State(SMW_ActorBase actor)
+	{
+		return actor.machine.currentStateNode.name;
+	}
+
+	// Runs frames until the condition holds (at most max frames) and returns the frames it took.
+	static int Until(Func<bool> condition, int max)
+	{
+		int frames = 0;
+		while (!condition() && frames < max)
+		{
+			Engine.Step();
+			frames++;
+		}
+		Assert.True(condition(), "condition not met in " + max + " frames");
+		return frames;
+	}
+
+	static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True(Vector3.Distance(expected, actual) < 5, expected + " != " + actual);
+	}
+
+	static Vector3 Mouth(SMW_Player worm)
+	{
+		return worm.mouthRigidbody.transform.position;
+	}
+
+	[Fact]
+	public void G11_ActorsWalkRunFromTheSurfacingWormAndShootAtIt()
+	{
+		LoadMain("ShowIntro", 0);
+		SMW_Player worm = Hatch();
+		SMW_ActorBase hick = GameObject.Find("RedNeck1").GetComponent<SMW_ActorBase>();
+		SMW_ActorBase truck = GameObject.Find("Truck").GetComponent<SMW_ActorBase>();
+		SMW_ActorBase cow = Live<SMW_ActorBase>().First(a => a.name.StartsWith("Cow"));
+		Assert.Equal("Walk", State(hick));
+		Assert.Equal("Patrol", State(truck));
+		Assert.Equal("Walk", State(cow));
+		Assert.Equal(1f, Mathf.Abs(cow.wrapTrans.xSpeed));
+
+		Launch(worm);
+		Until(() => hick.wrapTrans.xSpeed == 3, 30);
+		Assert.Equal("Run", State(hick));
+		Assert.True(hick.transform.position.x > worm.transform.position.x);
+		Assert.Equal("Shoot", State(truck));
+		Until(() => Live<SMW_Projectile_Bullet>().Length > 0, 60);
+		Until(() => worm.transform.position.y < -40, 300);
+		Engine.RunFrames(2);
+		Assert.Equal("Patrol", State(truck));
+	}
+
+	[Fact]
+	public void G12_BossStagesFallWithTheirWeakpointsAndTheSantaHeadBringsTheEndScreen()
+	{
+		LoadMain("Level", 3);
+		SMW_Player worm = Hatch();
+		Assert.True(SMW_Spawner.instance.cBossMode);
+		SMW_GiantRobot robot = Live<SMW_GiantRobot>().Single();
+		Collider mouth = worm.mouthRigidbody.GetComponent<Collider>();
+		string[] attacks = { "Rock", "BouncyMine", "RobotMissile", "BeamL" };
+		for (int stage = 1; stage <= 4; stage++)
+		{
+			Until(() => robot.Stage == stage, 400);
+			SMW_Weakpoints[] open = robot.GetComponentsInChildren<SMW_Weakpoints>().Where(w => w.isOpen).ToArray();
+			Assert.Equal(stage == 3 ? 2 : stage == 4 ? 1 : 3, open.Length);
+			Assert.Equal(stage == 4, open.Any(w => w.name == "SantaHead"));
+			Until(() => (GameObject.Find(attacks[stage - 1]) ?? GameObject.Find(attacks[stage - 1] + "(Clone)")) != null, 120);
+			if (stage == 1)
+			{
+				// Rocks fly down along their z rotation.
+				SMW_GiantRobot_RockMissiles rock = Live<SMW_GiantRobot_RockMissiles>().First();
+				Assert.Equal(270, rock.direction, 1);
+			}
+			foreach (SMW_Weakpoints w in open)
+				w.SendMessage("OnTriggerEnter", mouth);
+			Assert.All(open, w => Assert.False(w.gameObject.activeSelf));
+		}
+		Until(() => robot.machine.currentStateNode.name == "Dead", 5);
+		Assert.True(SMW_HUDManager.instance.inCutscene);
+		Assert.True(SMW_CutsceneControl.instance.warningObject.activeSelf);
+		SMW_SantaHead head = null;
+		Until(() => (head = Live<SMW_SantaHead>().FirstOrDefault()) != null, 120);
+		Assert.Same(head.transform, SMW_PlayerCamera.instance.targetObj);
+		Assert.False(SMW_HUDManager.instance.endScreen.gameObject.activeSelf);
+		Until(() => SMW_HUDManager.instance.endScreen.gameObject.activeSelf, 600);
+		Assert.False(head.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void G13_PresentBombFallsLandsRaisesItsColumnCountsDownAndHurtsAndDeflectsTheWorm()
+	{
+		LoadMain("ShowIntro", 0);
+		SMW_Player worm = Hatch();
+		worm.invincible = true;
+		SMW_Spawner.instance.SpawnWithID("PresentBomb", 1, new Vector3(worm.posX + 200, 0, 0), null, true);
+		SMW_Santa_PresentBomb bomb = Live<SMW_Santa_PresentBomb>().Single();
+		Assert.Equal(640, bomb.transform.position.y);
+		Until(() => bomb.startTimer, 600);
+		Assert.Equal(16, bomb.transform.position.y);
+		Assert.Equal(new float[] { 48, 80, 112, 144 }, bomb.fireballs.Select(f => f.transform.position.y));
+		Assert.Equal(new Vector3(32, 128, 32), bomb.bCollider.size);
+		Assert.Equal(new Vector3(0, 64, 0), bomb.bCollider.center);
+		int landed = Time.frameCount;
+		Until(() => bomb == null, 400);
+		Assert.InRange(Time.frameCount - landed, 295, 305);
+
+		int health = worm.health;
+		SMW_Spawner.instance.SpawnWithID("PresentBomb", 1, Mouth(worm), null);
+		Until(() => worm.health != health, 3);
+		Assert.Equal(health - 10, worm.health);
+		Assert.Contains(worm.direction, new float[] { 0, 180 });
+		Assert.Empty(Live<SMW_Santa_PresentBomb>());
+	}
+
+	[Fact]
+	public void G14_PauseShowsBestAndLevelResumesAndExitSavesTheLevelAndLoadsTheMenu()
+	{
+		LoadMain("ProgressionName", "Standard_Demo", "Level", 2, "Leaderboard_SMW_MAIN_Adv", 5000);
+		SMW_Player worm = Hatch();
+		SMW_MenuPause pause = Find<SMW_MenuPause>();
+		Run("press Escape");
+		Assert.True(FigGame.paused);
+		Assert.True(pause.gameObject.activeSelf);
+		Assert.Equal("5000", pause.highScore.text);
+		Assert.Equal("2", pause.currentLevel.text);
+		Assert.False(SMW_HUDManager.instance.gameplayHUD.activeSelf);
+		Vector3 at = worm.transform.position;
+		Run("wait 30");
+		Assert.Equal(at, worm.transform.position);
+
+		Run("press Escape");
+		Assert.False(FigGame.paused);
+		Assert.False(pause.gameObject.activeSelf);
+		Assert.True(SMW_HUDManager.instance.gameplayHUD.activeSelf);
+		Run("wait 5");
+		Assert.NotEqual(at, worm.transform.position);
+
+		SMW_Spawner.instance.IncreaseProgressionLevel();
+		Run("press Escape", "wait 10", "press MenuDown", "wait 10", "press MenuDown", "wait 10", "press Fire1", "wait 10");
+		SMW_MenuConfirm confirm = Find<SMW_MenuConfirm>();
+		Assert.True(confirm.gameObject.activeSelf);
+		Assert.Equal("Are you sure you want to quit?", confirm.confirmText.text);
+		Run("press Fire1");
+		Assert.Equal("SMW_Menu", Engine.CurrentScene);
+		Assert.Equal(3, PlayerPrefs.GetInt("Level"));
+	}
+
+	[Fact]
+	public void G15_PowerUpCardShowsItsTextsAndPausesUntilDismissed()
+	{
+		LoadMain("Level", 2);
+		SMW_Player worm = Hatch();
+		SMW_MenuPowerUp card = SMW_HUDManager.instance.menuUpgrade;
+		Assert.True(card.gameObject.activeSelf);
+		Assert.Equal("EMP Blast", card.labelName.text);
+		Assert.Equal("Eat purple crystals to charge your tail gems.", card.labelDescription.text);
+		Assert.Equal("Press B to blast everything near you.", card.labelInstructions.text);
+		Assert.True(FigGame.paused);
+		Assert.False(SMW_HUDManager.instance.mobileControls.activeSelf);
+		Vector3 at = worm.transform.position;
+		Run("press Fire1", "wait 10");
+		Assert.True(card.gameObject.activeSelf);
+		Assert.Equal(at, worm.transform.position);
+		Run("wait 60", "press Fire1", "wait 5");
+		Assert.False(card.gameObject.activeSelf);
+		Assert.False(FigGame.paused);
+		Assert.True(SMW_HUDManager.instance.mobileControls.activeSelf);
+		Assert.NotEqual(at, worm.transform.position);
+	}
+
+	[Fact]
+	public void G16_HudShowsScoreQueuedNotificationsRisingBonusTextHealthColoursCounterCutsceneAndButtonLabels()
+	{
+		LoadMain("ShowIntro", 0, "EmpLevel", 1);
+		SMW_HUDManager hud = SMW_HUDManager.instance;
+		Assert.Equal("Crack Egg", hud.labelMobileButtonA.text);
+		SMW_Player worm = Hatch();
+		worm.invincible = true;
+		Assert.Equal("Gas", hud.labelMobileButtonA.text);
+		Assert.Equal(string.Empty, hud.labelMobileButtonB.text);
+		worm.tailGems[0].isCharged = true;
+		Run("wait 1");
+		Assert.Equal("EMP", hud.labelMobileButtonB.text);
+
+		Assert.Equal("X02", hud.labelHumanCount.text);
+		worm.AddHumanPoints(1);
+		Assert.Equal("X01", hud.labelHumanCount.text);
+
+		worm.AddScorePoints(100, false);
+		worm.AddScorePoints(250, true);
+		Run("wait 1");
+		Assert.Equal("350", hud.labelCurrentScore.text);
+		SMW_FloatingText bonus = Live<SMW_FloatingText>().Single();
+		Assert.Equal("+250 BONUS!", bonus.label.text);
+		float y = bonus.transform.position.y;
+		Run("wait 60");
+		Assert.True(bonus.transform.position.y > y + 4, "floating text rises");
+
+		hud.AddNotification("FIRST", true);
+		hud.AddNotification("SECOND", true);
+		hud.AddNotification("DROPPED", false);
+		Run("wait 1");
+		Assert.Equal("FIRST", hud.labelNotification.text);
+		Run("wait 115");
+		Assert.Equal("FIRST", hud.labelNotification.text);
+		Run("wait 10");
+		Assert.Equal("SECOND", hud.labelNotification.text);
+		Run("wait 125");
+		Assert.False(hud.labelNotification.gameObject.activeSelf);
+
+		worm.SubHealth(worm.health - worm.healthMax / 2 + 1);
+		Assert.Equal(new Color(1, 1, 0, 1), hud.spriteHealthBar.color);
+		Assert.False(hud.painFaderObject.activeSelf);
+		worm.SubHealth(worm.health - worm.healthMax / 4);
+		Assert.Equal(new Color(1, 0, 0, 1), hud.spriteHealthBar.color);
+		Assert.True(hud.painFaderObject.activeSelf);
+		worm.AddHealth(worm.healthMax);
+		Assert.Equal(new Color(0, 1, 0, 1), hud.spriteHealthBar.color);
+
+		hud.SetCutsceneMode(true);
+		Assert.False(hud.gameplayHUD.activeSelf || hud.mobileControls.activeSelf || worm.gameObject.activeSelf);
+		hud.SetCutsceneMode(false);
+		Assert.True(hud.gameplayHUD.activeSelf && hud.mobileControls.activeSelf && worm.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void G17_NukeEndingLeadsThroughTheEndPagesUnlocksMechaResetsTheLevelAndExits()
+	{
+		LoadMain("ProgressionName", "Standard_Demo", "Level", 2);
+		SMW_Player worm = Hatch();
+		worm.AddScorePoints(1234, false);
+		SMW_Spawner.instance.SpawnWithID("Bomber", 1, Mouth(worm), null, true);
+		Run("wait 1");
+		Assert.True(SMW_HUDManager.instance.inCutscene);
+		Assert.Same(Live<SMW_CSEndBomber>().Single().transform, SMW_PlayerCamera.instance.targetObj);
+
+		SMW_Spawner.instance.SpawnWithID("Nuke", 1, Mouth(worm), null, true);
+		Run("wait 1");
+		SMW_CSEndNuke nuke = Live<SMW_CSEndNuke>().Single();
+		Assert.Same(nuke.transform, SMW_PlayerCamera.instance.targetObj);
+		Assert.Equal("Fall", nuke.GetComponent<FigSprite>().cAnimName);
+		Until(() => nuke.transform.position.y <= 0, 600);
+		GameObject ending = SMW_CutsceneControl.instance.csClassicEndingGroup;
+		Assert.False(ending.activeSelf);
+		Until(() => Live<SMW_CSExplosion>().Length > 0, 10);
+		Until(() => ending.activeSelf, 130);
+		Assert.True(nuke == null);
+
+		SMW_MenuEnd end = (SMW_MenuEnd)SMW_HUDManager.instance.endScreen;
+		Run("wait 179");
+		Assert.False(end.gameObject.activeSelf);
+		Run("wait 2");
+		Assert.True(end.gameObject.activeSelf);
+		Assert.Equal("Conglaturation!!!", end.endText1.text);
+		Assert.Equal(1, PlayerPrefs.GetInt("DLC_com.torsavia.megaworm.mechawojira"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Level"));
+		Run("wait 361");
+		Assert.Equal("FINAL SCORE", end.endText2.text);
+		Assert.Equal("1234", end.endText3.text);
+		Run("wait 480");
+		Assert.Equal("Fin.", end.endText2.text);
+		// The debris spawner has sent its five pieces and the main chunk, no more.
+		Assert.Equal(6, end.debrisSpawner.transform.childCount);
+		Assert.False(end.bgButton.gameObject.activeSelf);
+		Run("wait 242", "press Fire1");
+		Assert.Equal("SMW_Menu", Engine.CurrentScene);
+	}
+
+	[Fact]
+	public void G18_SpeechBubblesFromARunningHumanAndTheRedneckTriggers()
+	{
+		LoadMain("ShowIntro", 0);
+		SMW_Player worm = Hatch();
+		SMW_SpeechBubbleManager speech = SMW_SpeechBubbleManager.instance;
+		GameObject hick1 = GameObject.Find("RedNeck1"), hick2 = GameObject.Find("RedNeck2");
+		hick1.transform.position = new Vector3(worm.posX - 300, 16, 0);
+		hick2.transform.position = new Vector3(worm.posX - 340, 16, 0);
+		SMW_ActorBase human = Live<SMW_ActorBase>().First(a => a.name.StartsWith("Human"));
+		human.transform.position = new Vector3(worm.posX + 150, 16, 0);
+		Launch(worm);
+		Until(() => speech.currentText != string.Empty, 60);
+		Assert.Equal("Run for your lives!", speech.bubbleLabel.text);
+		Assert.True(speech.bubbleLabel.gameObject.activeSelf);
+		Run("wait 1");
+		Near(human.transform.position + speech.bubbleOffset, speech.bubbleLabel.transform.position);
+		human.DestroySelf_Action();
+		Run("wait 2");
+		Assert.False(speech.bubbleLabel.gameObject.activeSelf);
+
+		Run("wait 240");
+		GameObject.Find("Truck").GetComponent<SMW_ActorBase>().DestroySelf_Action();
+		Run("wait 2");
+		Assert.Equal("My truck!", speech.currentText);
+		Near(hick1.transform.position + speech.bubbleOffset, speech.bubbleLabel.transform.position);
+		Run("wait 240");
+		hick1.GetComponent<SMW_ActorBase>().DestroySelf_Action();
+		Run("wait 2");
+		Assert.Equal("It ate Cletus!", speech.currentText);
+		Near(hick2.transform.position + speech.bubbleOffset, speech.bubbleLabel.transform.position);
+	}
+
+	[Fact]
+	public void G19_PooledFxDebrisParticlesEmpRingAndFadingFloatingText()
+	{
+		LoadMain("ShowIntro", 0, "EmpLevel", 1);
+		SMW_Player worm = Hatch();
+		Vector3 at = worm.transform.position;
+		Transform fx = SMW_FXManager.instance.Play("Explosion", at);
+		Assert.True(PoolManager.Pools["ExplosionFX"].IsSpawned(fx));
+		Assert.Contains(AudioController.GetPlayingAudioObjects(), a => a.audioID == "Vehicle - Explosion");
+		Run("wait 30");
+		Assert.False(fx.gameObject.activeSelf);
+		Assert.Same(fx, SMW_FXManager.instance.Play("Explosion", at));
+		Assert.Null(SMW_FXManager.instance.Play("Explosion", at + new Vector3(2000, 0, 0)));
+
+		FigQuadDebrisManager debris = FigQuadDebrisManager.instance;
+		int count = debris.debrisCount;
+		debris.AddQuadDebrisAtPosWithType(at, 20, "Blood");
+		Assert.Equal(count + 20, debris.debrisCount);
+		Run("wait 120");
+		Assert.True(debris.debrisCount <= count, "debris dies out");
+
+		worm.tailGems[0].isCharged = true;
+		Run("press Fire2");
+		SMW_PlayerEMPRing ring = Live<SMW_PlayerEMPRing>().Single();
+		Run("wait 150");
+		Assert.InRange(ring.sprites[0].color.r, 0.4f, 0.6f);
+		Run("wait 160");
+		Assert.True(ring == null);
+
+		SMW_HUDManager.instance.FloatingText("+5", at);
+		SMW_FloatingText text = Live<SMW_FloatingText>().Single();
+		Run("wait 61");
+		Assert.InRange(text.label.color.a, 0.45f, 0.55f);
+		Run("wait 62");
+		Assert.True(text == null);
+	}
+
+	[Fact]
+	public void G20_SkinManagerAppliesClassic()
+	{
+		LoadMain();
+		SMW_SkinManager skin = SMW_SkinManager.instance;
+		Assert.Equal("Classic", skin.activeSkinName);
+		Assert.Equal("Classic", skin.groundSprites[0].cAnimName);
+		Assert.Equal("Classic", skin.skySprite.cAnimName);
+		Assert.True(skin.greenHillGroup.activeSelf);
+		Assert.False(skin.snowStripGroup.activeSelf || skin.cutTreeGroup.activeSelf || skin.snowTreeGroup.activeSelf);
+	}
+
+	[Fact]
+	public void G21_AnalyticsEventsArePrintedOnlyWhileAnalyticsIsOn()
+	{
+		LoadMain("ShowIntro", 0);
+		SMW_Player worm = Hatch();
+		worm.AddScorePoints(300, false);
+		string died = Capture(() =>
+		{
+			worm.SubHealth(worm.health);
+			Until(() => SMW_HUDManager.instance.menuRetry.gameObject.activeSelf, 300);
+		});
+		Assert.Contains("GA event: Adventure Score 300", died);
+		Assert.Contains("GA event: Adventure Level 1", died);
+		SMW_PluginManager.instance.analytics = false;
+		Assert.DoesNotContain("GA event", Capture(() => SMW_HUDManager.instance.endScreen.Show()));
+	}
+
+	// ---- Rules the jobs rest on ----
+
+	// Damage: a super bomb deals twice its damage without changing it, so a pooled bomb hits as hard again; a tank
+	// rocket takes its damage once per hit.
+	[Fact]
+	public void Damage_PooledSuperBombHitsTwiceAsHardEachTimeAndATankRocketHitsOnce()
+	{
+		LoadMain("ShowIntro", 0);
+		SMW_Player worm = Hatch();
+		worm.invincible = true;
+		Transform first = null;
+		for (int hit = 0; hit < 2; hit++)
+		{
+			Transform t = PoolManager.Pools["Bullet"].Spawn(MainPrefabs.present.transform, Mouth(worm), Quaternion.identity);
+			first = first ?? t;
+			Assert.Same(first, t);
+			SMW_Santa_PresentBomb bomb = t.GetComponent<SMW_Santa_PresentBomb>();
+			bomb.superBomb = true;
+			int health = worm.health;
+			Until(() => !t.gameObject.activeSelf, 3);
+			Assert.Equal(health - 20, worm.health);
+			Assert.Equal(10, bomb.damageAmount);
+			Run("wait 2");
+		}
+
+		GameObject rocketObj = new GameObject("TankRocket");
+		rocketObj.transform.position = Mouth(worm);
+		MainPrefabs.Box(rocketObj, 16, 16, 400, true);
+		SMW_Projectile_Tank_Rocket rocket = rocketObj.AddComponent<SMW_Projectile_Tank_Rocket>();
+		rocket.damageAmount = 7;
+		rocket.fireSound = rocket.loopSound = rocket.explodeSound = string.Empty;
+		int before = worm.health;
+		Until(() => rocket == null, 3);
+		Assert.Equal(before - 7, worm.health);
+	}
+
+	// Weakpoints: only an open one counts off the robot, and only for the worm's bite or spit.
+	[Fact]
+	public void Weakpoints_OnlyOpenOnesFallAndOnlyToTheWormsBiteOrSpit()
+	{
+		LoadMain("Level", 3);
+		SMW_Player worm = Hatch();
+		SMW_GiantRobot robot = Live<SMW_GiantRobot>().Single();
+		Until(() => robot.Stage == 1, 400);
+		SMW_Weakpoints[] points = robot.GetComponentsInChildren<SMW_Weakpoints>(true);
+		SMW_Weakpoints leg = points.Single(w => w.name == "Leg"), santa = points.Single(w => w.name == "SantaHead");
+		santa.SendMessage("OnTriggerEnter", worm.mouthRigidbody.GetComponent<Collider>());
+		leg.SendMessage("OnTriggerEnter", MainPrefabs.bullet.GetComponent<Collider>());
+		Assert.True(santa.gameObject.activeSelf && leg.gameObject.activeSelf && leg.isOpen);
+		Assert.Equal(3, robot.weakpoints);
+		leg.SendMessage("OnTriggerEnter", worm.spitAcidPrefab.GetComponent<Collider>());
+		Assert.False(leg.gameObject.activeSelf);
+		Assert.Equal(2, robot.weakpoints);
+	}
+
+	// The ending nuke counts its delay in the game's pumped time (slow motion stretches it) and takes only the worm as
+	// a hit: the worm's own spit passing through it neither hurts the worm nor stops the ending.
+	[Fact]
+	public void EndNuke_CountsItsDelayInPumpedTimeAndTakesOnlyTheWormAsAHit()
+	{
+		LoadMain("ShowIntro", 0);
+		SMW_Player worm = Hatch();
+		worm.invincible = true;
+		SMW_Spawner.instance.SpawnWithID("Nuke", 1, Mouth(worm) + new Vector3(400, 0, 0), null, true);
+		Run("wait 2");
+		SMW_CSEndNuke nuke = Live<SMW_CSEndNuke>().Single();
+		int health = worm.health;
+		PoolManager.Pools["Spit"].Spawn(worm.spitAcidPrefab.transform, nuke.transform.position, Quaternion.identity);
+		Run("wait 2");
+		Assert.True(nuke != null && nuke.gameObject.activeSelf);
+		Assert.Equal(health, worm.health);
+
+		worm.slowMoTimer = 100000;
+		Until(() => FigGame.instance.slowMoMult <= 0.3f, 120);
+		Until(() => nuke.transform.position.y <= 0, 3000);
+		int frames = Until(() => SMW_CutsceneControl.instance.csClassicEndingGroup.activeSelf, 1000);
+		Assert.InRange(frames, 380, 450);
+	}
+}
