@@ -55,6 +55,8 @@ namespace UnityEngine
 				return;
 			activeFlag = value;
 			Engine.SyncTree(this);
+			if (!value)
+				Physics.ForgetInactive();
 		}
 
 		public void SetActiveRecursively(bool state)
@@ -62,6 +64,8 @@ namespace UnityEngine
 			foreach (GameObject go in Tree())
 				go.activeFlag = state;
 			Engine.SyncTree(this);
+			if (!state)
+				Physics.ForgetInactive();
 		}
 
 		internal List<GameObject> Tree()

@@ -163,6 +163,14 @@ namespace UnityEngine
 				Notify(p[0], p[1], "Enter");
 		}
 
+		// A collider turned off leaves its contacts, so turned on again it enters anew.
+		internal static void ForgetInactive()
+		{
+			foreach (long key in new List<long>(contacts.Keys))
+				if (!contacts[key][0].gameObject.activeInHierarchy || !contacts[key][1].gameObject.activeInHierarchy)
+					contacts.Remove(key);
+		}
+
 		static bool Dynamic(Rigidbody rb) { return rb != null && !rb.isKinematic; }
 		static long Key(Collider a, Collider b) { return ((long)Math.Min(a.id, b.id) << 32) | (uint)Math.Max(a.id, b.id); }
 
