@@ -11,28 +11,11 @@ using Xunit;
 
 // The framework jobs F1-F14 of JOBS.md, then the rules they rest on; objects are built from the game's own
 // components and driven by frames, input buttons, axes and touches.
-public class FrameworkTests : IDisposable
+public class FrameworkTests : GameTestKit
 {
-	readonly string dir = Path.Combine(Path.GetTempPath(), "smw-fw-" + Guid.NewGuid().ToString("N"));
-
 	public FrameworkTests()
 	{
-		Engine.Reset();
-		Directory.CreateDirectory(dir);
-		PlayerPrefs.Folder = dir;
-		FigGame.paused = false;
-		FigInputManager.iCadeActive = false;
 		Pumped.log.Clear();
-		// Menu-axis repeat times are kept by name across scenes, as Time.time never goes back in the game.
-		((IDictionary)typeof(FigInputManager).GetField("axisAsButtonDict", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-	}
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		FigGame.paused = FigInputManager.iCadeActive = false;
-		Application.platform = RuntimePlatform.WindowsPlayer;
-		try { Directory.Delete(dir, true); } catch (IOException) { }
 	}
 
 	// ---- Components the tests drive ----
@@ -166,15 +149,6 @@ public class FrameworkTests : IDisposable
 		Engine.Step();
 		TouchScript.TouchManager.Instance.EndTouch(7);
 		Engine.Step();
-	}
-
-	static string Capture(Action a)
-	{
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(sw);
-		try { a(); } finally { Console.SetOut(old); }
-		return sw.ToString();
 	}
 
 	static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + " got " + actual); }

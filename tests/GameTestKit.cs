@@ -4,26 +4,25 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 
-// Shared by the game-scene tests: each test starts from a reset engine, a fresh save folder and the framework's
-// static input state; SMW_Main is built by the host's own scene code and driven by its typed commands.
+// Shared by the tests: each test starts from a reset engine, a fresh save folder and the game's static state;
+// the scenes are built by the host's own scene code and driven by its typed commands.
 public abstract class GameTestKit : IDisposable
 {
-	readonly string dir = Path.Combine(Path.GetTempPath(), "smw-game-" + Guid.NewGuid().ToString("N"));
+	protected readonly string dir = Path.Combine(Path.GetTempPath(), "smw-test-" + Guid.NewGuid().ToString("N"));
 
 	protected GameTestKit()
 	{
 		Engine.Reset();
 		Directory.CreateDirectory(dir);
 		PlayerPrefs.Folder = dir;
-		FigGame.paused = false;
-		FigInputManager.iCadeActive = false;
-		((IDictionary)typeof(FigInputManager).GetField("axisAsButtonDict", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		ResetStatics();
 	}
 
 	public void Dispose()
 	{
 		Engine.Reset();
-		FigGame.paused = false;
+		ResetStatics();
+		Application.platform = RuntimePlatform.WindowsPlayer;
 		try
 		{
 			Directory.Delete(dir, true);
@@ -31,6 +30,16 @@ public abstract class GameTestKit : IDisposable
 		catch (IOException)
 		{
 		}
+	}
+
+	// The game's static state that outlives its objects (menu-axis repeat times are kept by name, and
+	// Time.time starts again at 0 after Engine.Reset).
+	protected static void ResetStatics()
+	{
+		FigGame.paused = false;
+		FigInputManager.iCadeActive = false;
+		((IDictionary)typeof(FigInputManager).GetField("axisAsButtonDict", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		typeof(GameServices).GetProperty("IsSignedIn").SetValue(null, false);
 	}
 
 	// Saved values first, as pairs ("Level", 3, "ProgressionName", "Standard_Demo" …), then SMW_Main loaded as the

@@ -9,31 +9,9 @@ using Xunit;
 
 // The menu jobs M1-M14 of JOBS.md, then the rules they rest on: scene SMW_Menu is built by the host's own
 // scene code and driven by its typed commands (keys as on the keyboard/TV platform) and the store's events.
-public class MenuTests : IDisposable
+public class MenuTests : GameTestKit
 {
 	const string Mecha = "com.torsavia.megaworm.mechawojira";
-	readonly string dir = Path.Combine(Path.GetTempPath(), "smw-menu-" + Guid.NewGuid().ToString("N"));
-
-	public MenuTests()
-	{
-		Engine.Reset();
-		Directory.CreateDirectory(dir);
-		PlayerPrefs.Folder = dir;
-	}
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		ResetStatics();
-		try
-		{
-			Directory.Delete(dir, true);
-		}
-		catch (IOException)
-		{
-		}
-	}
-
 	// Starts the host (again): the engine and the game's static state are reset, the saved data is read back
 	// from the same folder, and SMW_Menu is loaded and run for a few frames.
 	void Boot()
@@ -46,16 +24,6 @@ public class MenuTests : IDisposable
 		Engine.RunFrames(2);
 	}
 
-	// The game's static state that outlives its objects (menu-axis repeat times are kept by name, and
-	// Time.time starts again at 0 after Engine.Reset).
-	static void ResetStatics()
-	{
-		FigGame.paused = false;
-		FigInputManager.iCadeActive = false;
-		((IDictionary)typeof(FigInputManager).GetField("axisAsButtonDict", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-		typeof(GameServices).GetProperty("IsSignedIn").SetValue(null, false);
-	}
-
 	// Each a button press through the host's commands, then a wait so that the next menu move is taken.
 	static void Keys(params string[] buttons)
 	{
@@ -64,22 +32,6 @@ public class MenuTests : IDisposable
 			HostCommands.Execute("press " + button);
 			HostCommands.Execute("wait 10");
 		}
-	}
-
-	static string Capture(Action a)
-	{
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(sw);
-		try
-		{
-			a();
-		}
-		finally
-		{
-			Console.SetOut(old);
-		}
-		return sw.ToString();
 	}
 
 	static T Menu<T>(string name) where T : FigMenu
