@@ -68,10 +68,4 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 	}
-
-	// Scene objects of the type, inactive ones included (prefabs are not tracked, so they are not found).
-	public static class Resources
-	{
-		public static Object[] FindObjectsOfTypeAll(Type type) { return Object.Find(type, true); }
-	}
 }

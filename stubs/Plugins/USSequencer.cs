@@ -5,39 +5,6 @@ using UnityEngine;
 
 namespace WellFired
 {
-	[AttributeUsage(AttributeTargets.Class)]
-	public class USequencerEventAttribute : Attribute
-	{
-		public string Path;
-
-		public USequencerEventAttribute(string path)
-		{
-			Path = path;
-		}
-	}
-
-	public class USEventBase : MonoBehaviour
-	{
-		public float FireTime;
-		public float Duration;
-		public GameObject AffectedObject;
-
-		internal bool fired;
-		internal bool ended;
-
-		public virtual void FireEvent()
-		{
-		}
-
-		public virtual void ProcessEvent(float runningTimeSinceFire)
-		{
-		}
-
-		public virtual void EndEvent()
-		{
-		}
-	}
-
 	public class USSequencer : MonoBehaviour
 	{
 		public float Duration;

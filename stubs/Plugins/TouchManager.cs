@@ -5,18 +5,6 @@ using UnityEngine;
 
 namespace TouchScript
 {
-	public class TouchPoint
-	{
-		public int Id { get; private set; }
-		public Vector2 Position { get; internal set; }
-
-		public TouchPoint(int id, Vector2 position)
-		{
-			Id = id;
-			Position = position;
-		}
-	}
-
 	public class TouchManager
 	{
 		public static TouchManager Instance { get; } = new TouchManager();
@@ -61,53 +49,5 @@ namespace TouchScript
 			if (handler != null)
 				handler(this, new Events.TouchEventArgs(new List<TouchPoint> { touch }));
 		}
-	}
-}
-
-namespace TouchScript.Events
-{
-	public class TouchEventArgs : EventArgs
-	{
-		public IList<TouchPoint> TouchPoints { get; private set; }
-
-		public TouchEventArgs(IList<TouchPoint> touchPoints)
-		{
-			TouchPoints = touchPoints;
-		}
-	}
-}
-
-public static class FingerGestures
-{
-	public class Finger
-	{
-		public Vector2 DeltaPosition;
-	}
-
-	public static Finger GetFinger(int index)
-	{
-		Vector2 delta;
-		TouchScript.TouchManager.Instance.lastDelta.TryGetValue(index, out delta);
-		return new Finger { DeltaPosition = delta };
-	}
-}
-
-public struct iCadeState
-{
-	public bool JoystickUp, JoystickDown, JoystickLeft, JoystickRight;
-	public bool ButtonA, ButtonB, ButtonC, ButtonD, ButtonE, ButtonF, ButtonG, ButtonH;
-}
-
-public static class iCadeBinding
-{
-	public static iCadeState state;
-
-	public static void setActive(bool active)
-	{
-	}
-
-	public static void updateState()
-	{
-		state = new iCadeState();
 	}
 }

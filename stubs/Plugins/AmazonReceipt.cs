@@ -1,0 +1,20 @@
+// Stand-in for the store billing, game-services sign-in and GameAnalytics plug-ins: the store always answers unpaid; sign-in and analytics only print.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+public class AmazonReceipt
+{
+	public string sku;
+
+	public AmazonReceipt()
+	{
+	}
+
+	public AmazonReceipt(string sku)
+	{
+		this.sku = sku;
+	}
+}

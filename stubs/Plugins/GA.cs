@@ -1,0 +1,24 @@
+// Stand-in for the store billing, game-services sign-in and GameAnalytics plug-ins: the store always answers unpaid; sign-in and analytics only print.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+public static class GA
+{
+	public static readonly GAApi API = new GAApi();
+
+	public class GAApi
+	{
+		public readonly GADesign Design = new GADesign();
+	}
+
+	public class GADesign
+	{
+		public void NewEvent(string eventName, float value, Vector3 trackPosition)
+		{
+			Debug.Log("GA event: " + eventName + " " + value.ToString(CultureInfo.InvariantCulture));
+		}
+	}
+}

@@ -1,0 +1,14 @@
+// Stand-in for Unity's engine API (UnityEngine): AddComponentMenu.
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class AddComponentMenu : Attribute
+	{
+		public readonly string componentMenu;
+		public AddComponentMenu(string menuName) { componentMenu = menuName; }
+	}
+}

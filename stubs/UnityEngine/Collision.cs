@@ -1,0 +1,15 @@
+// Stand-in for Unity's engine API (UnityEngine): Collision.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Collision
+	{
+		public Collider collider;
+		public Rigidbody rigidbody;
+		public Vector3 relativeVelocity;
+		public GameObject gameObject { get { return collider.gameObject; } }
+		public Transform transform { get { return collider.transform; } }
+	}
+}

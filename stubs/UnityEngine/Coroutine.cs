@@ -1,0 +1,17 @@
+// Stand-in for Unity's engine API (UnityEngine): Coroutine.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal IEnumerator routine;
+		internal string methodName;
+		internal bool done;
+		internal int lastFrame;
+		internal double waitUntil;
+		internal Coroutine waitFor;
+	}
+}

@@ -1,0 +1,21 @@
+// Stand-in for Unity's engine API (UnityEngine): GUISkin.
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace UnityEngine
+{
+	public class GUISkin : Object
+	{
+		readonly Dictionary<string, GUIStyle> styles = new Dictionary<string, GUIStyle>();
+
+		public GUIStyle GetStyle(string styleName)
+		{
+			GUIStyle s;
+			if (!styles.TryGetValue(styleName, out s))
+				styles[styleName] = s = new GUIStyle { name = styleName };
+			return s;
+		}
+		public GUIStyle label { get { return GetStyle("Label"); } }
+	}
+}

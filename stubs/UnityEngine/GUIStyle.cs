@@ -1,0 +1,17 @@
+// Stand-in for Unity's engine API (UnityEngine): GUIStyle.
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace UnityEngine
+{
+	public class GUIStyle
+	{
+		public string name = "";
+		public int fontSize;
+		public TextAnchor alignment;
+
+		public GUIStyle() { }
+		public GUIStyle(GUIStyle other) { name = other.name; fontSize = other.fontSize; alignment = other.alignment; }
+	}
+}

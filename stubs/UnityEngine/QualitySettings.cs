@@ -1,0 +1,18 @@
+// Stand-in for Unity's engine API (UnityEngine): QualitySettings.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+	public static class QualitySettings
+	{
+		static int level = 3;
+		public static string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
+		public static int GetQualityLevel() { return level; }
+		public static void SetQualityLevel(int index) { level = Mathf.Clamp(index, 0, names.Length - 1); }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { SetQualityLevel(index); }
+	}
+}

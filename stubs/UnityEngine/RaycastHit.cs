@@ -1,0 +1,15 @@
+// Stand-in for Unity's engine API (UnityEngine): RaycastHit.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+		public Collider collider;
+		public Vector3 point, normal;
+		public float distance;
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+	}
+}

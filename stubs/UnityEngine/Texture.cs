@@ -1,0 +1,14 @@
+// Stand-in for Unity's engine API (UnityEngine): Texture.
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+		public FilterMode filterMode = FilterMode.Bilinear;
+	}
+}
