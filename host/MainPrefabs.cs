@@ -401,12 +401,23 @@ public static class MainPrefabs
 		boss.pauseOffscreen = false;
 
 		GameObject parent = Obj("Parent", go.transform);
-		parent.AddComponent<Animation>();
+		Animation anim = parent.AddComponent<Animation>();
 		parent.AddComponent<SMW_GiantRobot_AnimEvents>().robot = boss;
-		MainAnimEvents events = parent.AddComponent<MainAnimEvents>();
-		events.clips = new string[] { "Intro:5", "Rocks:3", "Bombs:3", "Missiles:3", "Beam:3", "Death:3" };
-		events.events = new string[] { "Rocks:0.5:SpawnRocks", "Bombs:0.5:SpawnBombs", "Missiles:1:FireMissiles", "Beam:0.5:BeamOn",
+		// The clips ("name:seconds") and their events ("clip:seconds:cue"), sent as AnimEvent(cue).
+		string[] events = { "Rocks:0.5:SpawnRocks", "Bombs:0.5:SpawnBombs", "Missiles:1:FireMissiles", "Beam:0.5:BeamOn",
 			"Beam:2.5:BeamOff", "Death:1:FireHead" };
+		foreach (string clip in new string[] { "Intro:5", "Rocks:3", "Bombs:3", "Missiles:3", "Beam:3", "Death:3" })
+		{
+			AnimationClip c = new AnimationClip();
+			c.length = float.Parse(clip.Split(':')[1], CultureInfo.InvariantCulture);
+			anim.AddClip(c, clip.Split(':')[0]);
+			foreach (string e in events)
+			{
+				string[] p = e.Split(':');
+				if (p[0] == clip.Split(':')[0])
+					c.AddEvent(new AnimationEvent { time = float.Parse(p[1], CultureInfo.InvariantCulture), functionName = "AnimEvent", stringParameter = p[2] });
+			}
+		}
 
 		boss.soundNode = Obj("SoundNode", go.transform, 0, 200).transform;
 		// Weakpoints up its body, from the legs to the head, where the worm leaping under it can bite them.

@@ -104,6 +104,7 @@ namespace UnityEngine
 			}
 			StartPass();
 			Pass("Update");
+			Animate();
 			RunScheduled();
 			Pass("LateUpdate");
 			Render();
@@ -154,6 +155,15 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (b.live && b.started)
 					Call(b, message, null, false);
+		}
+
+		static void Animate()
+		{
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && !go.prefab && go.activeInHierarchy)
+					foreach (Component c in go.components.ToArray())
+						if (c is Animation a && a.enabled)
+							a.Sample();
 		}
 
 		static void RunScheduled()
