@@ -65,8 +65,14 @@ public static class HostCommands
 				}
 				break;
 			case "touch/3":
+			case "touch/5":
 				TouchScript.TouchManager.Instance.BeginTouch(0, new Vector2(Number(a[1]), Number(a[2])));
 				Engine.Step();
+				if (a.Length == 5)
+				{
+					TouchScript.TouchManager.Instance.MoveTouch(0, new Vector2(Number(a[3]), Number(a[4])));
+					Engine.Step();
+				}
 				TouchScript.TouchManager.Instance.EndTouch(0);
 				Engine.Step();
 				break;

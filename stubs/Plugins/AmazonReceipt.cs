@@ -9,10 +9,6 @@ public class AmazonReceipt
 {
 	public string sku;
 
-	public AmazonReceipt()
-	{
-	}
-
 	public AmazonReceipt(string sku)
 	{
 		this.sku = sku;

@@ -48,11 +48,6 @@ public static class AudioController
 		return obj;
 	}
 
-	public static AudioObject Play(string id, Transform parent)
-	{
-		return Create(id, "SFX", 1f, parent);
-	}
-
 	public static AudioObject Play(string id, float volume, Transform parent)
 	{
 		return Create(id, "SFX", volume, parent);
@@ -93,12 +88,6 @@ public static class AudioController
 	{
 		foreach (AudioObject obj in GetPlayingAudioObjects())
 			obj.Pause();
-	}
-
-	public static void UnpauseAll()
-	{
-		foreach (AudioObject obj in GetPlayingAudioObjects())
-			obj.Unpause();
 	}
 
 	public static void Stop(string id)

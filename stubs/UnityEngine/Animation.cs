@@ -23,9 +23,7 @@ namespace UnityEngine
 			return true;
 		}
 		public void CrossFade(string animation) { Play(animation); }
-		public void Stop() { playing = null; }
 		public bool IsPlaying(string name) { return name == playing && Time.timeD - startTime < GetClip(name).length; }
-		public bool isPlaying { get { return playing != null && IsPlaying(playing); } }
 
 		// Once a frame: sends the events of the playing clip whose time has come since the last frame.
 		internal void Sample()

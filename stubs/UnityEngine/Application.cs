@@ -12,8 +12,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
 		public static int targetFrameRate { get; set; } = -1;
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static string loadedLevelName { get { return Engine.CurrentScene; } }
 
 		public static void LoadLevel(string name) { Engine.pendingLoad = name; }
 		public static void Quit() { Console.Out.WriteLine("Application.Quit"); Engine.QuitRequested = true; }

@@ -10,9 +10,7 @@ namespace UnityEngine
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
-		public int cullingMask = -1;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+		public float nearClipPlane = 0.3f;
 		float aspectSet = -1f;
 
 		public static Camera main
@@ -34,7 +32,6 @@ namespace UnityEngine
 		}
 
 		public float aspect { get { return aspectSet > 0 ? aspectSet : Screen.width / (float)Screen.height; } set { aspectSet = value; } }
-		public void ResetAspect() { aspectSet = -1f; }
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
 

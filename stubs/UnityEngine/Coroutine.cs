@@ -8,7 +8,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal IEnumerator routine;
-		internal string methodName;
 		internal bool done;
 		internal int lastFrame;
 		internal double waitUntil;

@@ -51,7 +51,6 @@ namespace UnityEngine
 				if (go.transform.parent == null && !go.dontDestroy)
 					DestroyNow(go);
 			CurrentScene = name;
-			Time.levelLoadTime = Time.timeD;
 			BeginSceneBuild();
 			try
 			{
@@ -95,7 +94,6 @@ namespace UnityEngine
 			float dt = FrameTime * Time.timeScale;
 			Time.deltaTime = dt;
 			Time.timeD += dt;
-			Time.realD += FrameTime;
 			StartPass();
 			if (dt > 0f)
 			{
@@ -342,14 +340,8 @@ namespace UnityEngine
 				return false;
 			object result = Invoke(b, m, m.GetParameters().Length == 1 ? new object[] { arg } : null);
 			if (result is IEnumerator routine)
-				StartCoroutine(b, routine, name);
+				StartCoroutine(b, routine);
 			return true;
-		}
-
-		internal static object CallForResult(MonoBehaviour b, string name, object arg)
-		{
-			MethodInfo m = (arg != null ? FindMethod(b.GetType(), name, 1) : null) ?? FindMethod(b.GetType(), name, 0);
-			return m != null ? Invoke(b, m, m.GetParameters().Length == 1 ? new object[] { arg } : null) : null;
 		}
 
 		static object Invoke(MonoBehaviour b, MethodInfo m, object[] args)
@@ -369,27 +361,22 @@ namespace UnityEngine
 			return null;
 		}
 
-		// SendMessage (direction 0), BroadcastMessage (1: the object and its children) and SendMessageUpwards (-1).
-		internal static void Send(GameObject target, string name, object arg, bool hasArg, SendMessageOptions options, int direction)
+		// SendMessage: calls the method on every behaviour of the object.
+		internal static void Send(GameObject target, string name, object arg, bool hasArg, SendMessageOptions options)
 		{
 			if (!target.activeInHierarchy)
 				return;
-			List<GameObject> targets = direction > 0 ? target.Tree() : new List<GameObject>();
-			for (Transform t = target.transform; direction <= 0 && t != null; t = direction < 0 ? t.parent : null)
-				targets.Add(t.gameObject);
 			bool received = false;
-			foreach (GameObject go in targets)
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components.ToArray())
-						if (c is MonoBehaviour b && !b.destroyed)
-							received |= Call(b, name, arg, hasArg);
+			foreach (Component c in target.components.ToArray())
+				if (c is MonoBehaviour b && !b.destroyed)
+					received |= Call(b, name, arg, hasArg);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 
 		// ---- Coroutines ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine)
 		{
 			if (routine == null)
 				return null;
@@ -398,7 +385,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { routine = routine, methodName = methodName };
+			Coroutine c = new Coroutine { routine = routine };
 			b.coroutines.Add(c);
 			Advance(b, c);
 			return c;
@@ -432,7 +419,7 @@ namespace UnityEngine
 			else if (y is Coroutine other)
 				c.waitFor = other;
 			else if (y is IEnumerator nested)
-				c.waitFor = StartCoroutine(b, nested, null);
+				c.waitFor = StartCoroutine(b, nested);
 		}
 
 		// ---- Destroy ----

@@ -16,6 +16,5 @@ namespace UnityEngine
 				styles[styleName] = s = new GUIStyle { name = styleName };
 			return s;
 		}
-		public GUIStyle label { get { return GetStyle("Label"); } }
 	}
 }

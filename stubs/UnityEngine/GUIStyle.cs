@@ -10,8 +10,5 @@ namespace UnityEngine
 		public string name = "";
 		public int fontSize;
 		public TextAnchor alignment;
-
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { name = other.name; fontSize = other.fontSize; alignment = other.alignment; }
 	}
 }

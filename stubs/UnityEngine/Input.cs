@@ -13,7 +13,7 @@ namespace UnityEngine
 		class State
 		{
 			public bool held;
-			public int downFrame = -1, upFrame = -1;
+			public int downFrame = -1;
 		}
 
 		static readonly Dictionary<object, State> states = new Dictionary<object, State>();
@@ -34,8 +34,6 @@ namespace UnityEngine
 			s.held = down;
 			if (down)
 				s.downFrame = Time.frameCount + 1;
-			else
-				s.upFrame = Time.frameCount + 1;
 		}
 
 		static State Get(object id)
@@ -46,10 +44,7 @@ namespace UnityEngine
 
 		public static bool GetButton(string name) { return Get(name).held; }
 		public static bool GetButtonDown(string name) { State s = Get(name); return s.held && s.downFrame == Time.frameCount; }
-		public static bool GetButtonUp(string name) { State s = Get(name); return !s.held && s.upFrame == Time.frameCount; }
-		public static bool GetKey(KeyCode key) { return Get(key).held; }
 		public static bool GetKeyDown(KeyCode key) { State s = Get(key); return s.held && s.downFrame == Time.frameCount; }
-		public static bool GetKeyUp(KeyCode key) { State s = Get(key); return !s.held && s.upFrame == Time.frameCount; }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
 		public static float GetAxisRaw(string name) { return GetAxis(name); }
 		public static string[] GetJoystickNames() { return new string[0]; }

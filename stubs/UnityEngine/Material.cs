@@ -10,7 +10,6 @@ namespace UnityEngine
 		public Shader shader;
 		public Texture mainTexture;
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public Material(Shader shader) { this.shader = shader ?? Shader.Find("Diffuse"); }
 		public Material(Material source)
@@ -19,13 +18,10 @@ namespace UnityEngine
 			mainTexture = source.mainTexture;
 			name = source.name;
 			colors = new Dictionary<string, Color>(source.colors);
-			floats = new Dictionary<string, float>(source.floats);
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
 		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.white; }
-		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-		public float GetFloat(string propertyName) { float f; return floats.TryGetValue(propertyName, out f) ? f : 0f; }
 	}
 }

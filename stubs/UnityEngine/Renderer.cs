@@ -7,9 +7,7 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public string sortingLayerName = "Default";
-		public int sortingOrder;
 		public Material sharedMaterial;
 		[NonSerialized] bool ownMaterial;
 
@@ -25,6 +23,5 @@ namespace UnityEngine
 			}
 			set { sharedMaterial = value; ownMaterial = true; }
 		}
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 }

@@ -9,9 +9,7 @@ namespace UnityEngine
 	{
 		public string text = "";
 
-		public TextAsset() { }
 		public TextAsset(string text) { this.text = text; }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(text ?? ""); } }
 		public override string ToString() { return text; }
 	}
 }

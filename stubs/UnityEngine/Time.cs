@@ -9,22 +9,19 @@ namespace UnityEngine
 {
 	// Driven by Engine.Step: a frame is Engine.FrameTime scaled by timeScale, with one FixedUpdate and physics step of
 	// that same length (none while timeScale is 0); fixedDeltaTime only keeps the value the game sets.
-	// realtimeSinceStartup is the unscaled sum of frame times, not the wall clock.
 	public static class Time
 	{
-		internal static double timeD, realD, levelLoadTime;
+		internal static double timeD;
 
 		public static float deltaTime { get; internal set; }
 		public static float time { get { return (float)timeD; } }
-		public static float timeSinceLevelLoad { get { return (float)(timeD - levelLoadTime); } }
-		public static float realtimeSinceStartup { get { return (float)realD; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; internal set; }
 
 		internal static void Reset()
 		{
-			timeD = realD = levelLoadTime = 0;
+			timeD = 0;
 			deltaTime = 0;
 			fixedDeltaTime = 0.02f;
 			timeScale = 1f;
