@@ -1,5 +1,4 @@
 // Stand-in for the Audio Toolkit plug-in: plays no sound; keeps the objects of what is playing so stop, pause and volume work on them.
-using System.Collections.Generic;
 using UnityEngine;
 
 public class AudioObject : MonoBehaviour

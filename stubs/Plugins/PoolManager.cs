@@ -1,5 +1,4 @@
 // Stand-in for the PoolManager plug-in: named pools that spawn (reuse or instantiate, under the pool's group) and despawn (deactivate) instances.
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class PoolManager

@@ -1,6 +1,5 @@
 // Stand-in for the WellFired uSequencer plug-in: a sequencer plays the timed events under it on the frame clock.
 using System;
-using System.Linq;
 using UnityEngine;
 
 namespace WellFired

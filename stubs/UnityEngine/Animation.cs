@@ -1,7 +1,6 @@
 // Stand-in for Unity's engine API (UnityEngine): Animation.
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {

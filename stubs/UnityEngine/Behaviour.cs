@@ -1,7 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine): Behaviour.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine): Bounds.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {

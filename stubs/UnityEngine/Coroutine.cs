@@ -1,7 +1,6 @@
 // Stand-in for Unity's engine API (UnityEngine): Coroutine.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

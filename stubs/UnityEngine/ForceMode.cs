@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine): ForceMode.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

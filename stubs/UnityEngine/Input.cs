@@ -1,9 +1,6 @@
 // Stand-in for Unity's engine API (UnityEngine): Input.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {

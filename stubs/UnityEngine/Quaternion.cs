@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine): Quaternion.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {

@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine): Ray.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {

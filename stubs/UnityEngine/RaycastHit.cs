@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine): RaycastHit.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

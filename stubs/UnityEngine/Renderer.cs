@@ -1,7 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine): Renderer.
 using System;
-using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {

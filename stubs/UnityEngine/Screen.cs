@@ -1,9 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine): Screen.
 using System;
-using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {

@@ -1,7 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine): TextAnchor.
 using System;
-using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {

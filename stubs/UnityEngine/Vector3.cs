@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine): Vector3.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
