@@ -308,7 +308,7 @@ public class GameTests1 : GameTestKit
 	[Fact]
 	public void G9_MechaBeamOnAInTheAirKillsWhatItTouches_OffOnRelease()
 	{
-		SMW_Player worm = Start("WormType", (int)WormType.Mecha);
+		SMW_Player worm = Start("DLC_com.torsavia.megaworm.mechawojira", 1, "WormType", (int)WormType.Mecha);
 		SMW_ActorBase human = Actors(SMW_ActorBaseType.Human)[0];
 		int points = Points(human);
 		Fly(worm, worm.posX, 150, 0, 8);
@@ -406,7 +406,7 @@ public class GameTests1 : GameTestKit
 	[Fact]
 	public void Health_HealingStopsAtMax_MechaDoesNotDrain_RetryExitSavesTheLevelReached_TimeAttackIsGameOver()
 	{
-		SMW_Player worm = Start("WormType", (int)WormType.Mecha);
+		SMW_Player worm = Start("DLC_com.torsavia.megaworm.mechawojira", 1, "WormType", (int)WormType.Mecha);
 		worm.AddHealth(50);
 		Assert.Equal(worm.healthMax, worm.health);
 		Run("wait 200");
@@ -474,7 +474,7 @@ public class GameTests1 : GameTestKit
 	[Fact]
 	public void MechaB_MissilesTrailEveryThirdPump_OverchargedGemsSpaceJump()
 	{
-		SMW_Player worm = Start("WormType", (int)WormType.Mecha);
+		SMW_Player worm = Start("DLC_com.torsavia.megaworm.mechawojira", 1, "WormType", (int)WormType.Mecha);
 		Assert.Equal(3, worm.tailGems.Count);
 		worm.IncreaseEMPCharges();
 		Run("wait 1", "press Fire2");

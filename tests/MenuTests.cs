@@ -84,6 +84,7 @@ public class MenuTests : GameTestKit
 	[Fact]
 	public void M2_WormSelect_WojiraSavesTheRegularWormAndShowsTheModes()
 	{
+		PlayerPrefs.SetInt("DLC_" + Mecha, 1);
 		PlayerPrefs.SetInt("WormType", (int)WormType.Mecha);
 		Boot();
 		Keys("Fire1");
@@ -539,6 +540,7 @@ public class MenuTests : GameTestKit
 	public void GameServices_PauseMenuLeaderboardOpensTheBoardOfTheModeAndWorm()
 	{
 		PlayerPrefs.SetInt("GameMode", (int)SMW_GameMode.TimeAttack);
+		PlayerPrefs.SetInt("DLC_" + Mecha, 1);
 		PlayerPrefs.SetInt("WormType", (int)WormType.Mecha);
 		Boot();
 		Engine.LoadScene("SMW_Main");
