@@ -165,25 +165,15 @@ public class SMW_WrapTransform : FigPumpObject
 	// Back to the pool it came from, else destroyed.
 	public virtual void Despawn()
 	{
-		foreach(string cPoolName in PoolNames())
+		foreach(SpawnPool cPool in PoolManager.Pools.Values)
 		{
-			if(PoolManager.Pools[cPoolName].IsSpawned(transform))
+			if(cPool.IsSpawned(transform))
 			{
-				PoolManager.Pools[cPoolName].Despawn(transform);
+				cPool.Despawn(transform);
 				return;
 			}
 		}
 		
 		Destroy(gameObject);
-	}
-	
-	System.Collections.Generic.List<string> PoolNames()
-	{
-		System.Collections.Generic.List<string> cNames = new System.Collections.Generic.List<string> { "Bullet", "Spit", "IceSpikes" };
-		foreach(SMW_FXManagerEntry cEntry in MonoSingleton<SMW_FXManager>.instance.fxEntries)
-		{
-			cNames.Add(cEntry.poolName);
-		}
-		return cNames;
 	}
 }

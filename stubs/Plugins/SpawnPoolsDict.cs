@@ -6,6 +6,8 @@ public class SpawnPoolsDict
 {
 	readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
 
+	public IEnumerable<SpawnPool> Values { get { return pools.Values; } }
+
 	public SpawnPool this[string poolName]
 	{
 		get
