@@ -331,7 +331,8 @@ public static class MainPrefabs
 	}
 
 	// A tank patrols and, with the worm near the surface close by, shoots bullets at it. Bites (the worm
-	// bounces off), spit and beams take its hit points; at none it explodes. Landed on or EMPed: tossed.
+	// bounces off), spit and beams take its hit points; at none it explodes. Hit from below, landed on or EMPed:
+	// tossed, and it explodes where it falls.
 	static GameObject Tank()
 	{
 		Graph g = new Graph("Tank");
@@ -343,6 +344,8 @@ public static class MainPrefabs
 		FigNodeStateMachineNode bite = g.Seq(g.Do("WormBounce_Action"), damage);
 		foreach (FigNodeStateMachineNode state in new FigNodeStateMachineNode[] { patrol, shoot, toss })
 		{
+			if (state != toss)
+				g.When(state, "CollideToss_Query", g.Seq(g.Do("TossFromWorm_Enter_Action"), toss));
 			g.When(state, "CollideMouth_Query", bite);
 			g.When(state, "CollideSpit1_Query", damage);
 			g.When(state, "CollideSpit2_Query", damage);
