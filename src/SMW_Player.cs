@@ -1470,7 +1470,7 @@ public class SMW_Player : FigPumpObject
 				cPercent = .5f;
 			setTurnSpeed *= cPercent;
 
-			if(SMW_DataManager.instance.controlMode == SMW_ControlMode.DPAD)
+			if(SMW_DataManager.instance.controlMode != SMW_ControlMode.DPAD)
 			{
 				setTurnSpeed = turnMax / 5;
 			}
@@ -1524,7 +1524,7 @@ public class SMW_Player : FigPumpObject
 				setTurnSpeed *= 1.2f;
 			}
 
-			if(SMW_DataManager.instance.controlMode == SMW_ControlMode.DPAD)
+			if(SMW_DataManager.instance.controlMode != SMW_ControlMode.DPAD)
 			{
 				if(dPadActive && direction != toDirection)
 				{

@@ -133,7 +133,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G3_SteersLaunchesFliesLands_GasOnA_CameraAndSkyFollow_CompassModeTurnsToTheHeldWay()
+	public void G3_SteersLaunchesFliesLands_GasOnA_CameraAndSkyFollow_CompassModeTurnsToTheHeldWay_BothModesSteerInTheAir()
 	{
 		SMW_Player worm = Start();
 		SMW_Sky sky = Live<SMW_Sky>()[0];
@@ -163,10 +163,23 @@ public class GameTests1 : GameTestKit
 		Assert.Equal(0, worm.direction, 1);
 		Run("release MenuRight", "axis Vertical 1", "wait 30");
 		Assert.Equal(90, worm.direction, 1);
+		Run("axis Vertical 0");
+
+		// Heading straight up in the air, Left turns the worm one way and Right the other, in either control mode.
+		foreach (SMW_ControlMode mode in new[] { SMW_ControlMode.DPAD, SMW_ControlMode.Compass })
+		{
+			worm = Start("ControlMode", (int)mode);
+			foreach (string way in new[] { "MenuLeft", "MenuRight" })
+			{
+				Fly(worm, worm.posX, 400, 90, 6);
+				Run("hold " + way, "wait 10", "release " + way);
+				Assert.InRange(Mathf.DeltaAngle(90, worm.direction) * (way == "MenuLeft" ? 1 : -1), 5, 90);
+			}
+		}
 	}
 
 	[Fact]
-	public void G4_EatingInTheAirBuildsUpCombosThenScoresOnLanding_HumansGrowTheWormAndRaiseTheLevel()
+	public void G4_EatingInTheAirBuildsUpCombosThenScoresOnLanding_HumansGrowTheWormAndRaiseTheLevel_FromBelowTheTruckIsTossed()
 	{
 		SMW_Player worm = Start();
 		List<SMW_ActorBase> humans = Actors(SMW_ActorBaseType.Human);
@@ -195,6 +208,16 @@ public class GameTests1 : GameTestKit
 		Assert.True(RunUntil(() => !worm.airborne, 200));
 		Assert.Equal(buildUp * 4, worm.cScore);
 		Assert.Equal(0, worm.scoreBuildup);
+
+		// The mouth coming up from below throws the truck; it lands and blows up for its bonus.
+		SMW_ActorBase truck = Place(GameObject.Find("Truck").GetComponent<SMW_ActorBase>(), worm.posX, 12);
+		int bonus = Points(truck), score = worm.cScore, hp = truck.HP;
+		Fly(worm, worm.posX, -40, 90, 10);
+		Assert.True(RunUntil(() => truck.airborn, 20));
+		Assert.Equal(hp, truck.HP);
+		Assert.True(RunUntil(() => truck == null, 200));
+		Assert.Equal(score + bonus, worm.cScore + worm.scoreBuildup);
+		Assert.Contains(Live<SMW_FloatingText>(), t => t.label.text == "+" + bonus + " BONUS!");
 	}
 
 	[Fact]
