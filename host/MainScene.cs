@@ -346,8 +346,8 @@ public static class MainScene
 		speech.bubbleLabel = SceneKit.Label("Bubble", speech.transform, string.Empty);
 		speech.bubbleLabel.gameObject.SetActive(false);
 		speech.lines.Add(Speech("Human", "Run", "Run for your lives!"));
-		speech.lines.Add(Speech("Hick1", "FriendEaten", "It ate Bubba!"));
-		speech.lines.Add(Speech("Hick2", "FriendEaten", "It ate Cletus!"));
+		speech.lines.Add(Speech("Hick1", "FriendEaten", "It ate Cletus!"));
+		speech.lines.Add(Speech("Hick2", "FriendEaten", "It ate Bubba!"));
 		speech.lines.Add(Speech("Hick1", "TruckDestroyed", "My truck!"));
 		speech.lines.Add(Speech("Hick2", "TruckDestroyed", "Not the truck!"));
 

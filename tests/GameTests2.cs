@@ -315,7 +315,7 @@ public class GameTests2 : GameTestKit
 		Run("wait 240");
 		hick1.GetComponent<SMW_ActorBase>().DestroySelf_Action();
 		Run("wait 2");
-		Assert.Equal("It ate Cletus!", speech.currentText);
+		Assert.Equal("It ate Bubba!", speech.currentText);
 		Near(hick2.transform.position + speech.bubbleOffset, speech.bubbleLabel.transform.position);
 	}
 
