@@ -35,7 +35,8 @@ public static class MainScene
 		return rows;
 	}
 
-	// A FigTween with a short bob for each named event the scripts play on it.
+	// A FigTween with each named event the scripts play on it, of the action its name says: a punch, a shake (the
+	// egg's wiggle too), a fade in, else a bob.
 	static void Tween(Component target, params string[] events)
 	{
 		FigTween tween = target.gameObject.AddComponent<FigTween>();
@@ -45,11 +46,31 @@ public static class MainScene
 		{
 			FigTweenEvent e = new FigTweenEvent();
 			e.name = name;
-			FigTweenAction bob = new FigTweenAction();
-			bob.actionType = FigTweenActionType.Bob;
-			bob.time = 0.3f;
-			bob.bobHeight = 4;
-			e.actions.Add(bob);
+			FigTweenAction action = new FigTweenAction();
+			action.time = 0.3f;
+			switch (name)
+			{
+				case "Punch":
+					action.actionType = FigTweenActionType.Punch;
+					action.punchScale = new Vector3(1.5f, 1.5f, 1);
+					break;
+				case "ShakeSprite":
+				case "Wiggle":
+					action.actionType = FigTweenActionType.Shake;
+					action.shakeWidth = 4;
+					break;
+				case "Fade":
+					action.actionType = FigTweenActionType.AlphaTo;
+					action.overrideStartSettings = true;
+					action.alphaTo = 1;
+					action.time = 1;
+					break;
+				default:
+					action.actionType = FigTweenActionType.Bob;
+					action.bobHeight = 4;
+					break;
+			}
+			e.actions.Add(action);
 			tween.events.Add(e);
 		}
 	}
