@@ -101,7 +101,8 @@ public static class HostCommands
 		StringBuilder sb = new StringBuilder();
 		sb.AppendLine("scene: " + Engine.CurrentScene + "  time: " + Time.time.ToString("0.00", CultureInfo.InvariantCulture)
 			+ (FigGame.paused ? "  (paused)" : string.Empty));
-		foreach (FigMenu menu in UnityEngine.Object.FindObjectsOfType<FigMenu>())
+		FigMenu[] menus = UnityEngine.Object.FindObjectsOfType<FigMenu>();
+		foreach (FigMenu menu in menus)
 		{
 			sb.Append("menu " + menu.name + ":");
 			foreach (FigButton b in menu.GetComponentsInChildren<FigButton>())
@@ -121,6 +122,13 @@ public static class HostCommands
 				if (label.text.Length > 0 && (owner == null || owner.label != label && Shown(owner)))
 					sb.AppendLine("  " + label.name + ": " + label.text.Replace("\n", " / "));
 			}
+		}
+		// Labels shown outside the menus: the HUD's (a button's under the button's name), floating text.
+		foreach (FigSpriteLabel label in UnityEngine.Object.FindObjectsOfType<FigSpriteLabel>())
+		{
+			Transform up = label.transform.parent;
+			if (label.text.Trim().Length > 0 && !Array.Exists(menus, m => label.transform.IsChildOf(m.transform)))
+				sb.AppendLine("hud " + (up != null && up.GetComponent<FigButton>() != null ? up.name : label.name) + ": " + label.text.Replace("\n", " / "));
 		}
 		SMW_DataManager data = SMW_DataManager.instance;
 		if (data != null)

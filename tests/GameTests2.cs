@@ -212,6 +212,8 @@ public class GameTests2 : GameTestKit
 		Assert.Equal("350", hud.labelCurrentScore.text);
 		SMW_FloatingText bonus = Live<SMW_FloatingText>().Single();
 		Assert.Equal("+250 BONUS!", bonus.label.text);
+		string state = Capture(() => Run("state"));
+		Assert.True(state.Contains("hud Score: 350") && state.Contains("hud BButton: EMP") && state.Contains(": +250 BONUS!"), state);
 		float y = bonus.transform.position.y;
 		Run("wait 60");
 		Assert.True(bonus.transform.position.y > y + 4, "floating text rises");
