@@ -1,4 +1,4 @@
-// Stand-in for the store billing, game-services sign-in and GameAnalytics plug-ins: the store always answers unpaid; sign-in and analytics only print.
+// Stand-in for the store billing plug-in's purchase receipt (none is ever given: the store always answers unpaid).
 using System;
 using UnityEngine;
 

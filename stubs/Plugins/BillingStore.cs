@@ -1,4 +1,4 @@
-// Stand-in for the store billing, game-services sign-in and GameAnalytics plug-ins: the store always answers unpaid; sign-in and analytics only print.
+// Stand-in for the store billing plug-in: always unpaid; a purchase is cancelled and a restore finds no purchases.
 using System;
 using System.Collections;
 using System.Collections.Generic;

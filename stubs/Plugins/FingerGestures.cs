@@ -1,4 +1,4 @@
-// Stand-in for the TouchScript, FingerGestures and iCade input plug-ins: touches come only from the host; no iCade device is ever attached.
+// Stand-in for the FingerGestures plug-in: a finger's movement is that of the host's touch.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the store billing, game-services sign-in and GameAnalytics plug-ins: the store always answers unpaid; sign-in and analytics only print.
+// Stand-in for the GameAnalytics plug-in: design events only print.
 using System;
 using System.Globalization;
 using UnityEngine;

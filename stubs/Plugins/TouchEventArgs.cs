@@ -1,4 +1,4 @@
-// Stand-in for the TouchScript, FingerGestures and iCade input plug-ins: touches come only from the host; no iCade device is ever attached.
+// Stand-in for the TouchScript plug-in: touches come only from the host.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

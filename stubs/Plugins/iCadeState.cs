@@ -1,4 +1,4 @@
-// Stand-in for the TouchScript, FingerGestures and iCade input plug-ins: touches come only from the host; no iCade device is ever attached.
+// Stand-in for the iCade binding: no iCade device is ever attached.
 using System;
 using UnityEngine;
 
