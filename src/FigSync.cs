@@ -16,7 +16,9 @@ public class FigSync : MonoBehaviour
 	
 	public FigSyncDLCItem[] dlcItems = new FigSyncDLCItem[]
 	{
-		new FigSyncDLCItem { name = "smw_mechawojira", appleID = "com.torsavia.megaworm.mechawojira" }
+		new FigSyncDLCItem { name = "smw_mechawojira", appleID = "com.torsavia.megaworm.mechawojira" },
+		new FigSyncDLCItem { name = "smw_unlockfullgame", appleID = "smw_unlockfullgame" },
+		new FigSyncDLCItem { name = "smwxmas2_unlockfullgame", appleID = "smwxmas2_unlockfullgame" }
 	};
 	
 	Dictionary<string, int> leaderboardScores = new Dictionary<string, int>();

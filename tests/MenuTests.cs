@@ -468,9 +468,10 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void Store_RefundCancelAndAmazonUpdatesSetTheMechaItemAndUnknownProductsChangeNothing()
+	public void Store_RefundCancelAndAmazonUpdatesSetTheMechaItemAndTheFullGame()
 	{
 		PlayerPrefs.SetInt("DLC_" + Mecha, 1);
+		PlayerPrefs.SetInt("Level", 4);
 		Boot();
 		Assert.True(MechaUnlocked());
 		Raise("purchaseRefundedEvent", Mecha, "");
@@ -481,10 +482,16 @@ public class MenuTests : GameTestKit
 		Assert.Equal(1, PlayerPrefs.GetInt("DLC_" + Mecha));
 		Raise("purchaseCancelledEvent", Mecha, "");
 		Assert.False(MechaUnlocked());
-		Raise("purchaseCancelledEvent", "smw_unlockfullgame", "");
 		Raise("purchaseRefundedEvent", "smw_unlockfullgame", "");
+		Assert.True(SMW_DataManager.instance.isDemoMode);
+		Assert.Equal(1, PlayerPrefs.GetInt("Level"));
+		Raise("purchaseUpdatesRequestSuccessfulEvent", new List<string>(), new List<AmazonReceipt> { new AmazonReceipt("smwxmas2_unlockfullgame") });
+		Assert.Equal(0, PlayerPrefs.GetInt("DemoMode"));
+		FigMenu oldMain = Menu("Main");
+		Raise("purchaseCancelledEvent", "smw_unlockfullgame", "");
 		Engine.RunFrames(2);
-		Assert.False(SMW_DataManager.instance.isDemoMode);
+		Assert.True(oldMain == null);
+		Assert.True(SMW_DataManager.instance.isDemoMode);
 		Assert.Equal("Main", Shown());
 		Raise("restoreTransactionsFinished");
 		Engine.RunFrames(2);
