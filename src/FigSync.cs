@@ -31,10 +31,12 @@ public class FigSync : MonoBehaviour
 		{
 			item.purchased = PlayerPrefs.GetInt("DLC_" + item.appleID, 0) != 0;
 		}
+		BillingStore.purchaseSucceededEvent += PurchaseSucceeded;
 	}
 	
 	public void OnDestroy()
 	{
+		BillingStore.purchaseSucceededEvent -= PurchaseSucceeded;
 		if(instance == this)
 		{
 			instance = null;
@@ -167,6 +169,17 @@ public class FigSync : MonoBehaviour
 			{
 				BillingStore.PurchaseProduct(item.appleID);
 			}
+		}
+	}
+	
+	void PurchaseSucceeded(string inID, float inPrice)
+	{
+		FigSyncDLCItem item = GetDLCItemWithAppleID(inID);
+		item.purchased = true;
+		Save();
+		foreach(FigMenu menu in Resources.FindObjectsOfTypeAll(typeof(FigMenu)))
+		{
+			menu.ProductPurchased(item.name, inPrice);
 		}
 	}
 	

@@ -500,15 +500,18 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void Purchase_FullGameClearsDemoAndLevelThenReloadsTheMenu()
+	public void Purchase_PaidItemsUnlockMechaAndTheFullGameThenReloadTheMenu()
 	{
 		PlayerPrefs.SetInt("DemoMode", 1);
 		PlayerPrefs.SetInt("Level", 4);
 		Boot();
 		FigMenu oldMain = Menu("Main");
-		Menu<SMW_MenuPurchasingComplete>("PurchasingComplete").ProductPurchased("smw_unlockfullgame", 0.99f);
+		Raise("purchaseSucceededEvent", Mecha, 0.99f);
 		Engine.RunFrames(2);
 		Assert.True(oldMain == null);
+		Assert.True(MechaUnlocked());
+		Raise("purchaseSucceededEvent", "smw_unlockfullgame", 0.99f);
+		Engine.RunFrames(2);
 		Assert.False(SMW_DataManager.instance.isDemoMode);
 		Assert.Equal(1, SMW_DataManager.instance.level);
 		Assert.False(Menu<SMW_MenuMain>("Main").demoText.gameObject.activeSelf);

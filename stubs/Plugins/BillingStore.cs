@@ -9,6 +9,7 @@ public static class BillingStore
 	public static event Action restoreTransactionsFinished;
 	public static event Action transactionsRestoredEvent;
 	public static event Action<Hashtable> purchaseSignatureVerifiedEvent;
+	public static event Action<string, float> purchaseSucceededEvent;
 	public static event Action<string, string> purchaseCancelledEvent;
 	public static event Action<string, string> purchaseRefundedEvent;
 	public static event Action itemDataRequestFailedEvent;
