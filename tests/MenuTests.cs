@@ -547,7 +547,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void GameServices_PauseMenuLeaderboardOpensTheBoardOfTheModeAndWorm()
+	public void GameServices_PauseMenuOpensTheLeaderboardOfTheModeAndWormAndTheAchievements()
 	{
 		PlayerPrefs.SetInt("GameMode", (int)SMW_GameMode.TimeAttack);
 		PlayerPrefs.SetInt("DLC_" + Mecha, 1);
@@ -558,7 +558,8 @@ public class MenuTests : GameTestKit
 		Menu("Pause").ButtonRelease("PauseAndShow", null);
 		Engine.RunFrames(2);
 		Assert.Equal("Pause", Shown());
-		string log = Capture(() => Keys("MenuDown", "Fire1"));
+		string log = Capture(() => Keys("MenuDown", "Fire1", "MenuDown", "MenuDown", "Fire1"));
 		Assert.Contains("GameServices: show leaderboard SMW_MAIN_Time_Mecha", log);
+		Assert.Contains("GameServices: show achievements", log);
 	}
 }
