@@ -194,6 +194,7 @@ public class FigKeyLogger : MonoBehaviour {
 							{
 								case "KD":
 									key.isDown = true;
+									key.isHeld = true;
 									break;
 								case "KH":
 									key.isHeld = true;

@@ -708,7 +708,7 @@ public class FrameworkTests : GameTestKit
 				seen.Add(FigKeyLogger.GetButtonDown("Fire1") + " " + FigKeyLogger.GetButton("Fire1") + " " + FigKeyLogger.GetButtonDown("Fire2")
 					+ " " + FigKeyLogger.GetAxis("Horizontal") + " " + FigKeyLogger.GetAxis("Vertical"));
 			}
-			Assert.Equal(new[] { "True False False 1 0", "False True True -1 1", "False False False 0 -1", "False False False 0 -1" }, seen);
+			Assert.Equal(new[] { "True True False 1 0", "False True True -1 1", "False False False 0 -1", "False False False 0 -1" }, seen);
 		}
 		finally
 		{
