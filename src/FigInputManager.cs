@@ -571,6 +571,14 @@ public class FigInputManager : MonoBehaviour
 
         if(draggingTouchable != null)
         {
+            if (draggingTouchable.fingerID == fingerIndex)
+            {
+                draggingTouchable.TouchDragRelease(fingerPos);
+                draggingTouchable.isDragging = false;
+                draggingTouchable.isDown = false;
+                draggingTouchable.fingerID = -1;
+                draggingTouchable = null;
+            }
             return;
         }
 
@@ -603,6 +611,10 @@ public class FigInputManager : MonoBehaviour
 
         if(draggingTouchable != null)
         {
+            if (draggingTouchable.fingerID == fingerIndex)
+            {
+                draggingTouchable.TouchDrag(fingerPos);
+            }
             return;
         }
 
@@ -614,7 +626,17 @@ public class FigInputManager : MonoBehaviour
             {
                 if (touchable.isDown == true && touchable.fingerID == fingerIndex)
                 {
-                    touchable.TouchMove(fingerPos);
+                    if (touchable.touchableIsDraggable)
+                    {
+                        touchable.isDragging = true;
+                        draggingTouchable = touchable;
+                        touchable.TouchDragStart(fingerPos - FingerGestures.GetFinger(fingerIndex).DeltaPosition, fingerPos);
+                        touchable.TouchDrag(fingerPos);
+                    }
+                    else
+                    {
+                        touchable.TouchMove(fingerPos);
+                    }
                 }
             }
         }

@@ -179,11 +179,18 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M8_Tutorial_PagesMoveAndTheBackButtonWorksFromTheLastPages()
+	public void M8_Tutorial_PagesMoveByDragsAndKeysAndTheBackButtonWorksFromTheLastPages()
 	{
 		Boot();
 		Keys("MenuDown", "MenuRight", "MenuRight", "Fire1");
 		SMW_MenuTutorial tutorial = Menu<SMW_MenuTutorial>("Tutorial");
+		string[] drags = { "touch 800 360 600 360", "touch 600 360 800 360" };
+		for (int i = 0; i < 2; i++)
+		{
+			HostCommands.Execute(drags[i]);
+			Engine.RunFrames(60);
+			Assert.True(tutorial.carousel.carouselButtons[1 - i].GetComponent<FigButton>().highlighted, drags[i]);
+		}
 		Keys("MenuDown", "Fire1");
 		Assert.Equal("Tutorial", Shown());
 		Keys("MenuUp");
