@@ -16,7 +16,9 @@ public class FigSync : MonoBehaviour
 	
 	public FigSyncDLCItem[] dlcItems = new FigSyncDLCItem[]
 	{
-		new FigSyncDLCItem { name = "smw_mechawojira", appleID = "com.torsavia.megaworm.mechawojira" }
+		new FigSyncDLCItem { name = "smw_mechawojira", appleID = "com.torsavia.megaworm.mechawojira" },
+		new FigSyncDLCItem { name = "smw_unlockfullgame", appleID = "smw_unlockfullgame" },
+		new FigSyncDLCItem { name = "smwxmas2_unlockfullgame", appleID = "smwxmas2_unlockfullgame" }
 	};
 	
 	Dictionary<string, int> leaderboardScores = new Dictionary<string, int>();
@@ -29,10 +31,12 @@ public class FigSync : MonoBehaviour
 		{
 			item.purchased = PlayerPrefs.GetInt("DLC_" + item.appleID, 0) != 0;
 		}
+		BillingStore.purchaseSucceededEvent += PurchaseSucceeded;
 	}
 	
 	public void OnDestroy()
 	{
+		BillingStore.purchaseSucceededEvent -= PurchaseSucceeded;
 		if(instance == this)
 		{
 			instance = null;
@@ -165,6 +169,17 @@ public class FigSync : MonoBehaviour
 			{
 				BillingStore.PurchaseProduct(item.appleID);
 			}
+		}
+	}
+	
+	void PurchaseSucceeded(string inID, float inPrice)
+	{
+		FigSyncDLCItem item = GetDLCItemWithAppleID(inID);
+		item.purchased = true;
+		Save();
+		foreach(FigMenu menu in Resources.FindObjectsOfTypeAll(typeof(FigMenu)))
+		{
+			menu.ProductPurchased(item.name, inPrice);
 		}
 	}
 	

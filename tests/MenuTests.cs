@@ -179,11 +179,18 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M8_Tutorial_PagesMoveAndTheBackButtonWorksFromTheLastPages()
+	public void M8_Tutorial_PagesMoveByDragsAndKeysAndTheBackButtonWorksFromTheLastPages()
 	{
 		Boot();
 		Keys("MenuDown", "MenuRight", "MenuRight", "Fire1");
 		SMW_MenuTutorial tutorial = Menu<SMW_MenuTutorial>("Tutorial");
+		string[] drags = { "touch 800 360 600 360", "touch 600 360 800 360" };
+		for (int i = 0; i < 2; i++)
+		{
+			HostCommands.Execute(drags[i]);
+			Engine.RunFrames(60);
+			Assert.True(tutorial.carousel.carouselButtons[1 - i].GetComponent<FigButton>().highlighted, drags[i]);
+		}
 		Keys("MenuDown", "Fire1");
 		Assert.Equal("Tutorial", Shown());
 		Keys("MenuUp");
@@ -468,9 +475,10 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void Store_RefundCancelAndAmazonUpdatesSetTheMechaItemAndUnknownProductsChangeNothing()
+	public void Store_RefundCancelAndAmazonUpdatesSetTheMechaItemAndTheFullGame()
 	{
 		PlayerPrefs.SetInt("DLC_" + Mecha, 1);
+		PlayerPrefs.SetInt("Level", 4);
 		Boot();
 		Assert.True(MechaUnlocked());
 		Raise("purchaseRefundedEvent", Mecha, "");
@@ -481,10 +489,16 @@ public class MenuTests : GameTestKit
 		Assert.Equal(1, PlayerPrefs.GetInt("DLC_" + Mecha));
 		Raise("purchaseCancelledEvent", Mecha, "");
 		Assert.False(MechaUnlocked());
-		Raise("purchaseCancelledEvent", "smw_unlockfullgame", "");
 		Raise("purchaseRefundedEvent", "smw_unlockfullgame", "");
+		Assert.True(SMW_DataManager.instance.isDemoMode);
+		Assert.Equal(1, PlayerPrefs.GetInt("Level"));
+		Raise("purchaseUpdatesRequestSuccessfulEvent", new List<string>(), new List<AmazonReceipt> { new AmazonReceipt("smwxmas2_unlockfullgame") });
+		Assert.Equal(0, PlayerPrefs.GetInt("DemoMode"));
+		FigMenu oldMain = Menu("Main");
+		Raise("purchaseCancelledEvent", "smw_unlockfullgame", "");
 		Engine.RunFrames(2);
-		Assert.False(SMW_DataManager.instance.isDemoMode);
+		Assert.True(oldMain == null);
+		Assert.True(SMW_DataManager.instance.isDemoMode);
 		Assert.Equal("Main", Shown());
 		Raise("restoreTransactionsFinished");
 		Engine.RunFrames(2);
@@ -493,15 +507,18 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void Purchase_FullGameClearsDemoAndLevelThenReloadsTheMenu()
+	public void Purchase_PaidItemsUnlockMechaAndTheFullGameThenReloadTheMenu()
 	{
 		PlayerPrefs.SetInt("DemoMode", 1);
 		PlayerPrefs.SetInt("Level", 4);
 		Boot();
 		FigMenu oldMain = Menu("Main");
-		Menu<SMW_MenuPurchasingComplete>("PurchasingComplete").ProductPurchased("smw_unlockfullgame", 0.99f);
+		Raise("purchaseSucceededEvent", Mecha, 0.99f);
 		Engine.RunFrames(2);
 		Assert.True(oldMain == null);
+		Assert.True(MechaUnlocked());
+		Raise("purchaseSucceededEvent", "smw_unlockfullgame", 0.99f);
+		Engine.RunFrames(2);
 		Assert.False(SMW_DataManager.instance.isDemoMode);
 		Assert.Equal(1, SMW_DataManager.instance.level);
 		Assert.False(Menu<SMW_MenuMain>("Main").demoText.gameObject.activeSelf);
@@ -537,7 +554,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void GameServices_PauseMenuLeaderboardOpensTheBoardOfTheModeAndWorm()
+	public void GameServices_PauseMenuOpensTheLeaderboardOfTheModeAndWormAndTheAchievements()
 	{
 		PlayerPrefs.SetInt("GameMode", (int)SMW_GameMode.TimeAttack);
 		PlayerPrefs.SetInt("DLC_" + Mecha, 1);
@@ -548,7 +565,8 @@ public class MenuTests : GameTestKit
 		Menu("Pause").ButtonRelease("PauseAndShow", null);
 		Engine.RunFrames(2);
 		Assert.Equal("Pause", Shown());
-		string log = Capture(() => Keys("MenuDown", "Fire1"));
+		string log = Capture(() => Keys("MenuDown", "Fire1", "MenuDown", "MenuDown", "Fire1"));
 		Assert.Contains("GameServices: show leaderboard SMW_MAIN_Time_Mecha", log);
+		Assert.Contains("GameServices: show achievements", log);
 	}
 }
