@@ -285,8 +285,8 @@ public static class MainScene
 		SceneKit.Label("LevelText", pause.LevelObject.transform, "Level", -100, 140);
 		pause.currentLevel = SceneKit.Label("LevelNumber", pause.LevelObject.transform, "1", 100, 140);
 		pause.highlightButtons = Rows(Button(pause, "Resume", "UnpauseAndHide", 40, "Resume", "Escape"),
-			Button(pause, "Leaderboard", "Option_Leaderboard", -40, "Leaderboard"), Button(pause, "Exit", "Option_Exit", -120, "Exit"),
-			Button(pause, "Achievements", "Option_Achievements", -200, "Achievements"));
+			Button(pause, "Leaderboard", "Option_Leaderboard", -40, "Leaderboard"), Button(pause, "Achievements", "Option_Achievements", -120, "Achievements"),
+			Button(pause, "Exit", "Option_Exit", -200, "Exit"));
 
 		confirm.confirmText = SceneKit.Label("Text", confirm.transform, string.Empty, 0, 100);
 		confirm.pauseScreen = pause;

@@ -156,7 +156,7 @@ public class GameTests2 : GameTestKit
 		Assert.NotEqual(at, worm.transform.position);
 
 		SMW_Spawner.instance.IncreaseProgressionLevel();
-		Run("press Escape", "wait 10", "press MenuDown", "wait 10", "press MenuDown", "wait 10", "press Fire1", "wait 10");
+		Run("press Escape", "wait 10", "press MenuDown", "wait 10", "press MenuDown", "wait 10", "press MenuDown", "wait 10", "press Fire1", "wait 10");
 		SMW_MenuConfirm confirm = Find<SMW_MenuConfirm>();
 		Assert.True(confirm.gameObject.activeSelf);
 		Assert.Equal("Are you sure you want to quit?", confirm.confirmText.text);

@@ -565,7 +565,7 @@ public class MenuTests : GameTestKit
 		Menu("Pause").ButtonRelease("PauseAndShow", null);
 		Engine.RunFrames(2);
 		Assert.Equal("Pause", Shown());
-		string log = Capture(() => Keys("MenuDown", "Fire1", "MenuDown", "MenuDown", "Fire1"));
+		string log = Capture(() => Keys("MenuDown", "Fire1", "MenuDown", "Fire1"));
 		Assert.Contains("GameServices: show leaderboard SMW_MAIN_Time_Mecha", log);
 		Assert.Contains("GameServices: show achievements", log);
 	}
