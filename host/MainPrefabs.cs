@@ -8,10 +8,11 @@ using WellFired;
 // variables and node graphs, projectiles, effects and the giant robot.
 //
 // Collision layout (the stand-in physics has no layer matrix, so depth keeps apart what Unity's layers would):
-// actors, pickups, bombs, weakpoints and enemy shots are triggers without a rigidbody, 400 deep; the worm's
-// mouth is a trigger with a rigidbody that follows the head 100 in front (z = 100); the worm's own shots and
-// beams are solid colliders with a kinematic rigidbody, 20 deep at z = 0, so they meet triggers but not the
-// mouth or each other.
+// actors, pickups, bombs, weakpoints and enemy shots are triggers without a rigidbody, 400 deep; the worm's own
+// shots and beams are solid colliders with a kinematic rigidbody, 20 deep at z = 0, so they meet triggers but not
+// each other; the worm's mouth is a trigger with a rigidbody that follows the head, from z = 12 to 312, so it
+// meets the triggers, a landed present's 32-deep fireball column and the robot's bouncy mines (solid like the
+// worm's shots, but at z = 300, where they meet nothing else) but not the worm's own shots.
 public static class MainPrefabs
 {
 	public static GameObject human, cow, tank, robot, crystal, present, nuke, bomber, bullet, acidSpit, fireSpit, iceSpike, missile;
@@ -423,16 +424,17 @@ public static class MainPrefabs
 		}
 
 		boss.soundNode = Obj("SoundNode", go.transform, 0, 200).transform;
-		// Weakpoints up its body, from the legs to the head, where the worm leaping under it can bite them.
-		boss.stage1WP01 = Weakpoint(go, "Leg", -20, 30);
+		// Weakpoints over its body where the worm leaping under it can bite them: a stage's are far apart, so its
+		// attack comes before the worm can take them all, and the Santa head on top is far from stage 3's.
+		boss.stage1WP01 = Weakpoint(go, "Leg", -320, 30);
 		boss.stage1WP02 = Weakpoint(go, "Hip", 0, 90);
-		boss.stage1WP03 = Weakpoint(go, "Chest", 20, 150);
-		boss.stage2WP01 = Weakpoint(go, "Knee", 20, 40);
-		boss.stage2WP02 = Weakpoint(go, "Belly", -20, 100);
-		boss.stage2WP03 = Weakpoint(go, "Shoulder", 0, 160);
-		boss.stage3WP01 = Weakpoint(go, "Arm", 0, 60);
-		boss.stage3WP02 = Weakpoint(go, "Neck", 0, 130);
-		boss.stage3WP03 = Weakpoint(go, "SantaHead", 0, 110);
+		boss.stage1WP03 = Weakpoint(go, "Chest", 320, 150);
+		boss.stage2WP01 = Weakpoint(go, "Knee", 320, 40);
+		boss.stage2WP02 = Weakpoint(go, "Belly", 0, 100);
+		boss.stage2WP03 = Weakpoint(go, "Shoulder", -320, 160);
+		boss.stage3WP01 = Weakpoint(go, "Arm", -360, 60);
+		boss.stage3WP02 = Weakpoint(go, "Neck", 360, 130);
+		boss.stage3WP03 = Weakpoint(go, "SantaHead", 0, 160);
 		boss.beamEyeL = Beam(go, "BeamL", -150, 50, 2);
 		boss.beamEyeR = Beam(go, "BeamR", 150, 50, 2);
 
@@ -445,9 +447,12 @@ public static class MainPrefabs
 		boss.rockSpawnDelay = 0.3f;
 		boss.bouncyBomb = Obj("BouncyMine");
 		Sprite(boss.bouncyBomb, null, "Idle", 16, 16);
-		Box(boss.bouncyBomb, 16, 16, 400, true);
-		boss.bouncyBomb.AddComponent<Rigidbody>().useGravity = false;
-		boss.bouncyBomb.AddComponent<SMW_GiantRobot_BouncyMines>().speed = 200;
+		Solid(boss.bouncyBomb, 16, 16);
+		boss.bouncyBomb.GetComponent<BoxCollider>().center = new Vector3(0, 0, 300);
+		SMW_GiantRobot_BouncyMines mine = boss.bouncyBomb.AddComponent<SMW_GiantRobot_BouncyMines>();
+		mine.speed = 6;
+		mine.gravity = -0.3f;
+		mine.bounciness = 0.7f;
 		boss.bombSpawn = Obj("BombSpawn", go.transform, 0, 150, 120).transform;
 		boss.bombCount = 3;
 		boss.bombSpawnDelay = 0.5f;

@@ -202,7 +202,7 @@ public static class MainScene
 		GameObject mouth = Obj("WojiraMouth", wormPool.transform, 1280, -30);
 		mouth.transform.position = new Vector3(1280, -30, 100);
 		mouth.tag = "WojiraMouth";
-		MainPrefabs.Box(mouth, 36, 36, 20, true);
+		MainPrefabs.Box(mouth, 36, 36, 300, true).center = new Vector3(0, 0, 62);
 		worm.mouthRigidbody = mouth.AddComponent<Rigidbody>();
 		worm.mouthRigidbody.useGravity = false;
 		worm.mouthRigidbodyFollow = mouth.AddComponent<RigidBodyFollow>();

@@ -81,6 +81,18 @@ public abstract class GameTestKit : IDisposable
 		Input.SetButton("Fire1", false);
 	}
 
+	// The worm in the air at (x, y), heading the given way at the given speed.
+	protected static void Fly(SMW_Player worm, float x, float y, float direction, float speed)
+	{
+		worm.posX = x;
+		worm.posY = y;
+		worm.airborne = true;
+		worm.direction = direction;
+		worm.speed = speed;
+		worm.xSpeed = Mathf.Cos(direction * Mathf.Deg2Rad) * speed;
+		worm.ySpeed = Mathf.Sin(direction * Mathf.Deg2Rad) * speed;
+	}
+
 	protected static void Run(params string[] commands)
 	{
 		foreach (string command in commands)

@@ -19,18 +19,6 @@ public class GameTests1 : GameTestKit
 		return Hatch();
 	}
 
-	// The worm in the air at (x, y), heading the given way at the given speed.
-	static void Fly(SMW_Player worm, float x, float y, float direction, float speed)
-	{
-		worm.posX = x;
-		worm.posY = y;
-		worm.airborne = true;
-		worm.direction = direction;
-		worm.speed = speed;
-		worm.xSpeed = Mathf.Cos(direction * Mathf.Deg2Rad) * speed;
-		worm.ySpeed = Mathf.Sin(direction * Mathf.Deg2Rad) * speed;
-	}
-
 	static List<SMW_ActorBase> Actors(SMW_ActorBaseType type)
 	{
 		return SMW_Spawner.instance.critterGroup.Cast<Transform>().Select(t => t.GetComponent<SMW_ActorBase>())

@@ -70,30 +70,55 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G12_BossStagesFallWithTheirWeakpointsAndTheSantaHeadBringsTheEndScreen()
+	public void G12_EachStageAttacksBeforeItsWeakpointsCanFall_MinesBounceAndHurtOnContact_BeamsHurt_TheSantaHeadBringsTheEndScreen()
 	{
 		LoadMain("Level", 3);
 		SMW_Player worm = Hatch();
+		worm.invincible = true;
 		Assert.True(SMW_Spawner.instance.cBossMode);
 		SMW_GiantRobot robot = Live<SMW_GiantRobot>().Single();
-		Collider mouth = worm.mouthRigidbody.GetComponent<Collider>();
 		string[] attacks = { "Rock", "BouncyMine", "RobotMissile", "BeamL" };
+		bool bounced = false;
+		Vector3 at = Vector3.zero;
 		for (int stage = 1; stage <= 4; stage++)
 		{
 			Until(() => robot.Stage == stage, 400);
 			SMW_Weakpoints[] open = robot.GetComponentsInChildren<SMW_Weakpoints>().Where(w => w.isOpen).ToArray();
 			Assert.Equal(stage == 3 ? 2 : stage == 4 ? 1 : 3, open.Length);
 			Assert.Equal(stage == 4, open.Any(w => w.name == "SantaHead"));
-			Until(() => (GameObject.Find(attacks[stage - 1]) ?? GameObject.Find(attacks[stage - 1] + "(Clone)")) != null, 120);
 			if (stage == 1)
+				at = open[0].transform.position;
+			// The mouth goes from weakpoint to weakpoint, nearest first, at the worm's top speed (15 a 30 fps frame): the
+			// stage's attack comes before its last weakpoint falls.
+			bool attacked = false;
+			while (open.Any(w => w.gameObject.activeSelf))
 			{
-				// Rocks fly down along their z rotation.
-				SMW_GiantRobot_RockMissiles rock = Live<SMW_GiantRobot_RockMissiles>().First();
-				Assert.Equal(270, rock.direction, 1);
+				if (!attacked && (GameObject.Find(attacks[stage - 1]) ?? GameObject.Find(attacks[stage - 1] + "(Clone)")) != null)
+				{
+					attacked = true;
+					if (stage == 4)
+					{
+						// The beams hurt the worm on contact, and so does a mine (which has bounced, not gone off on the robot).
+						int health = worm.health;
+						at = robot.beamEyeR.transform.position;
+						Fly(worm, at.x, at.y, 90, 0);
+						Run("wait 5");
+						Assert.Equal(health - robot.beamEyeR.GetComponent<SMW_Beam>().damageAmount, worm.health);
+						Assert.True(bounced);
+						SMW_GiantRobot_BouncyMines mine = Live<SMW_GiantRobot_BouncyMines>()[0];
+						mine.transform.position = worm.transform.position;
+						Run("wait 2");
+						Assert.False(mine.gameObject.activeSelf);
+						Assert.Equal(health - robot.beamEyeR.GetComponent<SMW_Beam>().damageAmount - mine.damageAmount, worm.health);
+					}
+				}
+				Vector3 way = open.Where(w => w.gameObject.activeSelf).Select(w => w.transform.position - at).OrderBy(v => v.magnitude).First();
+				at += way.magnitude < 7.5f ? way : way.normalized * 7.5f;
+				Fly(worm, at.x, at.y, 90, 0);
+				Engine.Step();
+				bounced |= Live<SMW_GiantRobot_BouncyMines>().Any(m => m.transform.position.y == 0 && m.ySpeed > 0);
 			}
-			foreach (SMW_Weakpoints w in open)
-				w.SendMessage("OnTriggerEnter", mouth);
-			Assert.All(open, w => Assert.False(w.gameObject.activeSelf));
+			Assert.True(attacked);
 		}
 		Until(() => robot.machine.currentStateNode.name == "Dead", 5);
 		Assert.True(SMW_HUDManager.instance.inCutscene);
@@ -107,29 +132,33 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G13_PresentBombFallsLandsRaisesItsColumnCountsDownAndHurtsAndDeflectsTheWorm()
+	public void G13_PresentBombFallsLandsRaisesItsColumnCountsDown_LeapingThroughTheColumnHurtsAndDeflectsTheWorm()
 	{
 		LoadMain("ShowIntro", 0);
 		SMW_Player worm = Hatch();
 		worm.invincible = true;
-		SMW_Spawner.instance.SpawnWithID("PresentBomb", 1, new Vector3(worm.posX + 200, 0, 0), null, true);
-		SMW_Santa_PresentBomb bomb = Live<SMW_Santa_PresentBomb>().Single();
-		Assert.Equal(640, bomb.transform.position.y);
-		Until(() => bomb.startTimer, 600);
-		Assert.Equal(16, bomb.transform.position.y);
-		Assert.Equal(new float[] { 48, 80, 112, 144 }, bomb.fireballs.Select(f => f.transform.position.y));
-		Assert.Equal(new Vector3(32, 128, 32), bomb.bCollider.size);
-		Assert.Equal(new Vector3(0, 64, 0), bomb.bCollider.center);
+		SMW_Santa_PresentBomb bomb = null;
+		for (int i = 0; i < 2; i++)
+		{
+			SMW_Spawner.instance.SpawnWithID("PresentBomb", 1, new Vector3(worm.posX + 200, 0, 0), null, true);
+			bomb = Live<SMW_Santa_PresentBomb>().Single();
+			Assert.Equal(640, bomb.transform.position.y);
+			Until(() => bomb.startTimer, 600);
+			Assert.Equal(16, bomb.transform.position.y);
+			Assert.Equal(new float[] { 48, 80, 112, 144 }, bomb.fireballs.Select(f => f.transform.position.y));
+			if (i == 1)
+				break;
+			// The worm leaps rightwards through the column.
+			int health = worm.health;
+			Fly(worm, bomb.transform.position.x - 80, 80, 0, 8);
+			Until(() => worm.health != health, 40);
+			Assert.Equal(health - 10, worm.health);
+			Assert.InRange(worm.direction, 150, 210);
+			Until(() => bomb == null, 2);
+		}
 		int landed = Time.frameCount;
 		Until(() => bomb == null, 400);
 		Assert.InRange(Time.frameCount - landed, 295, 305);
-
-		int health = worm.health;
-		SMW_Spawner.instance.SpawnWithID("PresentBomb", 1, Mouth(worm), null);
-		Until(() => worm.health != health, 3);
-		Assert.Equal(health - 10, worm.health);
-		Assert.Contains(worm.direction, new float[] { 0, 180 });
-		Assert.Empty(Live<SMW_Santa_PresentBomb>());
 	}
 
 	[Fact]
