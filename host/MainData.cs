@@ -1,8 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// The spawner's progressions, as the menu picks them by name: levels (growth, bonus mode, props) and the plist
-// of spawner objects with each level's changes to them (the shape SMW_Spawner reads).
+// The spawner's progressions, as the menu picks them by name (Adventure's by name and stage; without a name, the
+// first): levels (growth, bonus mode, props) and the plist of spawner objects with each level's changes to them
+// (the shape SMW_Spawner reads). Stage 1 ends with the bomber's nuke, stage 2 with the giant robot.
 public static class MainData
 {
 	const string Ground = "<heightRange><min>16</min></heightRange>";
@@ -48,7 +49,7 @@ public static class MainData
 	}
 
 	// Objects every progression knows; levels raise their counts. The robot stands at a fixed place. The ending's
-	// nuke and bomber never spawn by themselves (count and max 0): SpawnWithID places them.
+	// nuke never spawns by itself (count and max 0): the bomber drops it by its ID.
 	static readonly string objects = Obj("Human", 4, 6, 3) + Obj("Cow", 1, 2, 6) + Obj("Tank", 0, 0, 8)
 		+ Obj("EMPCrystal", 1, 1, 4, "<heightRange><useRandom>true</useRandom><min>20</min><max>40</max></heightRange>")
 		+ Obj("PresentBomb", 0, 0, 8, "<heightRange><min>640</min></heightRange>")
@@ -64,13 +65,22 @@ public static class MainData
 	{
 		return new List<SMW_SpawnerProgression>
 		{
-			Progression("Standard_Adventure", "BGM - Level",
+			Progression("Standard_Adventure_Stage2", "BGM - Level",
 				"<plist>" + objects + "<level></level>"
 				+ "<level>" + Spawn("Tank", 1, 1) + "</level>"
 				+ "<level>" + Spawn("Human", 2, 3) + Spawn("Tank", 0, 0) + Spawn("PresentBomb", 0, 1) + Spawn("GiantRobot", 1, 1) + "</level></plist>",
 				Level(2, spit),
 				Level(2, emp, empCard, Prop("Notification", 0, true, "LEVEL 2")),
 				Level(99, Prop("Boss", 0, true), Prop("Notification", 0, true, "BOSS!"))),
+			Progression("Standard_Adventure_Stage1", "BGM - Level",
+				"<plist>" + objects + "<level></level>"
+				+ "<level>" + Spawn("Tank", 1, 1) + "</level>"
+				+ "<level>" + Spawn("PresentBomb", 0, 1) + "</level>"
+				+ "<level>" + Spawn("Bomber", 1, 1) + "</level></plist>",
+				Level(2, spit),
+				Level(2, emp, empCard, Prop("Notification", 0, true, "LEVEL 2")),
+				Level(3, Prop("Notification", 0, true, "LEVEL 3")),
+				Level(99)),
 			Progression("Standard_TimeAttack", "BGM - Time Attack",
 				"<plist>" + objects + "<level>" + Spawn("Tank", 1, 1) + "</level>"
 				+ "<level>" + Spawn("Human", 6, 8) + Spawn("PresentBomb", 0, 1) + "</level></plist>",

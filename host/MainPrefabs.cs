@@ -87,7 +87,8 @@ public static class MainPrefabs
 			bomb.explodeSound = string.Empty;
 			bomb.landAnim = string.Empty;
 
-			// The ending: the nuke falls, lands, explodes and starts the ending; the bomber takes the camera.
+			// The ending: the bomber takes the camera and, after a while, drops the nuke (by its spawner ID) once; the
+			// nuke falls, lands, explodes and starts the ending.
 			nuke = Obj("Nuke");
 			Sprite(nuke, Anims("Nuke", "Idle", "Fall"), "Idle", 24, 48);
 			Box(nuke, 24, 48, 400, true);
@@ -97,8 +98,13 @@ public static class MainPrefabs
 			endNuke.transitionDelay = 2;
 			endNuke.landSound = endNuke.landAnim = string.Empty;
 			endNuke.explodeSound = "Vehicle - Explosion";
-			bomber = Obj("Bomber");
-			Sprite(bomber, null, "Idle", 96, 32);
+			Graph g = new Graph("Bomber");
+			FigNodeStateMachineNode fly = g.State("Fly"), drop = g.Switch("Drop?");
+			g.Every(fly, g.Do("Walk_Action"));
+			g.When(fly, "Timer_Query", drop);
+			g.Unless(drop, "HasSpawned_Query", g.Do("Spawn_Action"));
+			bomber = Actor<SMW_ActorBase>("Bomber", SMW_ActorBaseType.Vehicle, g, "Fly", 96, 32, F("WalkSpeed", 2), F("Time", 2),
+				S("SpawnID", "Nuke"), I("SpawnCount", 1), B("SpawnAtDefaultY", false)).gameObject;
 			bomber.AddComponent<SMW_CSEndBomber>();
 
 			human = Critter("Human", SMW_ActorBaseType.Human, 16, 32);

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 
-// Plays the progression named by SMW_DataManager.progressionName: its levels (growth, bonus mode, props),
+// Plays the progression named by SMW_DataManager.progressionName, or by that name, "_Stage" and the saved stage where
+// the mode has one for each stage (Adventure): its levels (growth, bonus mode, props),
 // its music and the spawner objects read from its plist, whose shape is (one tag per field):
 // <plist><object><name>Human</name><prefab>Human</prefab><count>3</count><max>6</max><spawnDelay>2</spawnDelay><spawnPosition>0,16,0</spawnPosition><heightRange><min>16</min></heightRange>...</object>...<level><spawn><name>Human</name><max>8</max></spawn>...</level>...</plist>
 public class SMW_Spawner : FigPumpObject
@@ -49,7 +50,8 @@ public class SMW_Spawner : FigPumpObject
 	
 	public void Start()
 	{
-		progression = progressions.Find(p => p.name == SMW_DataManager.instance.progressionName) ?? progressions[0];
+		string cName = SMW_DataManager.instance.progressionName;
+		progression = progressions.Find(p => p.name == cName || p.name == cName + "_Stage" + SMW_DataManager.instance.stage) ?? progressions[0];
 		ReadPlist(progression.plist.text);
 		
 		if(SMW_DataManager.instance.gameMode == SMW_GameMode.Adventure)

@@ -244,19 +244,20 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G17_NukeEndingLeadsThroughTheEndPagesUnlocksMechaResetsTheLevelAndExits()
+	public void G17_StageOnesLastLevelBringsTheBomberWhoseNukeLeadsThroughTheEndPagesUnlocksMechaResetsTheLevelAndExits()
 	{
-		LoadMain("ProgressionName", "Standard_Demo", "Level", 2);
+		LoadMain("ProgressionName", "Standard_Adventure", "Stage", 1, "Level", 3);
 		SMW_Player worm = Hatch();
 		worm.AddScorePoints(1234, false);
-		SMW_Spawner.instance.SpawnWithID("Bomber", 1, Mouth(worm), null, true);
-		Run("wait 1");
+		worm.AddHumanPoints(worm.humansBeforeGrow);
+		Run("wait 2");
+		Assert.Equal(4, SMW_Spawner.instance.cLevel);
 		Assert.True(SMW_HUDManager.instance.inCutscene);
 		Assert.Same(Live<SMW_CSEndBomber>().Single().transform, SMW_PlayerCamera.instance.targetObj);
 
-		SMW_Spawner.instance.SpawnWithID("Nuke", 1, Mouth(worm), null, true);
+		SMW_CSEndNuke nuke = null;
+		Until(() => (nuke = Live<SMW_CSEndNuke>().SingleOrDefault()) != null, 600);
 		Run("wait 1");
-		SMW_CSEndNuke nuke = Live<SMW_CSEndNuke>().Single();
 		Assert.Same(nuke.transform, SMW_PlayerCamera.instance.targetObj);
 		Assert.Equal("Fall", nuke.GetComponent<FigSprite>().cAnimName);
 		Until(() => nuke.transform.position.y <= 0, 600);
