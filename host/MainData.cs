@@ -48,9 +48,11 @@ public static class MainData
 		return p;
 	}
 
-	// Objects every progression knows; levels raise their counts. The robot stands at a fixed place. The ending's
-	// nuke never spawns by itself (count and max 0): the bomber drops it by its ID.
+	// Objects every progression knows; levels raise their counts. The robot stands at a fixed place. Parachuters and
+	// the ending's nuke never spawn by themselves (count and max 0): the chopper and the bomber drop them by their ID.
 	static readonly string objects = Obj("Human", 4, 6, 3) + Obj("Cow", 1, 2, 6) + Obj("Tank", 0, 0, 8)
+		+ Obj("RocketTank", 0, 0, 8) + Obj("Launcher", 0, 0, 8) + Obj("MineLayer", 0, 0, 8) + Obj("Driller", 0, 0, 8)
+		+ Obj("Chopper", 0, 0, 8, "<heightRange><min>120</min></heightRange>") + Obj("Parachuter", 0, 0, 0)
 		+ Obj("EMPCrystal", 1, 1, 4, "<heightRange><useRandom>true</useRandom><min>20</min><max>40</max></heightRange>")
 		+ Obj("PresentBomb", 0, 0, 8, "<heightRange><min>640</min></heightRange>")
 		+ Obj("GiantRobot", 0, 0, 1, "<forceSpawnPosition>true</forceSpawnPosition><spawnPosition>1280,0,0</spawnPosition>")
@@ -73,9 +75,9 @@ public static class MainData
 				Level(2, emp, empCard, Prop("Notification", 0, true, "LEVEL 2")),
 				Level(99, Prop("Boss", 0, true), Prop("Notification", 0, true, "BOSS!"))),
 			Progression("Standard_Adventure_Stage1", "BGM - Level",
-				"<plist>" + objects + "<level></level>"
-				+ "<level>" + Spawn("Tank", 1, 1) + "</level>"
-				+ "<level>" + Spawn("PresentBomb", 0, 1) + "</level>"
+				"<plist>" + objects + "<level>" + Spawn("Chopper", 1, 1) + "</level>"
+				+ "<level>" + Spawn("Tank", 1, 1) + Spawn("RocketTank", 1, 1) + Spawn("MineLayer", 1, 1) + "</level>"
+				+ "<level>" + Spawn("Driller", 1, 1) + Spawn("Launcher", 1, 1) + Spawn("PresentBomb", 0, 1) + "</level>"
 				+ "<level>" + Spawn("Bomber", 1, 1) + "</level></plist>",
 				Level(2, spit),
 				Level(2, emp, empCard, Prop("Notification", 0, true, "LEVEL 2")),

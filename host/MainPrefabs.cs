@@ -15,6 +15,7 @@ using WellFired;
 public static class MainPrefabs
 {
 	public static GameObject human, cow, tank, robot, crystal, present, nuke, bomber, bullet, acidSpit, fireSpit, iceSpike, missile;
+	public static GameObject parachuter, chopper, driller, rocketTank, launcher, mineLayer;
 	public static GameObject explosion, debris, eggPiece, floatingText, offscreenTag, tailSegment, tailGem, empRing, chunk;
 	public static FigSpriteAnimationSet walkerAnims, fxAnims;
 	static Transform root;
@@ -68,6 +69,17 @@ public static class MainPrefabs
 			shot.speed = 12;
 			shot.damageAmount = 5;
 			shot.fireSound = string.Empty;
+			SMW_Projectile_Tank_Rocket rocket = EnemyShot<SMW_Projectile_Tank_Rocket>("TankRocket", 6);
+			rocket.damageAmount = 10;
+			rocket.fireSound = rocket.loopSound = rocket.explodeSound = string.Empty;
+			SMW_Projectile_Homing_Rocket homing = EnemyShot<SMW_Projectile_Homing_Rocket>("HomingRocket", 4);
+			homing.damageAmount = 10;
+			homing.noHomeTime = 20;
+			homing.fireSound = homing.loopSound = homing.explodeSound = string.Empty;
+			SMW_Projectile_Mine mine = EnemyShot<SMW_Projectile_Mine>("Mine", 0);
+			mine.gravity = -0.2f;
+			mine.damageAmount = 10;
+			mine.landSound = mine.landAnim = mine.explodeSound = string.Empty;
 
 			crystal = Obj("EMPCrystal");
 			Sprite(crystal, null, "Idle");
@@ -109,7 +121,14 @@ public static class MainPrefabs
 
 			human = Critter("Human", SMW_ActorBaseType.Human, 16, 32);
 			cow = Critter("Cow", SMW_ActorBaseType.Animal, 32, 24);
-			tank = Tank();
+			parachuter = Critter("Parachuter", SMW_ActorBaseType.Human, 16, 32);
+			parachuter.GetComponent<SMW_ActorBase>().isParachuter = true;
+			tank = Tank("Tank", bullet, 12);
+			rocketTank = Tank("RocketTank", rocket.gameObject, 60);
+			launcher = Tank("Launcher", homing.gameObject, 90);
+			mineLayer = MineLayer(mine.gameObject);
+			driller = Driller();
+			chopper = Chopper();
 			robot = Robot();
 		}
 		finally
@@ -181,6 +200,17 @@ public static class MainPrefabs
 		Sprite(go, null, "Idle", 12, 12);
 		Solid(go, 12, 12);
 		return go.AddComponent<T>();
+	}
+
+	// An enemy shot: a trigger 400 deep without a rigidbody, so it meets the worm's mouth and shots but not the actors.
+	static T EnemyShot<T>(string name, float speed) where T : SMW_WrapTransform
+	{
+		GameObject go = Obj(name);
+		Sprite(go, null, string.Empty, 16, 16);
+		Box(go, 16, 16, 400, true);
+		T shot = go.AddComponent<T>();
+		shot.speed = speed;
+		return shot;
 	}
 
 	static void SpitFX(GameObject go, string fx, string debrisType)
@@ -296,19 +326,21 @@ public static class MainPrefabs
 	}
 
 	// Humans patrol and run from the worm; animals walk. Bitten: eaten (score, health, a human point towards
-	// growth); spat on: killed; landed on or EMPed: tossed, and killed where they fall.
+	// growth); spat on: killed; landed on or EMPed: tossed, and killed where they fall. A parachuter floats down
+	// and lands; its parachute spat on, it falls to its death.
 	static GameObject Critter(string name, SMW_ActorBaseType type, float w, float h)
 	{
 		bool isHuman = type == SMW_ActorBaseType.Human;
 		Graph g = new Graph(name);
-		FigNodeStateMachineNode walk = g.State("Walk"), run = g.State("Run"), toss = g.State("Toss");
+		FigNodeStateMachineNode walk = g.State("Walk"), run = g.State("Run"), toss = g.State("Toss"), chute = g.State("Parachute"), fall = g.State("Fall");
 		FigNodeStateMachineNode blood = g.Seq(g.Do("BloodParticles_Action"), g.Do("DestroySelf_Action"));
 		FigNodeStateMachineNode eat = isHuman
 			? g.Seq(g.Do("AddScorePoints_Action"), g.Do("AddHumanPoint_Action"), g.Do("AddMultiplierPoint_Action"), g.Do("AddWormHealth_Action"), blood)
 			: g.Seq(g.Do("AddScorePoints_Action"), g.Do("AddMultiplierPoint_Action"), g.Do("AddWormHealth_Action"), blood);
 		FigNodeStateMachineNode kill = g.Seq(g.Do("AddScorePoints_Action"), blood);
 		FigNodeStateMachineNode tossed = g.Seq(g.Do("TossFromPileDriver_Action"), toss);
-		foreach (FigNodeStateMachineNode state in new FigNodeStateMachineNode[] { walk, run, toss })
+		g.When(chute, "CollideSpit1_Query", fall);
+		foreach (FigNodeStateMachineNode state in new FigNodeStateMachineNode[] { walk, run, toss, chute, fall })
 		{
 			g.When(state, "CollideMouth_Query", eat);
 			g.When(state, "CollideSpit1_Query", kill);
@@ -317,6 +349,11 @@ public static class MainPrefabs
 				g.When(state, "TossFromPileDriver_Query", tossed);
 		}
 		g.When(toss, "HitGround_Query", kill);
+		g.When(walk, "IsParachuter_Query", chute);
+		g.Every(chute, g.Do("Parachute_Action"));
+		g.When(chute, "HitGround_Query", g.Seq(g.Do("Land_Action"), walk));
+		g.Every(fall, g.Do("Fall_Action"));
+		g.When(fall, "HitGround_Query", kill);
 		if (isHuman)
 		{
 			g.Every(walk, g.Do("Patrol_Action"));
@@ -336,19 +373,17 @@ public static class MainPrefabs
 			I("AddScorePoints", isHuman ? 100 : 50), B("AddScoreShowAsBonus", false), I("AddWormHealth", isHuman ? 10 : 20)).gameObject;
 	}
 
-	// A tank patrols and, with the worm near the surface close by, shoots bullets at it. Bites (the worm
-	// bounces off), spit and beams take its hit points; at none it explodes. Hit from below, landed on or EMPed:
-	// tossed, and it explodes where it falls.
-	static GameObject Tank()
+	// Vehicles meet the worm alike: hit by its mouth from below, landed on or EMPed, they are tossed and explode where
+	// they fall; bites (the worm bounces off), spit and beams take their hit points, and at none they explode.
+	static void Reactions(Graph g, params FigNodeStateMachineNode[] states)
 	{
-		Graph g = new Graph("Tank");
-		FigNodeStateMachineNode patrol = g.State("Patrol"), shoot = g.State("Shoot"), toss = g.State("Toss");
+		FigNodeStateMachineNode toss = g.State("Toss");
 		FigNodeStateMachineNode blowUp = g.Seq(g.Do("VehicleParticles_Action"), g.Do("AddScorePoints_Action"), g.Do("DestroySelf_Action"));
 		FigNodeStateMachineNode dead = g.Switch("Dead?");
 		g.When(dead, "HPIsZero_Query", blowUp);
 		FigNodeStateMachineNode damage = g.Seq(g.Do("SubHP_Action"), dead);
 		FigNodeStateMachineNode bite = g.Seq(g.Do("WormBounce_Action"), damage);
-		foreach (FigNodeStateMachineNode state in new FigNodeStateMachineNode[] { patrol, shoot, toss })
+		foreach (FigNodeStateMachineNode state in new List<FigNodeStateMachineNode>(states) { toss })
 		{
 			if (state != toss)
 				g.When(state, "CollideToss_Query", g.Seq(g.Do("TossFromWorm_Enter_Action"), toss));
@@ -359,20 +394,76 @@ public static class MainPrefabs
 				g.When(state, "TossFromPileDriver_Query", g.Seq(g.Do("TossFromPileDriver_Action"), toss));
 		}
 		g.When(toss, "HitGround_Query", blowUp);
+	}
+
+	// A vehicle actor with the variables of its reactions and patrol, and three hit points.
+	static SMW_ActorBase Vehicle(string name, Graph g, string startNode, params FigVar[] vars)
+	{
+		SMW_ActorBase actor = Actor<SMW_ActorBase>(name, SMW_ActorBaseType.Vehicle, g, startNode, 48, 24, new List<FigVar>(vars)
+		{
+			F("PatrolIdleTime", 40), F("PatrolWalkTime", 60), F("PatrolWalkSpeed", 1), F("CloseToWormXDist", 320), F("CloseToWormYDist", 480),
+			I("BounceAmount", 15), I("SubHP", 1), I("AddScorePoints", 250), B("AddScoreShowAsBonus", true)
+		}.ToArray());
+		actor.HP = 3;
+		return actor;
+	}
+
+	// A tank patrols and, with the worm near the surface close by, shoots its shots (bullets or rockets) at it.
+	static GameObject Tank(string name, GameObject shot, float shootTimer)
+	{
+		Graph g = new Graph(name);
+		FigNodeStateMachineNode patrol = g.State("Patrol"), shoot = g.State("Shoot");
+		Reactions(g, patrol, shoot);
 		g.Every(patrol, g.Do("Patrol_Action"));
 		g.When(patrol, "CloseToWorm_Query", shoot);
 		g.Every(shoot, g.Do("ShootAtWorm_Action"));
 		g.Exit(shoot, g.Do("ShootAtWorm_Exit_Action"));
 		g.Unless(shoot, "CloseToWorm_Query", patrol);
-		SMW_ActorBase actor = Actor<SMW_ActorBase>("Tank", SMW_ActorBaseType.Vehicle, g, "Patrol", 48, 24,
-			F("PatrolIdleTime", 40), F("PatrolWalkTime", 60), F("PatrolWalkSpeed", 1), F("CloseToWormXDist", 320), F("CloseToWormYDist", 480),
-			F("ShootTimer", 12), P("ProjectilePrefab", bullet), B("ShootUseBubble", false), F("ShootOffsetY", 12),
-			I("BounceAmount", 15), I("SubHP", 1), I("AddScorePoints", 250), B("AddScoreShowAsBonus", true));
-		actor.HP = 3;
+		SMW_ActorBase actor = Vehicle(name, g, "Patrol", F("ShootTimer", shootTimer), P("ProjectilePrefab", shot), B("ShootUseBubble", false), F("ShootOffsetY", 12));
 		actor.turret = Obj("Turret", actor.transform, 0, 12);
 		Sprite(actor.turret, null, "Idle", 24, 8);
 		actor.turretFirePoint = Obj("FirePoint", actor.turret.transform, 20, 0).transform;
 		return actor.gameObject;
+	}
+
+	// A mine layer patrols and, while the worm is near the surface close by, drops a mine every two seconds.
+	static GameObject MineLayer(GameObject mine)
+	{
+		Graph g = new Graph("MineLayer");
+		FigNodeStateMachineNode patrol = g.State("Patrol"), lay = g.State("Lay");
+		Reactions(g, patrol, lay);
+		g.Every(patrol, g.Do("Patrol_Action"));
+		g.When(patrol, "CloseToWorm_Query", g.Seq(g.Do("Instantiate_Action"), lay));
+		g.Every(lay, g.Do("Patrol_Action"));
+		g.When(lay, "Timer_Query", patrol);
+		return Vehicle("MineLayer", g, "Patrol", F("Time", 2), I("InstantiateCount", 1), P("InstantiatePrefab", mine)).gameObject;
+	}
+
+	// A driller patrols and, with the worm near the surface close by, drills down into the ground and patrols there.
+	static GameObject Driller()
+	{
+		Graph g = new Graph("Driller");
+		FigNodeStateMachineNode patrol = g.State("Patrol"), drill = g.State("Drill"), under = g.State("Underground");
+		Reactions(g, patrol, drill, under);
+		g.Every(patrol, g.Do("Patrol_Action"));
+		g.When(patrol, "CloseToWorm_Query", drill);
+		g.When(drill, "DrillIntoGround_Query", g.Seq(g.Do("Driller_Action"), g.Do("Land_Action"), under));
+		g.Every(under, g.Do("Patrol_Action"));
+		SMW_ActorBase actor = Vehicle("Driller", g, "Patrol", F("DrillDepthY", 64));
+		actor.wrapTrans.speed = 0.1f;
+		return actor.gameObject;
+	}
+
+	// A helicopter flies over and drops parachuters (by their spawner ID) while fewer than two of them are about.
+	static GameObject Chopper()
+	{
+		Graph g = new Graph("Chopper");
+		FigNodeStateMachineNode fly = g.State("Fly");
+		Reactions(g, fly);
+		g.Every(fly, g.Do("Walk_Action"));
+		g.Every(fly, g.Do("TimedSpawnDrop_Action"));
+		return Vehicle("Chopper", g, "Fly", F("WalkSpeed", 1), S("SpawnID", "Parachuter"), F("SpawnTime", 120), I("SpawnMaxCount", 2),
+			I("SpawnCurrentCount", 0), F("SpawnTimer", 0)).gameObject;
 	}
 
 	// ---- The giant robot ----

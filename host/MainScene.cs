@@ -356,7 +356,8 @@ public static class MainScene
 		SMW_Spawner spawner = spawnerObj.AddComponent<SMW_Spawner>();
 		spawner.progressions = MainData.Progressions();
 		spawner.prefabs.AddRange(new GameObject[] { MainPrefabs.human, MainPrefabs.cow, MainPrefabs.tank, MainPrefabs.crystal, MainPrefabs.present, MainPrefabs.robot,
-			MainPrefabs.nuke, MainPrefabs.bomber });
+			MainPrefabs.nuke, MainPrefabs.bomber, MainPrefabs.parachuter, MainPrefabs.chopper, MainPrefabs.driller, MainPrefabs.rocketTank, MainPrefabs.launcher,
+			MainPrefabs.mineLayer });
 		spawner.critterGroup = Obj("Critters", spawnerObj.transform).transform;
 		spawner.bulletGroup = PoolManager.Pools["Bullet"].group;
 		GameObject hick1 = Critter(MainPrefabs.human, "RedNeck1", "Hick1", spawner, 1400, 16);

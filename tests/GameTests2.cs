@@ -46,24 +46,40 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G11_ActorsWalkRunFromTheSurfacingWormAndShootAtIt()
+	public void G11_ActorsWalkRunParachuteDrillDropOthersAndShootBulletsRocketsAndMinesAtTheSurfacingWorm()
 	{
-		LoadMain("ShowIntro", 0);
+		LoadMain("ShowIntro", 0, "ProgressionName", "Standard_Adventure", "Level", 3);
 		SMW_Player worm = Hatch();
-		SMW_ActorBase hick = GameObject.Find("RedNeck1").GetComponent<SMW_ActorBase>();
-		SMW_ActorBase truck = GameObject.Find("Truck").GetComponent<SMW_ActorBase>();
-		SMW_ActorBase cow = Live<SMW_ActorBase>().First(a => a.name.StartsWith("Cow"));
+		Func<string, SMW_ActorBase> actor = name => Live<SMW_ActorBase>().First(a => a.name.StartsWith(name));
+		SMW_ActorBase hick = actor("RedNeck1"), truck = actor("Truck"), cow = actor("Cow"), chute = actor("Parachuter"), driller = actor("Driller");
 		Assert.Equal("Walk", State(hick));
 		Assert.Equal("Patrol", State(truck));
 		Assert.Equal("Walk", State(cow));
 		Assert.Equal(1f, Mathf.Abs(cow.wrapTrans.xSpeed));
+		// The chopper's parachuter floats down near the worm; stage 1's other vehicles patrol close by.
+		Assert.Equal("Parachute", State(chute));
+		chute.transform.position = new Vector3(worm.posX - 30, 40, 0);
+		string[] vehicles = { "RocketTank", "Launcher", "MineLayer", "Driller" };
+		for (int i = 0; i < vehicles.Length; i++)
+			actor(vehicles[i]).transform.position = new Vector3(worm.posX - 220 + 50 * i, 16, 0);
 
 		Launch(worm);
 		Until(() => hick.wrapTrans.xSpeed == 3, 30);
 		Assert.Equal("Run", State(hick));
 		Assert.True(hick.transform.position.x > worm.transform.position.x);
 		Assert.Equal("Shoot", State(truck));
-		Until(() => Live<SMW_Projectile_Bullet>().Length > 0, 60);
+		Until(() => State(driller) == "Underground" && State(chute) == "Walk", 120);
+		Assert.True(driller.transform.position.y <= -64);
+		Until(() => Live<SMW_Projectile_Bullet>().Length > 0 && Live<SMW_Projectile_Tank_Rocket>().Length > 0
+			&& Live<SMW_Projectile_Homing_Rocket>().Length > 0 && Live<SMW_Projectile_Mine>().Length > 0, 120);
+		worm.invincible = true;
+		foreach (Component shot in new Component[] { Live<SMW_Projectile_Tank_Rocket>()[0], Live<SMW_Projectile_Homing_Rocket>()[0], Live<SMW_Projectile_Mine>()[0] })
+		{
+			int health = worm.health;
+			shot.transform.position = Mouth(worm);
+			Run("wait 2");
+			Assert.Equal(health - 10, worm.health);
+		}
 		Until(() => worm.transform.position.y < -40, 300);
 		Engine.RunFrames(2);
 		Assert.Equal("Patrol", State(truck));
