@@ -88,7 +88,7 @@ public class GameTests2 : GameTestKit
 	[Fact]
 	public void G12_EachStageAttacksBeforeItsWeakpointsCanFall_MinesBounceAndHurtOnContact_BeamsHurt_TheSantaHeadBringsTheEndScreen()
 	{
-		LoadMain("Level", 3);
+		LoadMain("ProgressionName", "Standard_Adventure", "Stage", 2, "Level", 3);
 		SMW_Player worm = Hatch();
 		worm.invincible = true;
 		Assert.True(SMW_Spawner.instance.cBossMode);
