@@ -153,25 +153,27 @@ public class GameTests2 : GameTestKit
 		LoadMain("ShowIntro", 0);
 		SMW_Player worm = Hatch();
 		worm.invincible = true;
-		SMW_Santa_PresentBomb bomb = null;
-		for (int i = 0; i < 2; i++)
+		// A bomb dropped beside the worm falls, lands at 16 and raises its column of four fireballs.
+		Func<SMW_Santa_PresentBomb> land = () =>
 		{
 			SMW_Spawner.instance.SpawnWithID("PresentBomb", 1, new Vector3(worm.posX + 200, 0, 0), null, true);
-			bomb = Live<SMW_Santa_PresentBomb>().Single();
-			Assert.Equal(640, bomb.transform.position.y);
-			Until(() => bomb.startTimer, 600);
-			Assert.Equal(16, bomb.transform.position.y);
-			Assert.Equal(new float[] { 48, 80, 112, 144 }, bomb.fireballs.Select(f => f.transform.position.y));
-			if (i == 1)
-				break;
-			// The worm leaps rightwards through the column.
-			int health = worm.health;
-			Fly(worm, bomb.transform.position.x - 80, 80, 0, 8);
-			Until(() => worm.health != health, 40);
-			Assert.Equal(health - 10, worm.health);
-			Assert.InRange(worm.direction, 150, 210);
-			Until(() => bomb == null, 2);
-		}
+			SMW_Santa_PresentBomb dropped = Live<SMW_Santa_PresentBomb>().Single();
+			Assert.Equal(640, dropped.transform.position.y);
+			Until(() => dropped.startTimer, 600);
+			Assert.Equal(16, dropped.transform.position.y);
+			Assert.Equal(new float[] { 48, 80, 112, 144 }, dropped.fireballs.Select(f => f.transform.position.y));
+			return dropped;
+		};
+		// The worm leaps rightwards through the column.
+		SMW_Santa_PresentBomb bomb = land();
+		int health = worm.health;
+		Fly(worm, bomb.transform.position.x - 80, 80, 0, 8);
+		Until(() => worm.health != health, 40);
+		Assert.Equal(health - 10, worm.health);
+		Assert.InRange(worm.direction, 150, 210);
+		Until(() => bomb == null, 2);
+
+		bomb = land();
 		int landed = Time.frameCount;
 		Until(() => bomb == null, 400);
 		Assert.InRange(Time.frameCount - landed, 295, 305);
