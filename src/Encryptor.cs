@@ -22,10 +22,11 @@ public class Encryptor
             return null;
         }
 
-        DESCryptoServiceProvider cryptoProvider = new DESCryptoServiceProvider();
-        MemoryStream memoryStream = new MemoryStream();
-        CryptoStream cryptoStream = new CryptoStream(memoryStream, cryptoProvider.CreateEncryptor(bytes, bytes), CryptoStreamMode.Write);
-        StreamWriter writer = new StreamWriter(cryptoStream);
+        using DESCryptoServiceProvider cryptoProvider = new DESCryptoServiceProvider();
+        using ICryptoTransform transform = cryptoProvider.CreateEncryptor(bytes, bytes);
+        using MemoryStream memoryStream = new MemoryStream();
+        using CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Write);
+        using StreamWriter writer = new StreamWriter(cryptoStream);
         writer.Write(originalString);
         writer.Flush();
         cryptoStream.FlushFinalBlock();
@@ -46,10 +47,11 @@ public class Encryptor
             return null;
         }
 
-        DESCryptoServiceProvider cryptoProvider = new DESCryptoServiceProvider();
-        MemoryStream memoryStream = new MemoryStream(Convert.FromBase64String(cryptedString));
-        CryptoStream cryptoStream = new CryptoStream(memoryStream, cryptoProvider.CreateDecryptor(bytes, bytes), CryptoStreamMode.Read);
-        StreamReader reader = new StreamReader(cryptoStream);
+        using DESCryptoServiceProvider cryptoProvider = new DESCryptoServiceProvider();
+        using ICryptoTransform transform = cryptoProvider.CreateDecryptor(bytes, bytes);
+        using MemoryStream memoryStream = new MemoryStream(Convert.FromBase64String(cryptedString));
+        using CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Read);
+        using StreamReader reader = new StreamReader(cryptoStream);
         return reader.ReadToEnd();
     }
 }

@@ -162,7 +162,7 @@ public class FigGame : MonoBehaviour
 			fixedUpdateUnregisterList.Clear();
 		}
 		
-		foreach(FigPumpObject pumpObject in fixedUpdateList)
+		foreach(FigPumpObject pumpObject in fixedUpdateList.ToArray())
 		{
 			if(pumpObject.active)
 			{
@@ -214,7 +214,7 @@ public class FigGame : MonoBehaviour
 		}
 		
         int u = 0;
-		foreach(FigPumpObject pumpObject in updateList)
+		foreach(FigPumpObject pumpObject in updateList.ToArray())
 		{
 			if(pumpObject.active)
 			{

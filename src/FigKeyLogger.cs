@@ -160,6 +160,10 @@ public class FigKeyLogger : MonoBehaviour {
 				myFile.Close();
 				myFile.Dispose();
 			}
+			if (myReader != null)
+			{
+				myReader.Close();
+			}
 		}		
 
 		if(logMode == FigLogMode.PLAYBACK)
@@ -171,6 +175,8 @@ public class FigKeyLogger : MonoBehaviour {
 				for(int i = 0; i < WatchedKeys.Length; i++)
 				{
 						receivedChar = myReader.ReadLine();
+						if(receivedChar == null || receivedChar.Length < 2)
+							break;
 						string str = receivedChar.Substring(0,2);
 						string name = receivedChar.Substring(2, receivedChar.Length - 2);
 						Debug.Log(str + ":" + name);	
@@ -231,13 +237,22 @@ public class FigKeyLogger : MonoBehaviour {
 						break;
 				}
 			}
+			else
+			{
+				foreach(FigLoggableKey k in WatchedKeys)
+				{
+					k.isDown = false;
+					k.isHeld = false;
+				}
+				inputMovement = Vector2.zero;
+			}
 		}
 		else if(logMode == FigLogMode.RECORD)
 		{
 
             foreach(FigLoggableKey  key in WatchedKeys)
             {
-			    if(Input.GetButtonDown(key.UnityHotkey))
+			    if(Input.GetButton(key.UnityHotkey) && !key.isHeld)
 			    {
 				    myFile.WriteLine("KD" + key.UnityHotkey);
 			    }
@@ -249,6 +264,7 @@ public class FigKeyLogger : MonoBehaviour {
 			    {
 				    myFile.WriteLine("KO" + key.UnityHotkey);
 			    }
+			    key.isHeld = Input.GetButton(key.UnityHotkey);
             }
 
 			
@@ -282,6 +298,18 @@ public class FigKeyLogger : MonoBehaviour {
 			}
 
 			
+		}
+	}
+	
+	void OnDestroy()
+	{
+		if (myFile != null)
+		{
+			myFile.Close();
+		}
+		if (myReader != null)
+		{
+			myReader.Close();
 		}
 	}
 	

@@ -91,10 +91,10 @@ public class FigNodeStateMachineNode : FigNode
 		
 		if(this.nodeType == "Action")
 		{
+			this.connectedOutputNodes = new List<FigNodeStateMachineNode>();
+
 			foreach(FigNodeOutSocket outSocket in this.outputSockets)
 			{
-				this.connectedOutputNodes = new List<FigNodeStateMachineNode>();
-
 				foreach(FigNodeSocketConnection conn in outSocket.connectedSockets)
 				{
 					FigNodeStateMachineNode target = null;
@@ -511,7 +511,11 @@ public class FigNodeStateMachine : FigNodeComponent
 					newSocket.connectedSockets.Add( newConn );
 				}
 				
-				newNode.outputSockets.Add(newSocket);
+				int sharedIndex = newNode.outputSockets.IndexOf(socket);
+				if(sharedIndex >= 0)
+					newNode.outputSockets[sharedIndex] = newSocket;
+				else
+					newNode.outputSockets.Add(newSocket);
 			}
 			
 			this.myNodes.Add(newNode);

@@ -35,7 +35,9 @@ public class FigPlatformManager : MonoBehaviour
 		{
 			if (platObj.objectID == inId)
 			{
-				if (isTablet)
+				if (isKeyboard)
+					return platObj.keyboardObject;
+				else if (isTablet)
 					return platObj.tabletObject;
 				else
 					return platObj.phoneObject;

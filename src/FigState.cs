@@ -148,7 +148,7 @@ public class FigState : MonoBehaviour
 		// "None" and an empty name both mean nothing is assigned, so the entry gets null and skips
 		// the action without an error log.
 		if(inName == "None" || inName == string.Empty) return null;
-		if(!registeredActions.ContainsKey(inName))
+		if(registeredActions == null || !registeredActions.ContainsKey(inName))
 		{
 			Debug.Log("ERROR: Query not found: " + inName);
 			return null;
@@ -161,7 +161,7 @@ public class FigState : MonoBehaviour
 		// Uses the same sentinel names as actions; an unknown name is logged and returns null, so
 		// the entry simply has no query.
 		if(inName == "None" || inName == string.Empty) return null;
-		if(!registeredQueries.ContainsKey(inName))
+		if(registeredQueries == null || !registeredQueries.ContainsKey(inName))
 		{
 			Debug.Log("ERROR: Query not found: " + inName);
 			return null;

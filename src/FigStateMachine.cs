@@ -181,7 +181,7 @@ public class FigStateMachine : MonoBehaviour
 		figState				= gameObject.GetComponent<FigState>();
 		
 		// Injection pass: in each set, every INJECT entry is removed, and the template's
-		// qualifying "Inject" entries are inserted at that entry's original index.
+		// qualifying "Inject" entries are inserted in that entry's place.
 		foreach(FigStateEntrySet ss in stateSets)
 		{
 			List<FigStateEntry> sl = new List<FigStateEntry>();
@@ -242,6 +242,7 @@ public class FigStateMachine : MonoBehaviour
 						}
 					}
 					sl.InsertRange(index, ss2);
+					index += ss2.Count - 1;
 				}
 				index++;
 			}
@@ -806,9 +807,9 @@ public class FigStateMachine : MonoBehaviour
 				// Any other exit type keeps the state current indefinitely.
 				setStateSet = true;
 			}
-			// Sub-states are evaluated only when the entry still holds or its exit switched to
-			// another state.
-			if(setStateSet && cStateEntry.subStates != null)
+			// Sub-states are evaluated only while the entry still holds; an entry that exited leaves
+			// them alone, even when its exit switched to another state.
+			if(setStateSet && cStateEntry.isRed && cStateEntry.subStates != null)
 			{
 				foreach(FigStateEntry subState in cStateEntry.subStates)
 				{

@@ -31,7 +31,10 @@ public class TinyXmlReader
         // on non-existance of opening tag, might be the ending of the xml and no more tags to
         // parse left
         if (-1 == idx)
+        {
+            idx = xmlString.Length;
             return false;
+        }
 
         ++idx;
 

@@ -26,6 +26,7 @@ public class FrameworkTests : GameTestKit
 		public int priority = 100, fixedCount;
 		public bool fixedToo, dieOnPump;
 		public float lastDelta;
+		public FigPumpObject registers;
 		void Start()
 		{
 			PumpRegister(UpdateType.Update, priority);
@@ -37,6 +38,8 @@ public class FrameworkTests : GameTestKit
 			log.Add(name);
 			lastDelta = deltaTime;
 			destroyMe = dieOnPump;
+			registers?.PumpRegister();
+			registers = null;
 		}
 		public override void PumpFixedUpdate(float deltaTime) { fixedCount++; }
 	}
@@ -161,11 +164,12 @@ public class FrameworkTests : GameTestKit
 	public void F1_Pump_UpdatesAndFixedUpdatesInSlowMotion()
 	{
 		FigGame game = Add<FigGame>("FigGame");
+		Add<Pumped>("Q").registers = Add<FigPumpObject>("Late");
 		Pumped p = Add<Pumped>("P");
 		p.fixedToo = true;
 		game.slowMoMult = 0.5f;
 		Engine.RunFrames(2);
-		Assert.Equal(new[] { "P", "P" }, Pumped.log);
+		Assert.Equal(new[] { "Q", "P", "Q", "P" }, Pumped.log);
 		Assert.Equal(2, p.fixedCount);
 		Assert.Equal(1f / 120f, p.lastDelta, 4);
 		Assert.Equal(0.25f, game.speedPercent, 3);
@@ -440,12 +444,26 @@ public class FrameworkTests : GameTestKit
 	{
 		Critter critter;
 		FigNodeStateMachine m = Critter_("Master", out critter);
+		m.baseNodes.myNodes.Find(n => n.name == "Eat").outputSockets.Add(new FigNodeOutSocket { name = "Default", socketGUID = "Eat.Default" });
 		Engine.Step();
 		Assert.Equal("Master", m.currentStateNode.name);
 		critter.hungry = true;
 		Engine.Step();
 		Assert.Equal("Full", m.currentStateNode.name);
 		Assert.Equal("eat2", critter.log[0]);
+	}
+
+	[Fact]
+	public void F3_NodeStateMachine_InheritedActionRunsItsNextActionOnce()
+	{
+		Critter critter;
+		FigNodeStateMachine m = Critter_("Master", out critter);
+		FigNodeStateMachineNode gulp = Node(m.baseNodes, "Gulp", "Action", "Tick");
+		gulp.inheritsNode = "Leave";
+		Link(gulp, m.baseNodes.myNodes.Find(n => n.name == "Burp"));
+		Link(m.baseNodes.myNodes.Find(n => n.name == "Master"), gulp, FigNodeSMSocketType.Condition, "Always");
+		Engine.Step();
+		Assert.Equal(new[] { "tick", "burp" }, critter.log);
 	}
 
 	[Fact]
@@ -480,9 +498,9 @@ public class FrameworkTests : GameTestKit
 		return new FigStateEntrySet { name = name, states = states, initClassesOnChange = new string[0] };
 	}
 
-	static FigStateMachine Machine(out Brain brain, string initialSet, params FigStateEntrySet[] sets)
+	static FigStateMachine Machine<T>(out T brain, string initialSet, params FigStateEntrySet[] sets) where T : FigState
 	{
-		brain = Add<Brain>("Brain");
+		brain = Add<T>("Brain");
 		Brain.log.Clear();
 		FigStateMachine m = brain.gameObject.AddComponent<FigStateMachine>();
 		m.initialStateSetName = initialSet;
@@ -495,7 +513,8 @@ public class FrameworkTests : GameTestKit
 	[Fact]
 	public void F4_StateMachine_QueryEnterUpdateExitAndSwitchAtExit()
 	{
-		FigStateEntry eat = Entry("Eat", FigStateEnterType.QUERY, FigStateExitType.QUERY, "Hungry", "Full");
+		FigStateEntry eat = Entry("Eat", FigStateEnterType.QUERY, FigStateExitType.QUERY, "Hungry", "Full",
+			Entry("A", FigStateEnterType.ALWAYS, FigStateExitType.NEVER));
 		eat.updateActionName = "Chew";
 		eat.setStateAtExit = "Idle";
 		Brain brain;
@@ -511,7 +530,35 @@ public class FrameworkTests : GameTestKit
 		}
 		Assert.Equal(new[] { "Idle", "Eat", "Idle" }, states);
 		Assert.Equal(0, brain.hunger);
-		Assert.Equal(new[] { "init True", "inIdle", "outIdle", "inEat", "outEat", "inIdle" }, Brain.log);
+		Assert.Equal(new[] { "init True", "inIdle", "outIdle", "inEat", "inA", "outEat", "outA", "inIdle" }, Brain.log);
+	}
+
+	[Fact]
+	public void F4_StateMachine_InjectedEntriesTakeTheirPlacesAndUnregisteredNamesAreSkipped()
+	{
+		FigStateEntry Inject(params FigStateEntry[] entries)
+		{
+			FigStateMachine template = Add<FigStateMachine>("Template");
+			template.injectable = true;
+			foreach (FigStateEntry e in entries)
+			{
+				e.injectIDs = new[] { "Standard" };
+				e.subStates = new FigStateEntry[0];
+			}
+			template.stateSets = new[] { Set("Inject", entries) };
+			return new FigStateEntry { stateType = FigStateType.INJECT, injectMachine = template };
+		}
+		Brain brain;
+		FigStateMachine m = Machine(out brain, string.Empty, Set("Main",
+			Inject(Entry("P", FigStateEnterType.QUERY, FigStateExitType.NEVER, "No"), Entry("Q", FigStateEnterType.QUERY, FigStateExitType.NEVER, "No")),
+			Entry("A", FigStateEnterType.ALWAYS, FigStateExitType.NEVER),
+			Inject(Entry("X", FigStateEnterType.ALWAYS, FigStateExitType.NEVER))));
+		m.allowedInjectionIDs = new[] { "Standard" };
+		FigState plain;
+		FigStateMachine bare = Machine(out plain, string.Empty, Set("Main", Entry("B", FigStateEnterType.ALWAYS, FigStateExitType.NEVER)));
+		Engine.Step();
+		Assert.Equal("A", m.GetCurrentState());
+		Assert.Equal("B", bare.GetCurrentState());
 	}
 
 	[Fact]
@@ -708,7 +755,20 @@ public class FrameworkTests : GameTestKit
 				seen.Add(FigKeyLogger.GetButtonDown("Fire1") + " " + FigKeyLogger.GetButton("Fire1") + " " + FigKeyLogger.GetButtonDown("Fire2")
 					+ " " + FigKeyLogger.GetAxis("Horizontal") + " " + FigKeyLogger.GetAxis("Vertical"));
 			}
-			Assert.Equal(new[] { "True True False 1 0", "False True True -1 1", "False False False 0 -1", "False False False 0 -1" }, seen);
+			Assert.Equal(new[] { "True True False 1 0", "False True True -1 1", "False False False 0 -1", "False False False 0 0" }, seen);
+			// A press in a frame without a fixed step is recorded at the next one; the file is complete when the
+			// logger goes without StopLogging. A file cut off mid-frame plays what it holds.
+			Engine.Reset();
+			Logger(FigLogMode.RECORD);
+			Time.timeScale = 0;
+			Frame(true, false, 0, 0);
+			Time.timeScale = 1;
+			Frame(true, false, 0, 0);
+			Engine.Reset();
+			Assert.Equal(new[] { "KDFire1", "KOFire2", "0", "0" }, File.ReadAllLines(Path.Combine(dir, "RecordedInput")));
+			File.WriteAllText(Path.Combine(dir, "RecordedInput"), "KDFire1\nK");
+			Logger(FigLogMode.PLAYBACK);
+			Assert.DoesNotContain("Exception", Capture(() => Engine.RunFrames(2)));
 		}
 		finally
 		{
@@ -807,6 +867,8 @@ public class FrameworkTests : GameTestKit
 		Assert.True(k.phoneObject == null && k.tabletObject == null);
 		Assert.False(touch.isKeyboard);
 		Assert.Same(t.tabletObject, touch.cControls);
+		Assert.Same(k.keyboardObject, keys.GetObject("Controls"));
+		Assert.Same(t.tabletObject, touch.GetObject("Controls"));
 		Assert.True(t.phoneObject == null && t.keyboardObject == null && t.tabletObject != null);
 		Assert.Equal(180f, cam.orthographicSize);
 		Near(new Vector3(-320, -180, 0), anchors.FindChild("LeftBottom").localPosition);
@@ -838,6 +900,7 @@ public class FrameworkTests : GameTestKit
 		Assert.Equal(new[] { "<plist=", "<object=", "<name=Tank", "</name", "<speed=2.5", "</speed" }, seen);
 		Assert.True(r.Read());
 		Assert.Equal("plist", r.tagName);
+		Assert.False(r.Read());
 		Assert.False(r.Read());
 		Assert.False(new TinyXmlReader("<a>text").Read());
 	}
