@@ -294,8 +294,8 @@ public class FigQuadDebrisManager : FigPumpObject
                 ping = true;
             }
         }
-        // no debris - no processing
-        if (debrisCount == 0) return;
+        // no debris and no test emitter - no processing
+        if (debrisCount == 0 && !testMode) return;
 
         float speedPercent = figGame.speedPercent; // applied globally (up here in the manager)
 
@@ -562,6 +562,10 @@ public class FigQuadDebrisManager : FigPumpObject
             mesh.bounds = new Bounds(Vector3.zero, Vector3.one * 5000);
 
             mesh.colors = colors;
+            if (debrisCount == 0)
+            {
+                (ping ? meshPing : meshPong).vertices = vertices; // the other mesh is swapped in next, with no processing: clear its quads too
+            }
         }
     }
 }

@@ -934,8 +934,16 @@ public class FrameworkTests : GameTestKit
 		Assert.Equal(1f, debris.tempTransform.localScale.x, 3);
 		Engine.RunFrames(30);
 		Assert.Equal(0, debris.debrisCount);
+		for (int i = 0; i < 2; i++, Engine.Step())
+			Assert.All(debris.GetComponent<MeshFilter>().mesh.vertices, v => Assert.Equal(Vector3.zero, v));
 		debris.AddQuadDebrisAtPosWithType(new Vector3(100, 1, 0), 1, "Chunk");
 		Engine.RunFrames(30);
 		Assert.Equal(0, debris.debrisCount);
+		debris.testMode = true;
+		debris.testTransform = debris.transform;
+		debris.testSystemName = "Chunk";
+		debris.testEmitCount = 1;
+		Engine.Step();
+		Assert.Equal(1, debris.debrisCount);
 	}
 }
