@@ -173,9 +173,9 @@ public class FigTweenAction
 			return false;
 		}
 		// Example: timeStart 10, delay 0.5, time 2 and Time.time 11.5 give elapsed 1 and percent
-		// 0.5.
+		// 0.5. A time of zero is at its end at once.
 		float elapsed = (Time.time - (timeStart + delay));
-		float percent = Mathf.Clamp(elapsed / time, 0f, 1f);
+		float percent = time > 0f ? Mathf.Clamp(elapsed / time, 0f, 1f) : 1f;
 		
 		switch(actionType)
 		{

@@ -567,6 +567,10 @@ public class FrameworkTests : GameTestKit
 		Engine.RunFrames(30);
 		Near(new Vector3(10, 0, 0), t.transform.localPosition);
 		Assert.Equal(0f, t.sprite.color.a, 3);
+		FigTween snap = Tween("Snap", 0, 0, new FigTweenAction { actionType = FigTweenActionType.PositionTo, positionTo = new Vector3(4, 0, 0), time = 0 });
+		snap.defaultEvent = "Go";
+		Engine.Step();
+		Near(new Vector3(4, 0, 0), snap.transform.localPosition);
 	}
 
 	[Fact]
