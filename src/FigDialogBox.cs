@@ -155,7 +155,7 @@ public class FigDialogBox : FigInputResponder
 			
 			int cLine = 1;
 			
-			for(int j = 0, k = 0; k<max && j<200; j++, k++)
+			for(int j = 0, k = 0; k<max; j++, k++)
 			{
 				if(sourceString[k] == ' ')
 				{

@@ -669,6 +669,9 @@ public class FrameworkTests : GameTestKit
 		Assert.Equal(0f, dialog.text.transform.localPosition.y, 3);
 		dialog.ButtonRelease("Dialog_Next", null);
 		Assert.False(dialog.activeDialog || dialog.gameObject.activeSelf);
+		dialog.dialogSets[0].dialogs[0].dialogString = string.Concat(Array.ConvertAll(new string[50], w => "word ")) + "end";
+		dialog.ChangeDialogSet("Intro");
+		Assert.EndsWith(" \nend", dialog.dialogString);
 	}
 
 	// ---- F7 Key logger ----
