@@ -117,7 +117,8 @@ public class FigButton : FigTouchable
 		{
 			if (highlighted)
 			{
-				targetResponder.ButtonHighlight(gameID, this);
+				if (targetResponder != null)
+					targetResponder.ButtonHighlight(gameID, this);
 				
 				if (!noHighlight)
 				{
@@ -227,11 +228,9 @@ public class FigButton : FigTouchable
 			// Find how far along this slider we touched
 			Vector3	realPos = HUDCamera.ScreenToWorldPoint(inPos);
 			
-			realPos.x += cBoxCollider.size.x / 2;
-			
 			Debug.Log (realPos);
 			
-			float	tX = transform.InverseTransformPoint(realPos).x;
+			float	tX = transform.InverseTransformPoint(realPos).x + cBoxCollider.size.x / 2;
 			
 			sliderPercent = tX / cBoxCollider.size.x;
 			sliderPercent = Mathf.Clamp(sliderPercent, 0, 1);

@@ -293,6 +293,7 @@ public class FrameworkTests : GameTestKit
 				items[i] = Btn("R" + i, list.transform, "R" + i, menu, 0, 0, FigButtonType.Button, 200, 50);
 				pages[i].touchableRegisterAtStart = items[i].touchableRegisterAtStart = false;
 			}
+			pages[2].targetResponder = null;
 			carousel.carouselButtons = Array.ConvertAll(pages, p => p.gameObject);
 			list.carouselButtons = Array.ConvertAll(items, p => p.gameObject);
 			menu.highlightButtons = new[] { Row(slider), Row(carousel) };
@@ -305,6 +306,9 @@ public class FrameworkTests : GameTestKit
 		Touch(640 + 75, 360);
 		Assert.Equal(0.75f, slider.sliderPercent, 3);
 		Assert.Equal(75f, slider.sliderKnob.transform.localPosition.x, 2);
+		slider.transform.localScale = new Vector3(2, 2, 1);
+		Touch(640 - 150, 360);
+		Assert.Equal(0.25f, slider.sliderPercent, 3);
 		menu.log.Clear();
 		Press("MenuDown");
 		Press("MenuRight");
@@ -313,6 +317,9 @@ public class FrameworkTests : GameTestKit
 		Press("Accept");
 		Assert.Equal(new[] { "press P1", "release P1" }, menu.log);
 		menu.log.Clear();
+		Press("MenuRight");
+		Engine.RunFrames(60);
+		Assert.Equal(1.2f, pages[2].transform.localScale.x, 3);
 		Assert.Equal(new[] { 25f, -25f, -75f }, Array.ConvertAll(items, r => r.transform.localPosition.y));
 		Touch(640 + 300, 360 - 275);
 		Assert.Equal(new[] { "release R1" }, menu.log);
