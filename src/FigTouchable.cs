@@ -105,8 +105,8 @@ public class FigTouchable : MonoBehaviour
 		BoxCollider bc = (BoxCollider)collider;
 		// The box size is multiplied by this transform's scale and its parent's scale, so the
 		// parent's scale affects the hit area as well.
-		float sizeX = bc.size.x * transform.localScale.x * transform.parent.localScale.x;
-		float sizeY = bc.size.y * transform.localScale.y * transform.parent.localScale.y;
+		float sizeX = bc.size.x * transform.localScale.x * (transform.parent != null ? transform.parent.localScale.x : 1f);
+		float sizeY = bc.size.y * transform.localScale.y * (transform.parent != null ? transform.parent.localScale.y : 1f);
 		float offsetX = bc.center.x;
 		float offsetY = bc.center.y;
 		
@@ -125,6 +125,7 @@ public class FigTouchable : MonoBehaviour
 	public void TouchRegister()
 	{
 		registered = true;
+		registeredLayer = touchableInputLayer;
 		FigInputManager.instance.RegisterTouchable(touchableInputLayer, this);
 	}
 	
@@ -141,7 +142,7 @@ public class FigTouchable : MonoBehaviour
 		FigInputManager m = FigInputManager.instance;
 		// Unregistering is skipped when no manager instance exists.
 		if(m != null){
-			m.UnregisterTouchable(touchableInputLayer, this);
+			m.UnregisterTouchable(registeredLayer, this);
 		}
 	}
 	

@@ -206,18 +206,20 @@ public class FrameworkTests : GameTestKit
 	public void F2_Input_TouchAndKeyboardReachTheMenusButtons()
 	{
 		LogMenu menu = null;
-		FigButton play = null, quit = null;
+		FigButton play = null, quit = null, solo = null;
 		Build(() =>
 		{
 			InputRig();
 			menu = Add<LogMenu>("Menu");
 			play = Btn("Play", menu.transform, "Play", menu, 0, 100);
 			quit = Btn("Quit", menu.transform, "Quit", menu, 0, -100);
+			solo = Btn("Solo", null, "Solo", menu, 400, 0);
 			menu.highlightButtons = new[] { Row(play), Row(quit) };
 		});
 		Shown(menu);
 		Touch(640, 460);
 		Assert.Equal(new[] { "press Play", "release Play" }, menu.log);
+		Assert.True(play.IsBeingTouched2(new Vector2(640, 460)) && solo.IsBeingTouched2(new Vector2(1040, 360)));
 		Press("MenuDown");
 		Assert.True(quit.highlighted && !play.highlighted);
 		Assert.Equal(1.2f, quit.transform.localScale.x, 3);
@@ -231,12 +233,14 @@ public class FrameworkTests : GameTestKit
 		FigInputManager input = null;
 		LogMenu menu = null, nav = null;
 		FigButton[] rows = new FigButton[3];
+		FigButton over = null;
 		Build(() =>
 		{
 			input = InputRig();
 			menu = Add<LogMenu>("Menu");
 			Btn("Under", menu.transform, "Under", menu, 0, 0).touchableInputLayer = FigInputLayer.Menu;
-			Btn("Over", menu.transform, "Over", menu, 0, 0).touchableInputLayer = FigInputLayer.Dialog;
+			over = Btn("Over", menu.transform, "Over", menu, 0, 0);
+			over.touchableInputLayer = FigInputLayer.Dialog;
 			Btn("Hot", menu.transform, "Hot", menu, 400, 300).unityHotKey = "Fire2";
 			nav = Add<LogMenu>("Nav");
 			for (int i = 0; i < 3; i++)
@@ -246,6 +250,13 @@ public class FrameworkTests : GameTestKit
 		Engine.Step();
 		Touch(640, 360);
 		Assert.Equal(new[] { "press Over", "release Over" }, menu.log);
+		menu.log.Clear();
+		// Moved below the menu layer while registered: disabling takes it off the layer it was on.
+		over.touchableInputLayer = FigInputLayer.World;
+		over.gameObject.SetActive(false);
+		over.gameObject.SetActive(true);
+		Touch(640, 360);
+		Assert.Equal(new[] { "press Under", "release Under" }, menu.log);
 		menu.log.Clear();
 		input.pauseInput = true;
 		Touch(640, 360);
