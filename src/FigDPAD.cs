@@ -151,6 +151,7 @@ public class FigDPAD : FigTouchable
 			Sprite_Up.SetAnimWithName("Idle");
 			pressedY = 0;
 		}
+		offset.localPosition = Vector3.zero;
 		
 		transform.localPosition = new Vector3(initialPos.x, initialPos.y, transform.localPosition.z);
 		
@@ -298,14 +299,14 @@ public class FigDPAD : FigTouchable
 			float angle = Mathf.Rad2Deg * radAngle;
 			angle += 90; // Angle is offset from where we want, so fix it
 			
+			worldPos = transform.position;
+			startPos = FigHUDCamera.camInstance.WorldToScreenPoint(transform.position);
+			
 			// Now we calculate the key input position as if it is the joystick position
 			float calcRadAngle = angle * Mathf.Deg2Rad;
 			Vector2 calcStickPos = new Vector2(startPos.x, startPos.y); // move from that anchor
 			calcStickPos.x += 20 * Mathf.Cos(calcRadAngle); // spread around anchor
 			calcStickPos.y += 20 * Mathf.Sin(calcRadAngle);
-			
-			worldPos = transform.position;
-			startPos = FigHUDCamera.camInstance.WorldToScreenPoint(transform.position);
 			
 			// Fake input as if it was real joystick input
 			TouchMove(calcStickPos);

@@ -355,7 +355,7 @@ public class FrameworkTests : GameTestKit
 		pad.useDeltaTiming = false;
 		Engine.Step();
 		Input.SetAxis("Horizontal", 1);
-		Engine.RunFrames(3);
+		Engine.Step();
 		Near(new Vector3(1, 0, 0), player.move);
 		Assert.True(player.moving);
 		Assert.Equal("Pressed", pad.Sprite_Right.cAnimName);
@@ -367,6 +367,7 @@ public class FrameworkTests : GameTestKit
 		Engine.Step();
 		Assert.False(player.moving);
 		Assert.Equal(0f, pad.pressedX + pad.pressedY);
+		Near(Vector3.zero, pad.offset.localPosition);
 		pad.twoDirectionMode = true;
 		Input.SetAxis("Horizontal", 1);
 		Input.SetAxis("Vertical", 1);
