@@ -32,7 +32,7 @@ public class FigHUDCamera : MonoBehaviour
 		{
 			if(_camInstance == null)
 			{
-				_camInstance = instance.GetComponent<Camera>();
+				_camInstance = instance != null ? instance.GetComponent<Camera>() : null;
 				if(_camInstance == null)
 				{
 					Debug.Log("No FigHUDCamera found!");
