@@ -210,18 +210,20 @@ public class FrameworkTests : GameTestKit
 	public void F2_Input_TouchAndKeyboardReachTheMenusButtons()
 	{
 		LogMenu menu = null;
-		FigButton play = null, quit = null;
+		FigButton play = null, quit = null, solo = null;
 		Build(() =>
 		{
 			InputRig();
 			menu = Add<LogMenu>("Menu");
 			play = Btn("Play", menu.transform, "Play", menu, 0, 100);
 			quit = Btn("Quit", menu.transform, "Quit", menu, 0, -100);
+			solo = Btn("Solo", null, "Solo", menu, 400, 0);
 			menu.highlightButtons = new[] { Row(play), Row(quit) };
 		});
 		Shown(menu);
 		Touch(640, 460);
 		Assert.Equal(new[] { "press Play", "release Play" }, menu.log);
+		Assert.True(play.IsBeingTouched2(new Vector2(640, 460)) && solo.IsBeingTouched2(new Vector2(1040, 360)));
 		Press("MenuDown");
 		Assert.True(quit.highlighted && !play.highlighted);
 		Assert.Equal(1.2f, quit.transform.localScale.x, 3);
@@ -235,12 +237,14 @@ public class FrameworkTests : GameTestKit
 		FigInputManager input = null;
 		LogMenu menu = null, nav = null;
 		FigButton[] rows = new FigButton[3];
+		FigButton over = null;
 		Build(() =>
 		{
 			input = InputRig();
 			menu = Add<LogMenu>("Menu");
 			Btn("Under", menu.transform, "Under", menu, 0, 0).touchableInputLayer = FigInputLayer.Menu;
-			Btn("Over", menu.transform, "Over", menu, 0, 0).touchableInputLayer = FigInputLayer.Dialog;
+			over = Btn("Over", menu.transform, "Over", menu, 0, 0);
+			over.touchableInputLayer = FigInputLayer.Dialog;
 			Btn("Hot", menu.transform, "Hot", menu, 400, 300).unityHotKey = "Fire2";
 			nav = Add<LogMenu>("Nav");
 			for (int i = 0; i < 3; i++)
@@ -250,6 +254,13 @@ public class FrameworkTests : GameTestKit
 		Engine.Step();
 		Touch(640, 360);
 		Assert.Equal(new[] { "press Over", "release Over" }, menu.log);
+		menu.log.Clear();
+		// Moved below the menu layer while registered: disabling takes it off the layer it was on.
+		over.touchableInputLayer = FigInputLayer.World;
+		over.gameObject.SetActive(false);
+		over.gameObject.SetActive(true);
+		Touch(640, 360);
+		Assert.Equal(new[] { "press Under", "release Under" }, menu.log);
 		menu.log.Clear();
 		input.pauseInput = true;
 		Touch(640, 360);
@@ -297,6 +308,7 @@ public class FrameworkTests : GameTestKit
 				items[i] = Btn("R" + i, list.transform, "R" + i, menu, 0, 0, FigButtonType.Button, 200, 50);
 				pages[i].touchableRegisterAtStart = items[i].touchableRegisterAtStart = false;
 			}
+			pages[2].targetResponder = null;
 			carousel.carouselButtons = Array.ConvertAll(pages, p => p.gameObject);
 			list.carouselButtons = Array.ConvertAll(items, p => p.gameObject);
 			menu.highlightButtons = new[] { Row(slider), Row(carousel) };
@@ -309,6 +321,9 @@ public class FrameworkTests : GameTestKit
 		Touch(640 + 75, 360);
 		Assert.Equal(0.75f, slider.sliderPercent, 3);
 		Assert.Equal(75f, slider.sliderKnob.transform.localPosition.x, 2);
+		slider.transform.localScale = new Vector3(2, 2, 1);
+		Touch(640 - 150, 360);
+		Assert.Equal(0.25f, slider.sliderPercent, 3);
 		menu.log.Clear();
 		Press("MenuDown");
 		Press("MenuRight");
@@ -317,6 +332,9 @@ public class FrameworkTests : GameTestKit
 		Press("Accept");
 		Assert.Equal(new[] { "press P1", "release P1" }, menu.log);
 		menu.log.Clear();
+		Press("MenuRight");
+		Engine.RunFrames(60);
+		Assert.Equal(1.2f, pages[2].transform.localScale.x, 3);
 		Assert.Equal(new[] { 25f, -25f, -75f }, Array.ConvertAll(items, r => r.transform.localPosition.y));
 		Touch(640 + 300, 360 - 275);
 		Assert.Equal(new[] { "release R1" }, menu.log);
@@ -341,7 +359,7 @@ public class FrameworkTests : GameTestKit
 		pad.useDeltaTiming = false;
 		Engine.Step();
 		Input.SetAxis("Horizontal", 1);
-		Engine.RunFrames(3);
+		Engine.Step();
 		Near(new Vector3(1, 0, 0), player.move);
 		Assert.True(player.moving);
 		Assert.Equal("Pressed", pad.Sprite_Right.cAnimName);
@@ -353,6 +371,7 @@ public class FrameworkTests : GameTestKit
 		Engine.Step();
 		Assert.False(player.moving);
 		Assert.Equal(0f, pad.pressedX + pad.pressedY);
+		Near(Vector3.zero, pad.offset.localPosition);
 		pad.twoDirectionMode = true;
 		Input.SetAxis("Horizontal", 1);
 		Input.SetAxis("Vertical", 1);
@@ -614,6 +633,10 @@ public class FrameworkTests : GameTestKit
 		Engine.RunFrames(30);
 		Near(new Vector3(10, 0, 0), t.transform.localPosition);
 		Assert.Equal(0f, t.sprite.color.a, 3);
+		FigTween snap = Tween("Snap", 0, 0, new FigTweenAction { actionType = FigTweenActionType.PositionTo, positionTo = new Vector3(4, 0, 0), time = 0 });
+		snap.defaultEvent = "Go";
+		Engine.Step();
+		Near(new Vector3(4, 0, 0), snap.transform.localPosition);
 	}
 
 	[Fact]
@@ -712,6 +735,9 @@ public class FrameworkTests : GameTestKit
 		Assert.Equal(0f, dialog.text.transform.localPosition.y, 3);
 		dialog.ButtonRelease("Dialog_Next", null);
 		Assert.False(dialog.activeDialog || dialog.gameObject.activeSelf);
+		dialog.dialogSets[0].dialogs[0].dialogString = string.Concat(Array.ConvertAll(new string[50], w => "word ")) + "end";
+		dialog.ChangeDialogSet("Intro");
+		Assert.EndsWith(" \nend", dialog.dialogString);
 	}
 
 	// ---- F7 Key logger ----
@@ -997,8 +1023,16 @@ public class FrameworkTests : GameTestKit
 		Assert.Equal(1f, debris.tempTransform.localScale.x, 3);
 		Engine.RunFrames(30);
 		Assert.Equal(0, debris.debrisCount);
+		for (int i = 0; i < 2; i++, Engine.Step())
+			Assert.All(debris.GetComponent<MeshFilter>().mesh.vertices, v => Assert.Equal(Vector3.zero, v));
 		debris.AddQuadDebrisAtPosWithType(new Vector3(100, 1, 0), 1, "Chunk");
 		Engine.RunFrames(30);
 		Assert.Equal(0, debris.debrisCount);
+		debris.testMode = true;
+		debris.testTransform = debris.transform;
+		debris.testSystemName = "Chunk";
+		debris.testEmitCount = 1;
+		Engine.Step();
+		Assert.Equal(1, debris.debrisCount);
 	}
 }
