@@ -51,6 +51,7 @@ public class SMW_ActorBase : FigNodeStateMachineActor
 	public bool isParachuter;
 
 	private List<string> collisionTagsThisFrame = new List<string>();
+	private Dictionary<FigVar, float> startDurations = new Dictionary<FigVar, float>();
 	private System.Random patrolRandom = new System.Random();
 	
 	//Specific vars for destructibles
@@ -212,13 +213,16 @@ public class SMW_ActorBase : FigNodeStateMachineActor
 						spriteTag.active = true;
 						spriteTag.transform.position = MonoSingleton<SMW_HUDManager>.instance.cameraHUD.ViewportToWorldPoint(new Vector3(cPos.x, cPos.y, 20));
 					}
-					
-					
-					return;
+				}
+				else
+				{
+					spriteTag.active = false;
 				}
 			}
-		
-			spriteTag.active = false;
+			else
+			{
+				spriteTag.active = false;
+			}
 		}
 		
 		//Culling
@@ -434,7 +438,7 @@ public class SMW_ActorBase : FigNodeStateMachineActor
 	{
 		bool returnBool = false;
 	
-		int cMod = UnityEngine.Random.Range(1, 100);
+		int cMod = UnityEngine.Random.Range(1, 101);
 		
 		if(GetVar("Chance").Int() == 0)
 		{
@@ -478,11 +482,15 @@ public class SMW_ActorBase : FigNodeStateMachineActor
 		else if(VarExists("Duration"))
 		{
 			FigVar cVar = GetVar("Duration");
+			if(!startDurations.ContainsKey(cVar))
+			{
+				startDurations[cVar] = cVar.Float();
+			}
 			
 			if(cVar.Float() <= 0)
 			{
 				GetVar("IsFinished").Set(true);
-				cVar.floatValue = GetVar("Duration").Float();
+				cVar.floatValue = startDurations[cVar];
 			}
 			else
 			{
@@ -796,9 +804,9 @@ public class SMW_ActorBase : FigNodeStateMachineActor
 			int cDir = 1;
 			
 			CSin += 1.5f * FigGame.instance.speedPercent * Time.deltaTime;
-			if(CSin > 360)
+			if(CSin > Mathf.PI * 2)
 			{
-				CSin -= 360f;
+				CSin -= Mathf.PI * 2;
 			}
 			
 			transform.eulerAngles = new Vector3(0, 0, Mathf.Sin(CSin)*35);

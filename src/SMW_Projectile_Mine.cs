@@ -90,9 +90,9 @@ public class SMW_Projectile_Mine : SMW_WrapTransform
 				
 				// This makes it sway due to parachute
 				CSin += 1.5f * FigGame.instance.speedPercent * deltaTime;
-				if(CSin > 360)
+				if(CSin > Mathf.PI * 2)
 				{
-					CSin -= 360;
+					CSin -= Mathf.PI * 2;
 				}
 		
 				// Set Rot

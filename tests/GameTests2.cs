@@ -58,6 +58,14 @@ public class GameTests2 : GameTestKit
 		Assert.Equal(1f, Mathf.Abs(cow.wrapTrans.xSpeed));
 		// The chopper's parachuter floats down near the worm; stage 1's other vehicles patrol close by.
 		Assert.Equal("Parachute", State(chute));
+		// Culled while far off, then horizontally in view but above it, the parachuter runs on.
+		Vector3 cam = Camera.main.transform.position;
+		chute.transform.position = new Vector3(cam.x + 1000, cam.y + 250, 0);
+		Run("wait 1");
+		Assert.False(chute.machine.enabled);
+		chute.transform.position = new Vector3(cam.x, cam.y + 250, 0);
+		Run("wait 1");
+		Assert.True(chute.machine.enabled);
 		chute.transform.position = new Vector3(worm.posX - 30, 40, 0);
 		string[] vehicles = { "RocketTank", "Launcher", "MineLayer", "Driller" };
 		for (int i = 0; i < vehicles.Length; i++)
