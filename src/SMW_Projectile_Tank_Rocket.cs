@@ -117,9 +117,10 @@ public class SMW_Projectile_Tank_Rocket : SMW_WrapTransform
 	/// <param name="inCollider">collider</param>
 	void OnTriggerEnter( Collider inCollider )
 	{
-		// Is it the Wojira Mouth or the Player?
-		if(inCollider.tag == "WojiraMouth" || inCollider.tag == "Player")
+		// Is it the Wojira Mouth or the Player, not hit yet?
+		if(!hitWorm && (inCollider.tag == "WojiraMouth" || inCollider.tag == "Player"))
 		{
+			hitWorm = true;
 			// Subtract Health from the Player
 			SMW_Player.instance.SubHealth(damageAmount);
 			// Add Quad Debris to the scene
@@ -183,6 +184,7 @@ public class SMW_Projectile_Tank_Rocket : SMW_WrapTransform
 	{
 		// Clean
 		life = 0;
+		hitWorm = false;
 		
 		// Stop sound if need to
 		if(audioLoop != null)

@@ -445,10 +445,10 @@ public class GameTests2 : GameTestKit
 
 	// ---- Rules the jobs rest on ----
 
-	// Damage: a super bomb deals twice its damage without changing it, so a pooled bomb hits as hard again; a tank
-	// rocket takes its damage once per hit.
+	// Damage: a super bomb deals twice its damage without changing it, so a pooled bomb hits as hard again; a tank or
+	// homing rocket takes its damage once per hit.
 	[Fact]
-	public void Damage_PooledSuperBombHitsTwiceAsHardEachTimeAndATankRocketHitsOnce()
+	public void Damage_PooledSuperBombHitsTwiceAsHardEachTimeAndEachRocketHitsOnce()
 	{
 		LoadMain("ShowIntro", 0);
 		SMW_Player worm = Hatch();
@@ -477,6 +477,16 @@ public class GameTests2 : GameTestKit
 		int before = worm.health;
 		Until(() => rocket == null, 3);
 		Assert.Equal(before - 7, worm.health);
+
+		// Two contacts before a rocket is gone hurt once.
+		foreach (GameObject launcher in new[] { MainPrefabs.rocketTank, MainPrefabs.launcher })
+		{
+			GameObject shot = (GameObject)UnityEngine.Object.Instantiate(launcher.GetComponent<SMW_ActorBase>().vars.GetVar("ProjectilePrefab").Prefab());
+			before = worm.health;
+			shot.SendMessage("OnTriggerEnter", worm.mouthRigidbody.GetComponent<Collider>());
+			shot.SendMessage("OnTriggerEnter", worm.mouthRigidbody.GetComponent<Collider>());
+			Assert.Equal(before - 10, worm.health);
+		}
 	}
 
 	// Weakpoints: only an open one counts off the robot, and only for the worm's bite or spit.
