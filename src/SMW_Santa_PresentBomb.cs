@@ -27,7 +27,7 @@ public class SMW_Santa_PresentBomb : SMW_WrapTransform
 	public float lifeTime = 0;
 	/// <summary>
 	/// True once the fireball column exists; Land and OnTriggerEnter both check it so the column is
-	/// built only once.
+	/// built only once a spawn.
 	/// </summary>
 	public bool spawnFireball = false;
 	public GameObject[] fireballs;
@@ -40,6 +40,11 @@ public class SMW_Santa_PresentBomb : SMW_WrapTransform
 	public bool explodeOnLand = false;
 	public float CSin = 0f;
 	public int		damageAmount = 1;
+	// What Start found, for a bomb that a pool hands out again after its column was raised.
+	private float startLifeTime;
+	private float startGravity;
+	private Vector3 startColliderSize;
+	private Vector3 startColliderCenter;
 	
 	public override void Start()
 	{
@@ -48,6 +53,10 @@ public class SMW_Santa_PresentBomb : SMW_WrapTransform
 		sprite = GetComponent<FigSprite>();
 		// Replaces any collider assigned in the inspector with the one on this object.
 		bCollider = GetComponent<BoxCollider>();
+		startLifeTime = lifeTime;
+		startGravity = gravity;
+		startColliderSize = bCollider.size;
+		startColliderCenter = bCollider.center;
 
 		// Only bombs that start above ground fall, so one spawned at or below 0 never lands
 		// through PumpUpdate.
@@ -153,6 +162,25 @@ public class SMW_Santa_PresentBomb : SMW_WrapTransform
 	{
 		base.OnSpawned();
 		hitWorm	= false;
+		// Reused after its column was raised: the old column goes, and the bomb falls and lands anew.
+		if(spawnFireball)
+		{
+			for(int i = 0; i < fireballs.Length; i++)
+			{
+				Destroy(fireballs[i]);
+			}
+			spawnFireball = false;
+			startTimer = false;
+			lifeTime = startLifeTime;
+			gravity = startGravity;
+			bCollider.size = startColliderSize;
+			bCollider.center = startColliderCenter;
+			if(myTransform.position.y > 0)
+			{
+				isFalling = true;
+				sprite.SetAnimWithName("Fall",false);
+			}
+		}
 	}
 
 	/// <summary>

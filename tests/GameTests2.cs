@@ -185,6 +185,16 @@ public class GameTests2 : GameTestKit
 		int landed = Time.frameCount;
 		Until(() => bomb == null, 400);
 		Assert.InRange(Time.frameCount - landed, 295, 305);
+
+		// A pooled bomb, reused after it went off, falls, lands, raises a new column and counts down again.
+		for (int use = 0; use < 2; use++)
+		{
+			Transform t = PoolManager.Pools["Bullet"].Spawn(MainPrefabs.present.transform, new Vector3(worm.posX + 200, 640, 0), Quaternion.identity);
+			bomb = t.GetComponent<SMW_Santa_PresentBomb>();
+			Until(() => bomb.startTimer, 600);
+			Assert.Equal(new float[] { 48, 80, 112, 144 }, t.Cast<Transform>().Select(f => f.position.y));
+			Assert.InRange(Until(() => !t.gameObject.activeSelf, 400), 295, 305);
+		}
 	}
 
 	[Fact]
