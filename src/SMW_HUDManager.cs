@@ -373,8 +373,7 @@ public class SMW_HUDManager : MonoSingleton<SMW_HUDManager>
 			spriteHumanCount.active = false;
 			labelHumanCount.active = false;
 		}
-		
-		if(SMW_DataManager.instance.gameMode == SMW_GameMode.TimeAttack)
+		else if(SMW_DataManager.instance.gameMode == SMW_GameMode.TimeAttack)
 		{
 			isBonus = true;
 			spriteHumanCount.SetAnimWithName("Clock", false, 1);

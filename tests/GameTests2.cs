@@ -100,6 +100,7 @@ public class GameTests2 : GameTestKit
 		SMW_Player worm = Hatch();
 		worm.invincible = true;
 		Assert.True(SMW_Spawner.instance.cBossMode);
+		Assert.False(SMW_HUDManager.instance.spriteHumanCount.gameObject.activeSelf || SMW_HUDManager.instance.labelHumanCount.gameObject.activeSelf);
 		SMW_GiantRobot robot = Live<SMW_GiantRobot>().Single();
 		string[] attacks = { "Rock", "BouncyMine", "RobotMissile", "BeamL" };
 		bool bounced = false;
