@@ -1566,9 +1566,9 @@ public class SMW_Player : FigPumpObject
 				
 				if(ySpeed < 0)
 				{
-					if(ySpeed < minBounceSpeed)
+					if(ySpeed > -minBounceSpeed)
 					{
-						ySpeed = minBounceSpeed;
+						ySpeed = -minBounceSpeed;
 					}
 				}
 				

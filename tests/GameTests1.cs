@@ -164,6 +164,12 @@ public class GameTests1 : GameTestKit
 				Assert.InRange(Mathf.DeltaAngle(90, worm.direction) * (way == "MenuLeft" ? 1 : -1), 5, 90);
 			}
 		}
+
+		// Bumped from above while flying up, the worm bounces down.
+		Fly(worm, worm.posX, 400, 90, 15);
+		worm.VertReverseBump();
+		Run("wait 1");
+		Assert.True(worm.ySpeed < 0);
 	}
 
 	[Fact]
