@@ -31,7 +31,7 @@ public class SMW_CSTossCookie : MonoBehaviour
                     // to 45.
                     GameObject myObj = (GameObject)Instantiate(prefabCan,
                         new Vector3(-48, 25, 0),
-                        Quaternion.EulerAngles(new Vector3(0, 0, 50)));
+                        Quaternion.Euler(new Vector3(0, 0, 50)));
                     SMW_WrapTransform m = myObj.GetComponent<SMW_WrapTransform>();
                     m.xSpeed = -2 + (-1.5f * UnityEngine.Random.value);
                     m.ySpeed = 1.5f;
