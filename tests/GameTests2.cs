@@ -58,6 +58,14 @@ public class GameTests2 : GameTestKit
 		Assert.Equal(1f, Mathf.Abs(cow.wrapTrans.xSpeed));
 		// The chopper's parachuter floats down near the worm; stage 1's other vehicles patrol close by.
 		Assert.Equal("Parachute", State(chute));
+		// Culled while far off, then horizontally in view but above it, the parachuter runs on.
+		Vector3 cam = Camera.main.transform.position;
+		chute.transform.position = new Vector3(cam.x + 1000, cam.y + 250, 0);
+		Run("wait 1");
+		Assert.False(chute.machine.enabled);
+		chute.transform.position = new Vector3(cam.x, cam.y + 250, 0);
+		Run("wait 1");
+		Assert.True(chute.machine.enabled);
 		chute.transform.position = new Vector3(worm.posX - 30, 40, 0);
 		string[] vehicles = { "RocketTank", "Launcher", "MineLayer", "Driller" };
 		for (int i = 0; i < vehicles.Length; i++)
@@ -92,6 +100,7 @@ public class GameTests2 : GameTestKit
 		SMW_Player worm = Hatch();
 		worm.invincible = true;
 		Assert.True(SMW_Spawner.instance.cBossMode);
+		Assert.False(SMW_HUDManager.instance.spriteHumanCount.gameObject.activeSelf || SMW_HUDManager.instance.labelHumanCount.gameObject.activeSelf);
 		SMW_GiantRobot robot = Live<SMW_GiantRobot>().Single();
 		string[] attacks = { "Rock", "BouncyMine", "RobotMissile", "BeamL" };
 		bool bounced = false;
@@ -177,6 +186,16 @@ public class GameTests2 : GameTestKit
 		int landed = Time.frameCount;
 		Until(() => bomb == null, 400);
 		Assert.InRange(Time.frameCount - landed, 295, 305);
+
+		// A pooled bomb, reused after it went off, falls, lands, raises a new column and counts down again.
+		for (int use = 0; use < 2; use++)
+		{
+			Transform t = PoolManager.Pools["Bullet"].Spawn(MainPrefabs.present.transform, new Vector3(worm.posX + 200, 640, 0), Quaternion.identity);
+			bomb = t.GetComponent<SMW_Santa_PresentBomb>();
+			Until(() => bomb.startTimer, 600);
+			Assert.Equal(new float[] { 48, 80, 112, 144 }, t.Cast<Transform>().Select(f => f.position.y));
+			Assert.InRange(Until(() => !t.gameObject.activeSelf, 400), 295, 305);
+		}
 	}
 
 	[Fact]
@@ -437,10 +456,10 @@ public class GameTests2 : GameTestKit
 
 	// ---- Rules the jobs rest on ----
 
-	// Damage: a super bomb deals twice its damage without changing it, so a pooled bomb hits as hard again; a tank
-	// rocket takes its damage once per hit.
+	// Damage: a super bomb deals twice its damage without changing it, so a pooled bomb hits as hard again; a tank or
+	// homing rocket takes its damage once per hit.
 	[Fact]
-	public void Damage_PooledSuperBombHitsTwiceAsHardEachTimeAndATankRocketHitsOnce()
+	public void Damage_PooledSuperBombHitsTwiceAsHardEachTimeAndEachRocketHitsOnce()
 	{
 		LoadMain("ShowIntro", 0);
 		SMW_Player worm = Hatch();
@@ -469,6 +488,16 @@ public class GameTests2 : GameTestKit
 		int before = worm.health;
 		Until(() => rocket == null, 3);
 		Assert.Equal(before - 7, worm.health);
+
+		// Two contacts before a rocket is gone hurt once.
+		foreach (GameObject launcher in new[] { MainPrefabs.rocketTank, MainPrefabs.launcher })
+		{
+			GameObject shot = (GameObject)UnityEngine.Object.Instantiate(launcher.GetComponent<SMW_ActorBase>().vars.GetVar("ProjectilePrefab").Prefab());
+			before = worm.health;
+			shot.SendMessage("OnTriggerEnter", worm.mouthRigidbody.GetComponent<Collider>());
+			shot.SendMessage("OnTriggerEnter", worm.mouthRigidbody.GetComponent<Collider>());
+			Assert.Equal(before - 10, worm.health);
+		}
 	}
 
 	// Weakpoints: only an open one counts off the robot, and only for the worm's bite or spit.
