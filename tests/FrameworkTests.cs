@@ -1014,6 +1014,7 @@ public class FrameworkTests : GameTestKit
 				gravityMax = -100 };
 		}
 		debris.debrisTypes = new[] { Type("Big", 3, 0.8f, 0), Type("Chunk", 1, 1000, 0.5f) };
+		debris.debrisTypes[0].startVx = F(1);
 		Engine.Step();
 		debris.AddQuadDebrisAtPosWithType(new Vector3(100, 1, 0), 1, "Big");
 		Engine.RunFrames(3);
@@ -1021,6 +1022,7 @@ public class FrameworkTests : GameTestKit
 		debris.AddQuadDebrisAtPosWithType(new Vector3(100, 1, 0), 1, "Chunk");
 		Engine.Step();
 		Assert.Equal(1f, debris.tempTransform.localScale.x, 3);
+		Assert.Equal(0f, debris.tempTransform.eulerAngles.z, 3);
 		Engine.RunFrames(30);
 		Assert.Equal(0, debris.debrisCount);
 		for (int i = 0; i < 2; i++, Engine.Step())
