@@ -544,4 +544,20 @@ public class GameTests1 : GameTestKit
 		dropper.TimedSpawnDrop_Action();
 		Assert.Equal(cows + 3, Actors(SMW_ActorBaseType.Animal).Count);
 	}
+
+	[Fact]
+	public void SpriteAnimationFinished_ARepeatableDurationCountsDownAgainAfterFinishing()
+	{
+		Start();
+		SMW_ActorBase actor = Actors(SMW_ActorBaseType.Human)[0];
+		actor.vars.vars.AddRange(new[] { new FigVar { name = "SpriteName", stringValue = "Idle" }, new FigVar { name = "Duration", floatValue = 1 },
+			new FigVar { name = "IsFinished" }, new FigVar { name = "IsRepeatable", boolValue = true } });
+		actor.currentActionNode = null;
+		actor.currentSocket = null;
+		int calls = 0;
+		while (!actor.SpriteAnimationFinished_Query() && calls < 10)
+			calls++;
+		Assert.True(calls > 0 && calls < 10);
+		Assert.False(actor.SpriteAnimationFinished_Query());
+	}
 }
