@@ -57,29 +57,29 @@ public class FigHUDAlign : MonoBehaviour
 				worldToScreenScaleMult = myCam.orthographicSize / (currentScreenHeight/2);
 			}
 			
-			foreach(Transform array in transform)
+			foreach(Transform child in transform)
 			{
-				foreach(Transform obj in array)
+				foreach(Transform anchor in child)
 				{
-					if(obj.name == "LeftBottom")
-						obj.localPosition = new Vector3(-currentScreenWidth/2 * worldToScreenScaleMult, -currentScreenHeight/2 * worldToScreenScaleMult, obj.localPosition.z);
-					if(obj.name == "LeftTop")
-						obj.localPosition = new Vector3(-currentScreenWidth/2 * worldToScreenScaleMult, +currentScreenHeight/2 * worldToScreenScaleMult, obj.localPosition.z);
-					if(obj.name == "RightBottom")
-						obj.localPosition = new Vector3(+currentScreenWidth/2 * worldToScreenScaleMult, -currentScreenHeight/2 * worldToScreenScaleMult, obj.localPosition.z);
-					if(obj.name == "RightTop")
-						obj.localPosition = new Vector3(+currentScreenWidth/2 * worldToScreenScaleMult, +currentScreenHeight/2 * worldToScreenScaleMult, obj.localPosition.z);
+					if(anchor.name == "LeftBottom")
+						anchor.localPosition = new Vector3(-currentScreenWidth/2 * worldToScreenScaleMult, -currentScreenHeight/2 * worldToScreenScaleMult, anchor.localPosition.z);
+					if(anchor.name == "LeftTop")
+						anchor.localPosition = new Vector3(-currentScreenWidth/2 * worldToScreenScaleMult, +currentScreenHeight/2 * worldToScreenScaleMult, anchor.localPosition.z);
+					if(anchor.name == "RightBottom")
+						anchor.localPosition = new Vector3(+currentScreenWidth/2 * worldToScreenScaleMult, -currentScreenHeight/2 * worldToScreenScaleMult, anchor.localPosition.z);
+					if(anchor.name == "RightTop")
+						anchor.localPosition = new Vector3(+currentScreenWidth/2 * worldToScreenScaleMult, +currentScreenHeight/2 * worldToScreenScaleMult, anchor.localPosition.z);
 					
-					if(obj.name == "Center")
-						obj.localPosition = new Vector3(0, 0, obj.localPosition.z);
+					if(anchor.name == "Center")
+						anchor.localPosition = new Vector3(0, 0, anchor.localPosition.z);
 
-					if(obj.name == "Center_NoScale")
-						obj.localPosition = new Vector3(0, 0, obj.localPosition.z);
+					if(anchor.name == "Center_NoScale")
+						anchor.localPosition = new Vector3(0, 0, anchor.localPosition.z);
 					
-					if(obj.name == "CenterBottom")						
-						obj.localPosition = new Vector3(0, -currentScreenHeight/2 * worldToScreenScaleMult, obj.localPosition.z);
-					if(obj.name == "CenterTop")						
-						obj.localPosition = new Vector3(0, +currentScreenHeight/2 * worldToScreenScaleMult, obj.localPosition.z);
+					if(anchor.name == "CenterBottom")						
+						anchor.localPosition = new Vector3(0, -currentScreenHeight/2 * worldToScreenScaleMult, anchor.localPosition.z);
+					if(anchor.name == "CenterTop")						
+						anchor.localPosition = new Vector3(0, +currentScreenHeight/2 * worldToScreenScaleMult, anchor.localPosition.z);
 				}
 			}
 		}
