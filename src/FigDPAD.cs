@@ -239,18 +239,18 @@ public class FigDPAD : FigTouchable
 			// Find the angle
 			float radAngle = Mathf.Atan2(yDif, xDif);
 			float angle = Mathf.Rad2Deg * radAngle;
-			int n=(-1*(int)angle+360)%360; //convert angle, flip it around so it is between [0,360]
-			pressedAngle = n;
+			int flippedAngle=(-1*(int)angle+360)%360; //convert angle, flip it around so it is between [0,360]
+			pressedAngle = flippedAngle;
 			
 			// Check if within each of the 4 directions
 			if (!twoDirectionMode)
 			{
-				if ((n >= 90 - directionAngleWidth) && (n <= 90 + directionAngleWidth)) pressedY=1;
-				else if ((n >= 270 - directionAngleWidth) && (n <= 270 + directionAngleWidth)) pressedY=-1;
+				if ((flippedAngle >= upAngle - directionAngleWidth) && (flippedAngle <= upAngle + directionAngleWidth)) pressedY=1;
+				else if ((flippedAngle >= downAngle - directionAngleWidth) && (flippedAngle <= downAngle + directionAngleWidth)) pressedY=-1;
 			}
 			
-			if ((n >= 0) && (n <= directionAngleWidth) || ((n >= 360 - directionAngleWidth) && (n <= 360))) pressedX=1;
-			else if ((n >= 180 - directionAngleWidth) && (n <= 180 + directionAngleWidth)) pressedX=-1;
+			if ((flippedAngle >= 0) && (flippedAngle <= directionAngleWidth) || ((flippedAngle >= 360 - directionAngleWidth) && (flippedAngle <= 360))) pressedX=1;
+			else if ((flippedAngle >= leftAngle - directionAngleWidth) && (flippedAngle <= leftAngle + directionAngleWidth)) pressedX=-1;
 		}
 		
 		// Compare with old pressedX and pressedY
