@@ -189,12 +189,12 @@ public class FigGame : MonoBehaviour
 		if(internalFPS < frameRate && internalFPS > 10)
 		{
 		
-			frameRateMult = (float)((float)(30) / internalFPS);
+			frameRateMult = (float)(30 / internalFPS);
 		
 		}
 		else
 		{
-			frameRateMult = (float)((float)(30) / internalFPS);
+			frameRateMult = (float)(30 / internalFPS);
 		}
 		
 		speedPercent = frameRateMult * slowMoMult;
