@@ -171,15 +171,15 @@ public class FigKeyLogger : MonoBehaviour {
 			
 			if(myReader.Peek() >= 0)
 			{
-				string receivedChar;
+				string receivedLine;
 				for(int i = 0; i < WatchedKeys.Length; i++)
 				{
-						receivedChar = myReader.ReadLine();
-						if(receivedChar == null || receivedChar.Length < 2)
+						receivedLine = myReader.ReadLine();
+						if(receivedLine == null || receivedLine.Length < 2)
 							break;
-						string str = receivedChar.Substring(0,2);
-						string name = receivedChar.Substring(2, receivedChar.Length - 2);
-						Debug.Log(str + ":" + name);	
+						string keyState = receivedLine.Substring(0,2);
+						string name = receivedLine.Substring(2, receivedLine.Length - 2);
+						Debug.Log(keyState + ":" + name);	
 
 						FigLoggableKey key = null; 
 						foreach(FigLoggableKey k in WatchedKeys)
@@ -196,7 +196,7 @@ public class FigKeyLogger : MonoBehaviour {
 							key.isDown = false;
 							key.isHeld = false;
 							
-							switch(str)
+							switch(keyState)
 							{
 								case "KD":
 									key.isDown = true;
@@ -209,8 +209,8 @@ public class FigKeyLogger : MonoBehaviour {
 						}
 				}
 
-				receivedChar = myReader.ReadLine();
-				switch(receivedChar)
+				receivedLine = myReader.ReadLine();
+				switch(receivedLine)
 				{
 					case "+":
 						inputMovement.x = 1;
@@ -223,8 +223,8 @@ public class FigKeyLogger : MonoBehaviour {
 						break;
 				}
 				
-				receivedChar = myReader.ReadLine();
-				switch(receivedChar)
+				receivedLine = myReader.ReadLine();
+				switch(receivedLine)
 				{
 					case "+":
 						inputMovement.y = 1;
