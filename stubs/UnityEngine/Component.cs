@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine API (UnityEngine): Component, Behaviour, MonoBehaviour (Invoke, coroutines), yield instructions.
+// Stand-in for Unity's engine API (UnityEngine): Component.
 using System;
 
 namespace UnityEngine
