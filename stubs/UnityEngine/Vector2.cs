@@ -23,7 +23,7 @@ namespace UnityEngine
 
 		public override bool Equals(object o) { return o is Vector2 v && x == v.x && y == v.y; }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
-		public override string ToString() { return "(" + F(x) + ", " + F(y) + ")"; }
-		internal static string F(float f) { return f.ToString("F1", CultureInfo.InvariantCulture); }
+		public override string ToString() { return "(" + Format(x) + ", " + Format(y) + ")"; }
+		internal static string Format(float f) { return f.ToString("F1", CultureInfo.InvariantCulture); }
 	}
 }
