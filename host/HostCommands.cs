@@ -14,13 +14,13 @@ public static class HostCommands
 
 	public static string Execute(string line)
 	{
-		string[] a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-		if (a.Length == 0 || a[0].StartsWith("#"))
+		string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#"))
 			return string.Empty;
 		string output;
 		try
 		{
-			output = Run(a);
+			output = Run(words);
 		}
 		catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException)
 		{
@@ -31,31 +31,31 @@ public static class HostCommands
 		return output;
 	}
 
-	static string Run(string[] a)
+	static string Run(string[] words)
 	{
 		string output = string.Empty;
-		switch (a[0] + "/" + a.Length)
+		switch (words[0] + "/" + words.Length)
 		{
 			case "press/2":
-				Input.SetButton(a[1], true);
+				Input.SetButton(words[1], true);
 				Engine.Step();
-				Input.SetButton(a[1], false);
+				Input.SetButton(words[1], false);
 				Engine.Step();
 				break;
 			case "hold/2":
-				Input.SetButton(a[1], true);
+				Input.SetButton(words[1], true);
 				break;
 			case "release/2":
-				Input.SetButton(a[1], false);
+				Input.SetButton(words[1], false);
 				break;
 			case "axis/3":
-				Input.SetAxis(a[1], Number(a[2]));
+				Input.SetAxis(words[1], Number(words[2]));
 				break;
 			case "key/2":
 			case "key/3":
-				KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), a[1], true);
-				if (a.Length == 3)
-					Input.SetKey(key, a[2] == "down");
+				KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
+				if (words.Length == 3)
+					Input.SetKey(key, words[2] == "down");
 				else
 				{
 					Input.SetKey(key, true);
@@ -66,18 +66,18 @@ public static class HostCommands
 				break;
 			case "touch/3":
 			case "touch/5":
-				TouchScript.TouchManager.Instance.BeginTouch(0, new Vector2(Number(a[1]), Number(a[2])));
+				TouchScript.TouchManager.Instance.BeginTouch(0, new Vector2(Number(words[1]), Number(words[2])));
 				Engine.Step();
-				if (a.Length == 5)
+				if (words.Length == 5)
 				{
-					TouchScript.TouchManager.Instance.MoveTouch(0, new Vector2(Number(a[3]), Number(a[4])));
+					TouchScript.TouchManager.Instance.MoveTouch(0, new Vector2(Number(words[3]), Number(words[4])));
 					Engine.Step();
 				}
 				TouchScript.TouchManager.Instance.EndTouch(0);
 				Engine.Step();
 				break;
 			case "wait/2":
-				Engine.RunFrames(int.Parse(a[1], CultureInfo.InvariantCulture));
+				Engine.RunFrames(int.Parse(words[1], CultureInfo.InvariantCulture));
 				break;
 			case "state/1":
 				output = State();
@@ -85,7 +85,7 @@ public static class HostCommands
 			case "quit/1":
 				break;
 			default:
-				output = "unknown command: " + string.Join(" ", a);
+				output = "unknown command: " + string.Join(" ", words);
 				break;
 		}
 		return output;
@@ -126,22 +126,22 @@ public static class HostCommands
 		// Labels shown outside the menus: the HUD's (a button's under the button's name), floating text.
 		foreach (FigSpriteLabel label in UnityEngine.Object.FindObjectsOfType<FigSpriteLabel>())
 		{
-			Transform up = label.transform.parent;
+			Transform parent = label.transform.parent;
 			if (label.text.Trim().Length > 0 && !Array.Exists(menus, m => label.transform.IsChildOf(m.transform)))
-				sb.AppendLine("hud " + (up != null && up.GetComponent<FigButton>() != null ? up.name : label.name) + ": " + label.text.Replace("\n", " / "));
+				sb.AppendLine("hud " + (parent != null && parent.GetComponent<FigButton>() != null ? parent.name : label.name) + ": " + label.text.Replace("\n", " / "));
 		}
 		SMW_DataManager data = SMW_DataManager.instance;
 		if (data != null)
 			sb.AppendLine("data: mode " + data.gameMode + ", progression " + data.progressionName + ", worm " + data.wormType
 				+ ", level " + data.level + ", demo " + data.isDemoMode + ", control " + data.controlMode
-				+ ", music " + F(data.musicVol) + ", sfx " + F(data.sfxVol) + ", debugStats " + data.debugStats);
+				+ ", music " + Format(data.musicVol) + ", sfx " + Format(data.sfxVol) + ", debugStats " + data.debugStats);
 		sb.Append("saved:");
 		foreach (string key in savedKeys)
 			if (PlayerPrefs.HasKey(key))
 				sb.Append(" " + key + "=" + Saved(key));
 		sb.AppendLine();
 		sb.AppendLine("audio: music " + (AudioController.currentMusic != null && AudioController.currentMusic.IsPlaying() ? AudioController.currentMusic.audioID : "none")
-			+ ", Music vol " + F(AudioController.GetCategoryVolume("Music")) + ", SFX vol " + F(AudioController.GetCategoryVolume("SFX")));
+			+ ", Music vol " + Format(AudioController.GetCategoryVolume("Music")) + ", SFX vol " + Format(AudioController.GetCategoryVolume("SFX")));
 		if (SMW_Player.instance != null)
 			sb.AppendLine(PlayerState());
 		return sb.ToString().TrimEnd();
@@ -161,10 +161,10 @@ public static class HostCommands
 		int i = PlayerPrefs.GetInt(key, int.MinValue);
 		if (i != int.MinValue)
 			return i.ToString(CultureInfo.InvariantCulture);
-		return F(PlayerPrefs.GetFloat(key));
+		return Format(PlayerPrefs.GetFloat(key));
 	}
 
-	static string F(float f)
+	static string Format(float f)
 	{
 		return f.ToString("0.##", CultureInfo.InvariantCulture);
 	}
