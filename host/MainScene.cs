@@ -382,8 +382,7 @@ public static class MainScene
 			MainPrefabs.mineLayer });
 		spawner.critterGroup = Obj("Critters", spawnerObj.transform).transform;
 		spawner.bulletGroup = PoolManager.Pools["Bullet"].group;
-		GameObject hick1 = Critter(MainPrefabs.human, "RedNeck1", "Hick1", spawner, 1400, 16);
-		hick1.AddComponent<SMW_CSHick1SpeechTrigger>();
+		Critter(MainPrefabs.human, "RedNeck1", "Hick1", spawner, 1400, 16).AddComponent<SMW_CSHick1SpeechTrigger>();
 		Critter(MainPrefabs.human, "RedNeck2", "Hick2", spawner, 1450, 16).AddComponent<SMW_CSHick2SpeechTrigger>();
 		Critter(MainPrefabs.tank, "Truck", "Tank", spawner, 1160, 12).AddComponent<SMW_CSTruckSpeechTrigger>();
 
