@@ -19,13 +19,13 @@ public static class MainData
 		return "<spawn><name>" + name + "</name><count>" + count + "</count><max>" + max + "</max></spawn>";
 	}
 
-	static SMW_SpawnerProgressionLevelProp Prop(string name, int i, bool b, string s = "")
+	static SMW_SpawnerProgressionLevelProp Prop(string name, int intValue, bool boolValue, string stringValue = "")
 	{
 		SMW_SpawnerProgressionLevelProp prop = new SMW_SpawnerProgressionLevelProp();
 		prop.name = name;
-		prop.intValue = i;
-		prop.boolValue = b;
-		prop.stringValue = s;
+		prop.intValue = intValue;
+		prop.boolValue = boolValue;
+		prop.stringValue = stringValue;
 		return prop;
 	}
 
