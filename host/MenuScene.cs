@@ -237,7 +237,7 @@ public static class MenuScene
 		sales.buttonPressDelay = 1f;
 		sales.sliderButton = SceneKit.Carousel("Pages", sales.transform, sales, 1280, "Option_Screen00", "Option_Screen01", "Option_Screen02");
 		Transform[] pages = new Transform[3];
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < pages.Length; i++)
 			pages[i] = sales.sliderButton.carouselButtons[i].transform;
 		sales.page0Text = SceneKit.Label("Text", pages[0], string.Empty);
 		sales.page1Text = SceneKit.Label("Text", pages[1], "Eat everything!");
