@@ -161,7 +161,7 @@ public class FrameworkTests : GameTestKit
 	// ---- F1 Pump ----
 
 	[Fact]
-	public void F1_Pump_UpdatesAndFixedUpdatesInSlowMotion()
+	public void Pump_UpdatesAndFixedUpdatesInSlowMotion()
 	{
 		FigGame game = Add<FigGame>("FigGame");
 		Add<Pumped>("Q").registers = Add<FigPumpObject>("Late");
@@ -176,7 +176,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F1_Pump_PriorityPauseAlwaysPumpAndDestroyMe()
+	public void Pump_PriorityPauseAlwaysPumpAndDestroyMe()
 	{
 		FigGame game = Add<FigGame>("FigGame");
 		Pumped Make(string name, int priority) { Pumped p = Add<Pumped>(name); p.priority = priority; return p; }
@@ -207,7 +207,7 @@ public class FrameworkTests : GameTestKit
 	// ---- F2 Input ----
 
 	[Fact]
-	public void F2_Input_TouchAndKeyboardReachTheMenusButtons()
+	public void Input_TouchAndKeyboardReachTheMenusButtons()
 	{
 		LogMenu menu = null;
 		FigButton play = null, quit = null, solo = null;
@@ -232,7 +232,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F2_Input_LayersPauseInputHotkeysAndAxisRepeat()
+	public void Input_LayersPauseInputHotkeysAndAxisRepeat()
 	{
 		FigInputManager input = null;
 		LogMenu menu = null, nav = null;
@@ -284,7 +284,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F2_Input_SliderCarouselAndList()
+	public void Input_SliderCarouselAndList()
 	{
 		LogMenu menu = null;
 		FigButton slider = null, carousel = null, list = null;
@@ -341,7 +341,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F2_Input_DPadFromKeysInFourAndTwoWayMode()
+	public void Input_DPadFromKeysInFourAndTwoWayMode()
 	{
 		LogMenu player = null;
 		FigDPAD pad = null;
@@ -381,7 +381,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F2_Input_OnlyButtonsMarkedHideOniCadeActivateHide()
+	public void Input_OnlyButtonsMarkedHideOniCadeActivateHide()
 	{
 		LogMenu menu = null;
 		FigButton hides = null, stays = null;
@@ -459,7 +459,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F3_NodeStateMachine_ConditionRunsActionIntoNextState()
+	public void NodeStateMachine_ConditionRunsActionIntoNextState()
 	{
 		Critter critter;
 		FigNodeStateMachine m = Critter_("Master", out critter);
@@ -473,7 +473,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F3_NodeStateMachine_InheritedActionRunsItsNextActionOnce()
+	public void NodeStateMachine_InheritedActionRunsItsNextActionOnce()
 	{
 		Critter critter;
 		FigNodeStateMachine m = Critter_("Master", out critter);
@@ -486,7 +486,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F3_NodeStateMachine_EnterUpdateExitSocketsNotConditionsInjectIDsAndPause()
+	public void NodeStateMachine_EnterUpdateExitSocketsNotConditionsInjectIDsAndPause()
 	{
 		Critter critter;
 		FigNodeStateMachine m = Critter_("Full", out critter);
@@ -530,7 +530,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F4_StateMachine_QueryEnterUpdateExitAndSwitchAtExit()
+	public void StateMachine_QueryEnterUpdateExitAndSwitchAtExit()
 	{
 		FigStateEntry eat = Entry("Eat", FigStateEnterType.QUERY, FigStateExitType.QUERY, "Hungry", "Full",
 			Entry("A", FigStateEnterType.ALWAYS, FigStateExitType.NEVER));
@@ -553,7 +553,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F4_StateMachine_InjectedEntriesTakeTheirPlacesAndUnregisteredNamesAreSkipped()
+	public void StateMachine_InjectedEntriesTakeTheirPlacesAndUnregisteredNamesAreSkipped()
 	{
 		FigStateEntry Inject(params FigStateEntry[] entries)
 		{
@@ -581,7 +581,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F4_StateMachine_NestedExitSetStateAtExitChangeSetAndInitClasses()
+	public void StateMachine_NestedExitSetStateAtExitChangeSetAndInitClasses()
 	{
 		FigStateEntry a = Entry("A", FigStateEnterType.QUERY, FigStateExitType.QUERY, "No", "No");
 		FigStateEntry b = Entry("B", FigStateEnterType.QUERY, FigStateExitType.DELAY, "No");
@@ -621,7 +621,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F5_Tween_PositionAndAlphaReachTheirTargets()
+	public void Tween_PositionAndAlphaReachTheirTargets()
 	{
 		FigTween t = Tween("T", 0, 0,
 			new FigTweenAction { actionType = FigTweenActionType.PositionTo, positionTo = new Vector3(10, 0, 0), time = 0.5f },
@@ -640,7 +640,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F5_Tween_BobAmplitudePunchAroundStartScaleWaitQueueAndSpriteStartColour()
+	public void Tween_BobAmplitudePunchAroundStartScaleWaitQueueAndSpriteStartColour()
 	{
 		FigTween bob = Tween("Bob", 1, 1, new FigTweenAction { actionType = FigTweenActionType.Bob, bobHeight = 2, bobTimes = 1, time = 1 });
 		FigTween punch = Tween("Punch", 0, 0, new FigTweenAction { actionType = FigTweenActionType.Punch, punchScale = new Vector3(1.5f, 0.5f, 9), time = 1 });
@@ -688,7 +688,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F6_Dialog_CutsceneTypesPagesAndPauses()
+	public void Dialog_CutsceneTypesPagesAndPauses()
 	{
 		FigDialogBox dialog = null;
 		FigCutscene cutscene = null;
@@ -718,7 +718,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F6_Dialog_WrapsScrollsAndStartsTheNextPageFromLineZero()
+	public void Dialog_WrapsScrollsAndStartsTheNextPageFromLineZero()
 	{
 		FigDialogBox dialog = Dialog("the quick brown fox jumps", "one\ntwo");
 		Engine.Step();
@@ -743,7 +743,7 @@ public class FrameworkTests : GameTestKit
 	// ---- F7 Key logger ----
 
 	[Fact]
-	public void F7_KeyLogger_RecordsToItsFileAndPlaysBack()
+	public void KeyLogger_RecordsToItsFileAndPlaysBack()
 	{
 		string cwd = Environment.CurrentDirectory;
 		Environment.CurrentDirectory = dir;
@@ -807,7 +807,7 @@ public class FrameworkTests : GameTestKit
 	static FigVar Var(string name, int value) { return new FigVar { name = name, intValue = value }; }
 
 	[Fact]
-	public void F8_Quality_AutoSetUltraVarsAndDebugOnlyObjects()
+	public void Quality_AutoSetUltraVarsAndDebugOnlyObjects()
 	{
 		FigQualityManager q = null;
 		GameObject debugOnly = null, fx = null;
@@ -831,7 +831,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F8_Quality_ReadsTheCurrentLevelsListThenLowerOnes()
+	public void Quality_ReadsTheCurrentLevelsListThenLowerOnes()
 	{
 		FigQualityManager q = null;
 		GameObject high = null, medium = null;
@@ -860,7 +860,7 @@ public class FrameworkTests : GameTestKit
 	// ---- F9 Platform, HUD camera and alignment ----
 
 	[Fact]
-	public void F9_Platform_KeyboardOrTouchControlsHudCameraAndAnchors()
+	public void Platform_KeyboardOrTouchControlsHudCameraAndAnchors()
 	{
 		FigPlatformManager keys = null, touch = null;
 		FigPlatformManager.FigPlatformObject k = null, t = null;
@@ -905,7 +905,7 @@ public class FrameworkTests : GameTestKit
 	// ---- F10 Encryptor, F11 TinyXmlReader ----
 
 	[Fact]
-	public void F10_Encryptor_RoundTripsAndRefusesEmpty()
+	public void Encryptor_RoundTripsAndRefusesEmpty()
 	{
 		string plain = "best=12345;level=3";
 		string crypted = Encryptor.Encrypt(plain);
@@ -917,7 +917,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F11_TinyXmlReader_TagsContentClosingAndEndingTag()
+	public void TinyXmlReader_TagsContentClosingAndEndingTag()
 	{
 		TinyXmlReader r = new TinyXmlReader("<plist><object><name> Tank </name><speed>2.5</speed></object></plist>");
 		List<string> seen = new List<string>();
@@ -934,7 +934,7 @@ public class FrameworkTests : GameTestKit
 	// ---- F12 JoystickTest ----
 
 	[Fact]
-	public void F12_JoystickTest_ShowsNamedAndRawInputAndEscapeQuits()
+	public void JoystickTest_ShowsNamedAndRawInputAndEscapeQuits()
 	{
 		Add<JoystickTest>("JoystickTest");
 		Engine.CallOnGUI = true;
@@ -951,7 +951,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F12_JoystickTest_RawLineWithoutNamedBindings()
+	public void JoystickTest_RawLineWithoutNamedBindings()
 	{
 		Application.platform = RuntimePlatform.LinuxPlayer;
 		Add<JoystickTest>("JoystickTest");
@@ -967,7 +967,7 @@ public class FrameworkTests : GameTestKit
 	// ---- F13 ApplyShaderToCamera ----
 
 	[Fact]
-	public void F13_ApplyShaderToCamera_RendersThroughItsMaterialWithPointFiltering()
+	public void ApplyShaderToCamera_RendersThroughItsMaterialWithPointFiltering()
 	{
 		ApplyShaderToCamera fx = Add<Camera>("Camera").gameObject.AddComponent<ApplyShaderToCamera>();
 		fx.effectMat = new Material(Shader.Find("Pixelate"));
@@ -984,7 +984,7 @@ public class FrameworkTests : GameTestKit
 	// ---- F14 FigBobObject, and debris (G19 rests on it) ----
 
 	[Fact]
-	public void F14_BobObject_BobsAroundItsStart()
+	public void BobObject_BobsAroundItsStart()
 	{
 		Add<FigGame>("FigGame");
 		FigBobObject bob = Add<FigBobObject>("Bob", null, 5, 1);

@@ -69,7 +69,7 @@ public class GameTests1 : GameTestKit
 	// ---- One test per job ----
 
 	[Fact]
-	public void G1_IntroPlaysBubblesCameraAndSound_SkipGoesToShootingThenEgg_TimeAttackGoesStraightToTheEgg()
+	public void IntroPlaysBubblesCameraAndSound_SkipGoesToShootingThenEgg_TimeAttackGoesStraightToTheEgg()
 	{
 		LoadMain();
 		SMW_CutsceneControl cs = SMW_CutsceneControl.instance;
@@ -103,7 +103,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G2_FourPressesCrackTheEgg_ThenWormSpawnerAndMusicStart()
+	public void FourPressesCrackTheEgg_ThenWormSpawnerAndMusicStart()
 	{
 		LoadMain("ShowIntro", 0);
 		SMW_Egg egg = SMW_CutsceneControl.instance.egg.GetComponent<SMW_Egg>();
@@ -121,7 +121,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G3_SteersLaunchesFliesLands_GasOnA_CameraAndSkyFollow_CompassModeTurnsToTheHeldWay_BothModesSteerInTheAir()
+	public void SteersLaunchesFliesLands_GasOnA_CameraAndSkyFollow_CompassModeTurnsToTheHeldWay_BothModesSteerInTheAir()
 	{
 		SMW_Player worm = Start();
 		SMW_Sky sky = Live<SMW_Sky>()[0];
@@ -173,7 +173,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G4_EatingInTheAirBuildsUpCombosThenScoresOnLanding_HumansGrowTheWormAndRaiseTheLevel_FromBelowTheTruckIsTossed()
+	public void EatingInTheAirBuildsUpCombosThenScoresOnLanding_HumansGrowTheWormAndRaiseTheLevel_FromBelowTheTruckIsTossed()
 	{
 		SMW_Player worm = Start();
 		List<SMW_ActorBase> humans = Actors(SMW_ActorBaseType.Human);
@@ -215,7 +215,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G5_HealthDrainsAndShotsHurt_AtZeroTheWormDiesRetryShowsTheScore_RetryReloads()
+	public void HealthDrainsAndShotsHurt_AtZeroTheWormDiesRetryShowsTheScore_RetryReloads()
 	{
 		SMW_Player worm = Start();
 		int health = worm.health;
@@ -244,7 +244,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G6_SpitInTheAir_AcidByDefaultKillsAHuman_SavedFireHurtsATruck()
+	public void SpitInTheAir_AcidByDefaultKillsAHuman_SavedFireHurtsATruck()
 	{
 		SMW_Player worm = Start();
 		SMW_ActorBase human = Actors(SMW_ActorBaseType.Human)[0];
@@ -273,7 +273,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G7_MeteorHeadingDown_LandingTossesCrittersNearIt_TheTruckBlowsUpForABonus()
+	public void MeteorHeadingDown_LandingTossesCrittersNearIt_TheTruckBlowsUpForABonus()
 	{
 		SMW_Player worm = Start();
 		SMW_ActorBase truck = Actors(SMW_ActorBaseType.Vehicle)[0];
@@ -296,7 +296,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G8_CrystalChargesTheGem_BFiresTheEMP_TossesCrittersNearDestroysBulletsSlowsTime()
+	public void CrystalChargesTheGem_BFiresTheEMP_TossesCrittersNearDestroysBulletsSlowsTime()
 	{
 		SMW_Player worm = Start("EmpLevel", 1);
 		SMW_TailGem gem = Assert.Single(worm.tailGems);
@@ -323,7 +323,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G9_MechaBeamOnAInTheAirKillsWhatItTouches_OffOnRelease()
+	public void MechaBeamOnAInTheAirKillsWhatItTouches_OffOnRelease()
 	{
 		SMW_Player worm = Start("DLC_com.torsavia.megaworm.mechawojira", 1, "WormType", (int)WormType.Mecha);
 		SMW_ActorBase human = Actors(SMW_ActorBaseType.Human)[0];
@@ -341,7 +341,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G10_HighInTheSkyTimeSlowsMusicPausesSfxPitchFollows_BackDownAllResumes()
+	public void HighInTheSkyTimeSlowsMusicPausesSfxPitchFollows_BackDownAllResumes()
 	{
 		SMW_Player worm = Start();
 		AudioObject sfx = AudioController.GetPlayingAudioObjects().First(a => a.category == "SFX");

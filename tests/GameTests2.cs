@@ -46,7 +46,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G11_ActorsWalkRunParachuteDrillDropOthersAndShootBulletsRocketsAndMinesAtTheSurfacingWorm()
+	public void ActorsWalkRunParachuteDrillDropOthersAndShootBulletsRocketsAndMinesAtTheSurfacingWorm()
 	{
 		LoadMain("ShowIntro", 0, "ProgressionName", "Standard_Adventure", "Level", 3);
 		SMW_Player worm = Hatch();
@@ -94,7 +94,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G12_EachStageAttacksBeforeItsWeakpointsCanFall_MinesBounceAndHurtOnContact_BeamsHurt_TheSantaHeadBringsTheEndScreen()
+	public void EachStageAttacksBeforeItsWeakpointsCanFall_MinesBounceAndHurtOnContact_BeamsHurt_TheSantaHeadBringsTheEndScreen()
 	{
 		LoadMain("ProgressionName", "Standard_Adventure", "Stage", 2, "Level", 3);
 		SMW_Player worm = Hatch();
@@ -157,7 +157,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G13_PresentBombFallsLandsRaisesItsColumnCountsDown_LeapingThroughTheColumnHurtsAndDeflectsTheWorm()
+	public void PresentBombFallsLandsRaisesItsColumnCountsDown_LeapingThroughTheColumnHurtsAndDeflectsTheWorm()
 	{
 		LoadMain("ShowIntro", 0);
 		SMW_Player worm = Hatch();
@@ -199,7 +199,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G14_PauseShowsBestAndLevelResumesAndExitSavesTheLevelAndLoadsTheMenu()
+	public void PauseShowsBestAndLevelResumesAndExitSavesTheLevelAndLoadsTheMenu()
 	{
 		LoadMain("ProgressionName", "Standard_Demo", "Level", 2, "Leaderboard_SMW_MAIN_Adv", 5000);
 		SMW_Player worm = Hatch();
@@ -232,7 +232,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G15_PowerUpCardShowsItsTextsAndPausesUntilDismissed()
+	public void PowerUpCardShowsItsTextsAndPausesUntilDismissed()
 	{
 		LoadMain("Level", 2);
 		SMW_Player worm = Hatch();
@@ -255,7 +255,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G16_HudShowsScoreQueuedNotificationsRisingBonusTextHealthColoursCounterCutsceneAndButtonLabels()
+	public void HudShowsScoreQueuedNotificationsRisingBonusTextHealthColoursCounterCutsceneAndButtonLabels()
 	{
 		LoadMain("ShowIntro", 0, "EmpLevel", 1);
 		SMW_HUDManager hud = SMW_HUDManager.instance;
@@ -312,7 +312,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G17_StageOnesLastLevelBringsTheBomberWhoseNukeLeadsThroughTheEndPagesUnlocksMechaResetsTheLevelAndExits()
+	public void StageOnesLastLevelBringsTheBomberWhoseNukeLeadsThroughTheEndPagesUnlocksMechaResetsTheLevelAndExits()
 	{
 		LoadMain("ProgressionName", "Standard_Adventure", "Stage", 1, "Level", 3);
 		SMW_Player worm = Hatch();
@@ -356,7 +356,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G18_SpeechBubblesFromARunningHumanAndTheRedneckTriggers()
+	public void SpeechBubblesFromARunningHumanAndTheRedneckTriggers()
 	{
 		LoadMain("ShowIntro", 0);
 		SMW_Player worm = Hatch();
@@ -389,7 +389,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G19_PooledFxDebrisParticlesEmpRingAndFadingFloatingText()
+	public void PooledFxDebrisParticlesEmpRingAndFadingFloatingText()
 	{
 		LoadMain("ShowIntro", 0, "EmpLevel", 1);
 		SMW_Player worm = Hatch();
@@ -426,7 +426,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G20_SkinManagerAppliesClassic()
+	public void SkinManagerAppliesClassic()
 	{
 		LoadMain();
 		SMW_SkinManager skin = SMW_SkinManager.instance;
@@ -438,7 +438,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G21_AnalyticsEventsArePrintedOnlyWhileAnalyticsIsOn()
+	public void AnalyticsEventsArePrintedOnlyWhileAnalyticsIsOn()
 	{
 		LoadMain("ShowIntro", 0);
 		SMW_Player worm = Hatch();

@@ -65,7 +65,7 @@ public class MenuTests : GameTestKit
 	// ---- One test per job ----
 
 	[Fact]
-	public void M1_Boot_ShowsTheMainMenuWithSavedVolumesMenuMusicAndInputOn()
+	public void Boot_ShowsTheMainMenuWithSavedVolumesMenuMusicAndInputOn()
 	{
 		PlayerPrefs.SetFloat("MusicVol", 0.3f);
 		PlayerPrefs.SetFloat("SFXVol", 0.6f);
@@ -82,7 +82,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M2_WormSelect_WojiraSavesTheRegularWormAndShowsTheModes()
+	public void WormSelect_WojiraSavesTheRegularWormAndShowsTheModes()
 	{
 		PlayerPrefs.SetInt("DLC_" + Mecha, 1);
 		PlayerPrefs.SetInt("WormType", (int)WormType.Mecha);
@@ -95,7 +95,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M3_Mode_ShowsBestScoresAndAdventureSavesModeAndLoadsTheGame()
+	public void Mode_ShowsBestScoresAndAdventureSavesModeAndLoadsTheGame()
 	{
 		PlayerPrefs.SetInt("Leaderboard_SMW_MAIN_Adv", 1234);
 		PlayerPrefs.SetInt("Leaderboard_SMW_MAIN_Time", 567);
@@ -112,7 +112,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M4_NewAdventure_NoReturnsToModesYesResetsTheLevelAndStarts()
+	public void NewAdventure_NoReturnsToModesYesResetsTheLevelAndStarts()
 	{
 		PlayerPrefs.SetInt("Level", 5);
 		Boot();
@@ -129,7 +129,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M5_MenuButtons_OpenOptionsAndInfoAndGoBack()
+	public void MenuButtons_OpenOptionsAndInfoAndGoBack()
 	{
 		Boot();
 		Keys("MenuDown", "Fire1");
@@ -143,7 +143,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M6_Options_ControlVolumesAndDebugStatsAreSetShownAndSaved()
+	public void Options_ControlVolumesAndDebugStatsAreSetShownAndSaved()
 	{
 		Boot();
 		Keys("MenuDown", "Fire1", "Fire1", "MenuDown", "MenuLeft", "MenuLeft", "MenuDown", "MenuLeft", "MenuDown", "Fire1");
@@ -169,7 +169,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M7_InfoAndMoreGames_LinksOpenThroughOpenURL()
+	public void InfoAndMoreGames_LinksOpenThroughOpenURL()
 	{
 		Boot();
 		string log = Capture(() => Keys("MenuDown", "MenuRight", "Fire1", "Fire1", "MenuDown", "Fire1", "Fire1"));
@@ -179,7 +179,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M8_Tutorial_PagesMoveByDragsAndKeysAndTheBackButtonWorksFromTheLastPages()
+	public void Tutorial_PagesMoveByDragsAndKeysAndTheBackButtonWorksFromTheLastPages()
 	{
 		Boot();
 		Keys("MenuDown", "MenuRight", "MenuRight", "Fire1");
@@ -206,7 +206,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M9_Exit_ConfirmYesSavesBothStoresAndQuits()
+	public void Exit_ConfirmYesSavesBothStoresAndQuits()
 	{
 		Boot();
 		Keys("MenuDown", "MenuLeft", "Fire1");
@@ -220,7 +220,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M10_DemoUpsell_UnlockLeadsThroughTheSalesPagesToTheWebsite()
+	public void DemoUpsell_UnlockLeadsThroughTheSalesPagesToTheWebsite()
 	{
 		PlayerPrefs.SetInt("DemoMode", 1);
 		Boot();
@@ -243,7 +243,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M11_MechaPage_BuyAndRestoreAnswerUnpaidAndTheItemStaysLocked()
+	public void MechaPage_BuyAndRestoreAnswerUnpaidAndTheItemStaysLocked()
 	{
 		Boot();
 		Keys("Fire1", "MenuRight", "Fire1");
@@ -263,7 +263,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M12_StoreRestore_UnlocksMechaReloadsTheMenuAndMechaCanBePicked()
+	public void StoreRestore_UnlocksMechaReloadsTheMenuAndMechaCanBePicked()
 	{
 		PlayerPrefs.SetInt("Leaderboard_SMW_MAIN_Adv_Mecha", 42);
 		Boot();
@@ -284,7 +284,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M13_GameServices_BoardsOpenWhenSignedInAndScoresAndPercentsAreKept()
+	public void GameServices_BoardsOpenWhenSignedInAndScoresAndPercentsAreKept()
 	{
 		Boot();
 		SMW_MenuMain main = Menu<SMW_MenuMain>("Main");
@@ -310,7 +310,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M14_SaveAndLoad_SettingsProgressAndUnlocksSurviveARestart()
+	public void SaveAndLoad_SettingsProgressAndUnlocksSurviveARestart()
 	{
 		Boot();
 		SMW_DataManager d = SMW_DataManager.instance;
