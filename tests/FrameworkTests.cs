@@ -9,7 +9,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The framework jobs F1-F14 of JOBS.md, then the rules they rest on; objects are built from the game's own
+// The Fig framework, part by part, and the classes beside it; objects are built from the game's own
 // components and driven by frames, input buttons, axes and touches.
 public class FrameworkTests : GameTestKit
 {
@@ -158,7 +158,7 @@ public class FrameworkTests : GameTestKit
 
 	static void Near(Color e, Color a) { Near(new Vector3(e.r, e.g, e.b), new Vector3(a.r, a.g, a.b)); Assert.Equal(e.a, a.a, 2); }
 
-	// ---- F1 Pump ----
+	// ---- Pump ----
 
 	[Fact]
 	public void Pump_UpdatesAndFixedUpdatesInSlowMotion()
@@ -204,7 +204,7 @@ public class FrameworkTests : GameTestKit
 		Assert.Equal(new[] { "Hi", "Lo", "Always", "Held", "Def" }, Pumped.log);
 	}
 
-	// ---- F2 Input ----
+	// ---- Input ----
 
 	[Fact]
 	public void Input_TouchAndKeyboardReachTheMenusButtons()
@@ -404,7 +404,7 @@ public class FrameworkTests : GameTestKit
 		Assert.True(hides.sprite.gameObject.activeSelf && hides.label.gameObject.activeSelf);
 	}
 
-	// ---- F3 Node state machine ----
+	// ---- Node state machine ----
 
 	static FigNodeStateMachineNode Node(FigNodeStateMachineNodes defs, string name, string type, string run = "None", string varTag = "")
 	{
@@ -503,7 +503,7 @@ public class FrameworkTests : GameTestKit
 		Assert.Equal("Master", m.currentStateNode.name);
 	}
 
-	// ---- F4 List state machine ----
+	// ---- List state machine ----
 
 	static FigStateEntry Entry(string name, FigStateEnterType enter, FigStateExitType exit, string enterQuery = "", string exitQuery = "",
 		params FigStateEntry[] subs)
@@ -610,7 +610,7 @@ public class FrameworkTests : GameTestKit
 		Assert.DoesNotContain("outQ", Brain.log);
 	}
 
-	// ---- F5 Tweens ----
+	// ---- Tweens ----
 
 	static FigTween Tween(string name, float x, float y, params FigTweenAction[] actions)
 	{
@@ -670,7 +670,7 @@ public class FrameworkTests : GameTestKit
 		Near(Color.red, queue.sprite.color);
 	}
 
-	// ---- F6 Dialog cutscene ----
+	// ---- Dialog cutscene ----
 
 	static FigDialogBox Dialog(params string[] lines)
 	{
@@ -740,7 +740,7 @@ public class FrameworkTests : GameTestKit
 		Assert.EndsWith(" \nend", dialog.dialogString);
 	}
 
-	// ---- F7 Key logger ----
+	// ---- Key logger ----
 
 	[Fact]
 	public void KeyLogger_RecordsToItsFileAndPlaysBack()
@@ -802,7 +802,7 @@ public class FrameworkTests : GameTestKit
 		}
 	}
 
-	// ---- F8 Quality ----
+	// ---- Quality ----
 
 	static FigVar Var(string name, int value) { return new FigVar { name = name, intValue = value }; }
 
@@ -857,7 +857,7 @@ public class FrameworkTests : GameTestKit
 		Assert.True(medium.activeSelf);
 	}
 
-	// ---- F9 Platform, HUD camera and alignment ----
+	// ---- Platform, HUD camera and alignment ----
 
 	[Fact]
 	public void Platform_KeyboardOrTouchControlsHudCameraAndAnchors()
@@ -902,7 +902,7 @@ public class FrameworkTests : GameTestKit
 		Near(new Vector3(0, 180, 0), anchors.FindChild("CenterTop").localPosition);
 	}
 
-	// ---- F10 Encryptor, F11 TinyXmlReader ----
+	// ---- Encryptor, TinyXmlReader ----
 
 	[Fact]
 	public void Encryptor_RoundTripsAndRefusesEmpty()
@@ -931,7 +931,7 @@ public class FrameworkTests : GameTestKit
 		Assert.False(new TinyXmlReader("<a>text").Read());
 	}
 
-	// ---- F12 JoystickTest ----
+	// ---- JoystickTest ----
 
 	[Fact]
 	public void JoystickTest_ShowsNamedAndRawInputAndEscapeQuits()
@@ -964,7 +964,7 @@ public class FrameworkTests : GameTestKit
 		Assert.Contains("GUI.Label: | (Axis 2) | (Button2) |", shown);
 	}
 
-	// ---- F13 ApplyShaderToCamera ----
+	// ---- ApplyShaderToCamera ----
 
 	[Fact]
 	public void ApplyShaderToCamera_RendersThroughItsMaterialWithPointFiltering()
@@ -981,7 +981,7 @@ public class FrameworkTests : GameTestKit
 		render.Invoke(fx, new object[] { null, null });
 	}
 
-	// ---- F14 FigBobObject, and debris (G19 rests on it) ----
+	// ---- FigBobObject, and debris ----
 
 	[Fact]
 	public void BobObject_BobsAroundItsStart()

@@ -5,9 +5,10 @@ using UnityEngine;
 using WellFired;
 using Xunit;
 
-// The game-scene jobs G1-G10 of JOBS.md, then the rules they rest on: SMW_Main is built by the host's own scene
-// code and driven by its typed commands; where a long flight would only lead up to it, the worm and the actors
-// are put in place through their own fields and the game's code runs from there.
+// The worm, from the intro and the egg to slow motion high in the sky, then progression, wrapping, health and its
+// saved abilities: SMW_Main is built by the host's own scene code and driven by its typed commands; where a long
+// flight would only lead up to it, the worm and the actors are put in place through their own fields and the game's
+// code runs from there.
 public class GameTests1 : GameTestKit
 {
 	// SMW_Main on fresh saved data without the intro (unless saved otherwise), the egg cracked: the worm and the
@@ -66,7 +67,7 @@ public class GameTests1 : GameTestKit
 		return done();
 	}
 
-	// ---- One test per job ----
+	// ---- From the intro to slow motion in the sky ----
 
 	[Fact]
 	public void IntroPlaysBubblesCameraAndSound_SkipGoesToShootingThenEgg_TimeAttackGoesStraightToTheEgg()
@@ -362,7 +363,7 @@ public class GameTests1 : GameTestKit
 		Assert.False(stars.activeSelf);
 	}
 
-	// ---- The rules the jobs rest on ----
+	// ---- The rules underneath ----
 
 	[Fact]
 	public void Progression_GrowthFromTheLevelData_LevelUpAppliesItsSpawnsAndProps_SavedLevelStartsThere_NotInTimeAttack()
@@ -397,8 +398,8 @@ public class GameTests1 : GameTestKit
 		Assert.Equal(1, SMW_Spawner.instance.cLevel);
 	}
 
-	// Issue 11: the history and the tail moved by 2560 plus the overshoot, so the tail left the head's path at
-	// every wrap.
+	// At a wrap the history and the tail move by exactly 2560, not 2560 plus the overshoot, so the tail keeps to the
+	// head's path.
 	[Fact]
 	public void Wrap_PastEitherEdgeTheTailMovesWithTheHeadByExactly2560()
 	{
@@ -446,7 +447,7 @@ public class GameTests1 : GameTestKit
 		Assert.Equal(77, FigSync.instance.GetLeadboardScoreWithName("SMW_MAIN_Time"));
 	}
 
-	// Issue 9: the getters of these saved abilities returned false or 0, so none could be used.
+	// The getters of these saved abilities give what is saved, so each can be used.
 	[Fact]
 	public void SavedAbilities_EachChangesWhatTheWormDoesInTheAir()
 	{
@@ -487,7 +488,7 @@ public class GameTests1 : GameTestKit
 		Assert.InRange(worm.speed, 11, 13);
 	}
 
-	// Issue 11: the missile's life never grew, so it left a trail every pump instead of every third.
+	// The missile's life grows, so it leaves a trail every third pump, not every pump.
 	[Fact]
 	public void MechaB_MissilesTrailEveryThirdPump_OverchargedGemsSpaceJump()
 	{
@@ -513,7 +514,7 @@ public class GameTests1 : GameTestKit
 		Assert.All(worm.tailGems, g => Assert.False(g.isOverCharged || g.isCharged));
 	}
 
-	// Issue 11: the remaining count was taken from the drops alive, not from the drops made.
+	// The remaining count is taken from the drops made, not from the drops alive.
 	[Fact]
 	public void TimedSpawnDrop_RemainingIsTotalMaxLessDropsMade_NoneAfterTheTotal()
 	{

@@ -3,8 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game-scene jobs G11-G21 of JOBS.md, then the rules they rest on (damage, the ending nuke): SMW_Main is built
-// by the host's scene code, driven by typed commands and the game's own entry points.
+// The world around the worm: actors, the boss, present bombs, pause, power-up card, HUD, ending, speech bubbles,
+// effects, skin and analytics, then damage, weakpoints and the ending nuke: SMW_Main is built by the host's scene
+// code, driven by typed commands and the game's own entry points.
 public class GameTests2 : GameTestKit
 {
 	static T Find<T>(string name = null) where T : Component
@@ -454,7 +455,7 @@ public class GameTests2 : GameTestKit
 		Assert.DoesNotContain("GA event", Capture(() => SMW_HUDManager.instance.endScreen.Show()));
 	}
 
-	// ---- Rules the jobs rest on ----
+	// ---- Damage, weakpoints and the ending nuke ----
 
 	// Damage: a super bomb deals twice its damage without changing it, so a pooled bomb hits as hard again; a tank or
 	// homing rocket takes its damage once per hit.

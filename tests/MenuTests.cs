@@ -7,8 +7,9 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The menu jobs M1-M14 of JOBS.md, then the rules they rest on: scene SMW_Menu is built by the host's own
-// scene code and driven by its typed commands (keys as on the keyboard/TV platform) and the store's events.
+// The menus, screen by screen, then navigation, saved defaults, demo and purchase gates and game services: scene
+// SMW_Menu is built by the host's own scene code and driven by its typed commands (keys as on the keyboard/TV
+// platform) and the store's events.
 public class MenuTests : GameTestKit
 {
 	const string Mecha = "com.torsavia.megaworm.mechawojira";
@@ -62,7 +63,7 @@ public class MenuTests : GameTestKit
 		return FigSync.instance.IsItemUnlockedWithID(Mecha);
 	}
 
-	// ---- One test per job ----
+	// ---- The screens ----
 
 	[Fact]
 	public void Boot_ShowsTheMainMenuWithSavedVolumesMenuMusicAndInputOn()
