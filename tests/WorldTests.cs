@@ -6,7 +6,7 @@ using Xunit;
 // The world around the worm: actors, the boss, present bombs, pause, power-up card, HUD, ending, speech bubbles,
 // effects, skin and analytics, then damage, weakpoints and the ending nuke: SMW_Main is built by the host's scene
 // code, driven by typed commands and the game's own entry points.
-public class GameTests2 : GameTestKit
+public class WorldTests : GameTestKit
 {
 	static T Find<T>(string name = null) where T : Component
 	{

@@ -9,7 +9,7 @@ using Xunit;
 // saved abilities: SMW_Main is built by the host's own scene code and driven by its typed commands; where a long
 // flight would only lead up to it, the worm and the actors are put in place through their own fields and the game's
 // code runs from there.
-public class GameTests1 : GameTestKit
+public class WormTests : GameTestKit
 {
 	// SMW_Main on fresh saved data without the intro (unless saved otherwise), the egg cracked: the worm and the
 	// spawner run.
