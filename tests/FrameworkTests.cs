@@ -433,7 +433,7 @@ public class FrameworkTests : GameTestKit
 
 	// Master -IsHungry-> Eat (action) -> Full; Full runs Burp on enter, Tick each frame, Leave on exit, and goes
 	// back to Master when not hungry. Master's "Mecha" socket and the "Mecha" node are not injected.
-	static FigNodeStateMachine Critter_(string start, out Critter critter)
+	static FigNodeStateMachine CritterMachine(string start, out Critter critter)
 	{
 		GameObject go = new GameObject("Critter");
 		critter = go.AddComponent<Critter>();
@@ -462,7 +462,7 @@ public class FrameworkTests : GameTestKit
 	public void NodeStateMachine_ConditionRunsActionIntoNextState()
 	{
 		Critter critter;
-		FigNodeStateMachine m = Critter_("Master", out critter);
+		FigNodeStateMachine m = CritterMachine("Master", out critter);
 		m.baseNodes.myNodes.Find(n => n.name == "Eat").outputSockets.Add(new FigNodeOutSocket { name = "Default", socketGUID = "Eat.Default" });
 		Engine.Step();
 		Assert.Equal("Master", m.currentStateNode.name);
@@ -476,7 +476,7 @@ public class FrameworkTests : GameTestKit
 	public void NodeStateMachine_InheritedActionRunsItsNextActionOnce()
 	{
 		Critter critter;
-		FigNodeStateMachine m = Critter_("Master", out critter);
+		FigNodeStateMachine m = CritterMachine("Master", out critter);
 		FigNodeStateMachineNode gulp = Node(m.baseNodes, "Gulp", "Action", "Tick");
 		gulp.inheritsNode = "Leave";
 		Link(gulp, m.baseNodes.myNodes.Find(n => n.name == "Burp"));
@@ -489,7 +489,7 @@ public class FrameworkTests : GameTestKit
 	public void NodeStateMachine_EnterUpdateExitSocketsNotConditionsInjectIDsAndPause()
 	{
 		Critter critter;
-		FigNodeStateMachine m = Critter_("Full", out critter);
+		FigNodeStateMachine m = CritterMachine("Full", out critter);
 		critter.hungry = true;
 		Engine.RunFrames(2);
 		critter.hungry = false;

@@ -493,7 +493,7 @@ public class WorldTests : GameTestKit
 		// Two contacts before a rocket is gone hurt once.
 		foreach (GameObject launcher in new[] { MainPrefabs.rocketTank, MainPrefabs.launcher })
 		{
-			GameObject shot = (GameObject)UnityEngine.Object.Instantiate(launcher.GetComponent<SMW_ActorBase>().vars.GetVar("ProjectilePrefab").Prefab());
+			GameObject shot = UnityEngine.Object.Instantiate(launcher.GetComponent<SMW_ActorBase>().vars.GetVar("ProjectilePrefab").Prefab());
 			before = worm.health;
 			shot.SendMessage("OnTriggerEnter", worm.mouthRigidbody.GetComponent<Collider>());
 			shot.SendMessage("OnTriggerEnter", worm.mouthRigidbody.GetComponent<Collider>());

@@ -179,7 +179,7 @@ public class WormTests : GameTestKit
 		SMW_Player worm = Start();
 		List<SMW_ActorBase> humans = Actors(SMW_ActorBaseType.Human);
 		SMW_ActorBase cow = Actors(SMW_ActorBaseType.Animal)[0];
-		GameObject cow2 = (GameObject)UnityEngine.Object.Instantiate(cow.gameObject);
+		GameObject cow2 = UnityEngine.Object.Instantiate(cow.gameObject);
 		cow2.transform.parent = SMW_Spawner.instance.critterGroup;
 		SMW_ActorBase[] row = { humans[0], cow, cow2.GetComponent<SMW_ActorBase>(), humans[1] };
 		int buildUp = row.Sum(Points), length = worm.length, level = SMW_Spawner.instance.cLevel;
