@@ -9,7 +9,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The framework jobs F1-F14 of JOBS.md, then the rules they rest on; objects are built from the game's own
+// The Fig framework, part by part, and the classes beside it; objects are built from the game's own
 // components and driven by frames, input buttons, axes and touches.
 public class FrameworkTests : GameTestKit
 {
@@ -158,10 +158,10 @@ public class FrameworkTests : GameTestKit
 
 	static void Near(Color e, Color a) { Near(new Vector3(e.r, e.g, e.b), new Vector3(a.r, a.g, a.b)); Assert.Equal(e.a, a.a, 2); }
 
-	// ---- F1 Pump ----
+	// ---- Pump ----
 
 	[Fact]
-	public void F1_Pump_UpdatesAndFixedUpdatesInSlowMotion()
+	public void Pump_UpdatesAndFixedUpdatesInSlowMotion()
 	{
 		FigGame game = Add<FigGame>("FigGame");
 		Add<Pumped>("Q").registers = Add<FigPumpObject>("Late");
@@ -176,7 +176,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F1_Pump_PriorityPauseAlwaysPumpAndDestroyMe()
+	public void Pump_PriorityPauseAlwaysPumpAndDestroyMe()
 	{
 		FigGame game = Add<FigGame>("FigGame");
 		Pumped Make(string name, int priority) { Pumped p = Add<Pumped>(name); p.priority = priority; return p; }
@@ -204,10 +204,10 @@ public class FrameworkTests : GameTestKit
 		Assert.Equal(new[] { "Hi", "Lo", "Always", "Held", "Def" }, Pumped.log);
 	}
 
-	// ---- F2 Input ----
+	// ---- Input ----
 
 	[Fact]
-	public void F2_Input_TouchAndKeyboardReachTheMenusButtons()
+	public void Input_TouchAndKeyboardReachTheMenusButtons()
 	{
 		LogMenu menu = null;
 		FigButton play = null, quit = null, solo = null;
@@ -232,7 +232,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F2_Input_LayersPauseInputHotkeysAndAxisRepeat()
+	public void Input_LayersPauseInputHotkeysAndAxisRepeat()
 	{
 		FigInputManager input = null;
 		LogMenu menu = null, nav = null;
@@ -284,7 +284,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F2_Input_SliderCarouselAndList()
+	public void Input_SliderCarouselAndList()
 	{
 		LogMenu menu = null;
 		FigButton slider = null, carousel = null, list = null;
@@ -341,7 +341,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F2_Input_DPadFromKeysInFourAndTwoWayMode()
+	public void Input_DPadFromKeysInFourAndTwoWayMode()
 	{
 		LogMenu player = null;
 		FigDPAD pad = null;
@@ -381,7 +381,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F2_Input_OnlyButtonsMarkedHideOniCadeActivateHide()
+	public void Input_OnlyButtonsMarkedHideOniCadeActivateHide()
 	{
 		LogMenu menu = null;
 		FigButton hides = null, stays = null;
@@ -404,7 +404,7 @@ public class FrameworkTests : GameTestKit
 		Assert.True(hides.sprite.gameObject.activeSelf && hides.label.gameObject.activeSelf);
 	}
 
-	// ---- F3 Node state machine ----
+	// ---- Node state machine ----
 
 	static FigNodeStateMachineNode Node(FigNodeStateMachineNodes defs, string name, string type, string run = "None", string varTag = "")
 	{
@@ -433,7 +433,7 @@ public class FrameworkTests : GameTestKit
 
 	// Master -IsHungry-> Eat (action) -> Full; Full runs Burp on enter, Tick each frame, Leave on exit, and goes
 	// back to Master when not hungry. Master's "Mecha" socket and the "Mecha" node are not injected.
-	static FigNodeStateMachine Critter_(string start, out Critter critter)
+	static FigNodeStateMachine CritterMachine(string start, out Critter critter)
 	{
 		GameObject go = new GameObject("Critter");
 		critter = go.AddComponent<Critter>();
@@ -459,10 +459,10 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F3_NodeStateMachine_ConditionRunsActionIntoNextState()
+	public void NodeStateMachine_ConditionRunsActionIntoNextState()
 	{
 		Critter critter;
-		FigNodeStateMachine m = Critter_("Master", out critter);
+		FigNodeStateMachine m = CritterMachine("Master", out critter);
 		m.baseNodes.myNodes.Find(n => n.name == "Eat").outputSockets.Add(new FigNodeOutSocket { name = "Default", socketGUID = "Eat.Default" });
 		Engine.Step();
 		Assert.Equal("Master", m.currentStateNode.name);
@@ -473,10 +473,10 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F3_NodeStateMachine_InheritedActionRunsItsNextActionOnce()
+	public void NodeStateMachine_InheritedActionRunsItsNextActionOnce()
 	{
 		Critter critter;
-		FigNodeStateMachine m = Critter_("Master", out critter);
+		FigNodeStateMachine m = CritterMachine("Master", out critter);
 		FigNodeStateMachineNode gulp = Node(m.baseNodes, "Gulp", "Action", "Tick");
 		gulp.inheritsNode = "Leave";
 		Link(gulp, m.baseNodes.myNodes.Find(n => n.name == "Burp"));
@@ -486,10 +486,10 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F3_NodeStateMachine_EnterUpdateExitSocketsNotConditionsInjectIDsAndPause()
+	public void NodeStateMachine_EnterUpdateExitSocketsNotConditionsInjectIDsAndPause()
 	{
 		Critter critter;
-		FigNodeStateMachine m = Critter_("Full", out critter);
+		FigNodeStateMachine m = CritterMachine("Full", out critter);
 		critter.hungry = true;
 		Engine.RunFrames(2);
 		critter.hungry = false;
@@ -503,7 +503,7 @@ public class FrameworkTests : GameTestKit
 		Assert.Equal("Master", m.currentStateNode.name);
 	}
 
-	// ---- F4 List state machine ----
+	// ---- List state machine ----
 
 	static FigStateEntry Entry(string name, FigStateEnterType enter, FigStateExitType exit, string enterQuery = "", string exitQuery = "",
 		params FigStateEntry[] subs)
@@ -530,7 +530,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F4_StateMachine_QueryEnterUpdateExitAndSwitchAtExit()
+	public void StateMachine_QueryEnterUpdateExitAndSwitchAtExit()
 	{
 		FigStateEntry eat = Entry("Eat", FigStateEnterType.QUERY, FigStateExitType.QUERY, "Hungry", "Full",
 			Entry("A", FigStateEnterType.ALWAYS, FigStateExitType.NEVER));
@@ -553,7 +553,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F4_StateMachine_InjectedEntriesTakeTheirPlacesAndUnregisteredNamesAreSkipped()
+	public void StateMachine_InjectedEntriesTakeTheirPlacesAndUnregisteredNamesAreSkipped()
 	{
 		FigStateEntry Inject(params FigStateEntry[] entries)
 		{
@@ -581,7 +581,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F4_StateMachine_NestedExitSetStateAtExitChangeSetAndInitClasses()
+	public void StateMachine_NestedExitSetStateAtExitChangeSetAndInitClasses()
 	{
 		FigStateEntry a = Entry("A", FigStateEnterType.QUERY, FigStateExitType.QUERY, "No", "No");
 		FigStateEntry b = Entry("B", FigStateEnterType.QUERY, FigStateExitType.DELAY, "No");
@@ -610,7 +610,7 @@ public class FrameworkTests : GameTestKit
 		Assert.DoesNotContain("outQ", Brain.log);
 	}
 
-	// ---- F5 Tweens ----
+	// ---- Tweens ----
 
 	static FigTween Tween(string name, float x, float y, params FigTweenAction[] actions)
 	{
@@ -621,7 +621,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F5_Tween_PositionAndAlphaReachTheirTargets()
+	public void Tween_PositionAndAlphaReachTheirTargets()
 	{
 		FigTween t = Tween("T", 0, 0,
 			new FigTweenAction { actionType = FigTweenActionType.PositionTo, positionTo = new Vector3(10, 0, 0), time = 0.5f },
@@ -640,7 +640,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F5_Tween_BobAmplitudePunchAroundStartScaleWaitQueueAndSpriteStartColour()
+	public void Tween_BobAmplitudePunchAroundStartScaleWaitQueueAndSpriteStartColour()
 	{
 		FigTween bob = Tween("Bob", 1, 1, new FigTweenAction { actionType = FigTweenActionType.Bob, bobHeight = 2, bobTimes = 1, time = 1 });
 		FigTween punch = Tween("Punch", 0, 0, new FigTweenAction { actionType = FigTweenActionType.Punch, punchScale = new Vector3(1.5f, 0.5f, 9), time = 1 });
@@ -670,7 +670,7 @@ public class FrameworkTests : GameTestKit
 		Near(Color.red, queue.sprite.color);
 	}
 
-	// ---- F6 Dialog cutscene ----
+	// ---- Dialog cutscene ----
 
 	static FigDialogBox Dialog(params string[] lines)
 	{
@@ -688,7 +688,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F6_Dialog_CutsceneTypesPagesAndPauses()
+	public void Dialog_CutsceneTypesPagesAndPauses()
 	{
 		FigDialogBox dialog = null;
 		FigCutscene cutscene = null;
@@ -718,7 +718,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F6_Dialog_WrapsScrollsAndStartsTheNextPageFromLineZero()
+	public void Dialog_WrapsScrollsAndStartsTheNextPageFromLineZero()
 	{
 		FigDialogBox dialog = Dialog("the quick brown fox jumps", "one\ntwo");
 		Engine.Step();
@@ -740,10 +740,10 @@ public class FrameworkTests : GameTestKit
 		Assert.EndsWith(" \nend", dialog.dialogString);
 	}
 
-	// ---- F7 Key logger ----
+	// ---- Key logger ----
 
 	[Fact]
-	public void F7_KeyLogger_RecordsToItsFileAndPlaysBack()
+	public void KeyLogger_RecordsToItsFileAndPlaysBack()
 	{
 		string cwd = Environment.CurrentDirectory;
 		Environment.CurrentDirectory = dir;
@@ -802,12 +802,12 @@ public class FrameworkTests : GameTestKit
 		}
 	}
 
-	// ---- F8 Quality ----
+	// ---- Quality ----
 
 	static FigVar Var(string name, int value) { return new FigVar { name = name, intValue = value }; }
 
 	[Fact]
-	public void F8_Quality_AutoSetUltraVarsAndDebugOnlyObjects()
+	public void Quality_AutoSetUltraVarsAndDebugOnlyObjects()
 	{
 		FigQualityManager q = null;
 		GameObject debugOnly = null, fx = null;
@@ -831,7 +831,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F8_Quality_ReadsTheCurrentLevelsListThenLowerOnes()
+	public void Quality_ReadsTheCurrentLevelsListThenLowerOnes()
 	{
 		FigQualityManager q = null;
 		GameObject high = null, medium = null;
@@ -857,10 +857,10 @@ public class FrameworkTests : GameTestKit
 		Assert.True(medium.activeSelf);
 	}
 
-	// ---- F9 Platform, HUD camera and alignment ----
+	// ---- Platform, HUD camera and alignment ----
 
 	[Fact]
-	public void F9_Platform_KeyboardOrTouchControlsHudCameraAndAnchors()
+	public void Platform_KeyboardOrTouchControlsHudCameraAndAnchors()
 	{
 		FigPlatformManager keys = null, touch = null;
 		FigPlatformManager.FigPlatformObject k = null, t = null;
@@ -902,10 +902,10 @@ public class FrameworkTests : GameTestKit
 		Near(new Vector3(0, 180, 0), anchors.FindChild("CenterTop").localPosition);
 	}
 
-	// ---- F10 Encryptor, F11 TinyXmlReader ----
+	// ---- Encryptor, TinyXmlReader ----
 
 	[Fact]
-	public void F10_Encryptor_RoundTripsAndRefusesEmpty()
+	public void Encryptor_RoundTripsAndRefusesEmpty()
 	{
 		string plain = "best=12345;level=3";
 		string crypted = Encryptor.Encrypt(plain);
@@ -917,7 +917,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F11_TinyXmlReader_TagsContentClosingAndEndingTag()
+	public void TinyXmlReader_TagsContentClosingAndEndingTag()
 	{
 		TinyXmlReader r = new TinyXmlReader("<plist><object><name> Tank </name><speed>2.5</speed></object></plist>");
 		List<string> seen = new List<string>();
@@ -931,10 +931,10 @@ public class FrameworkTests : GameTestKit
 		Assert.False(new TinyXmlReader("<a>text").Read());
 	}
 
-	// ---- F12 JoystickTest ----
+	// ---- JoystickTest ----
 
 	[Fact]
-	public void F12_JoystickTest_ShowsNamedAndRawInputAndEscapeQuits()
+	public void JoystickTest_ShowsNamedAndRawInputAndEscapeQuits()
 	{
 		Add<JoystickTest>("JoystickTest");
 		Engine.CallOnGUI = true;
@@ -951,7 +951,7 @@ public class FrameworkTests : GameTestKit
 	}
 
 	[Fact]
-	public void F12_JoystickTest_RawLineWithoutNamedBindings()
+	public void JoystickTest_RawLineWithoutNamedBindings()
 	{
 		Application.platform = RuntimePlatform.LinuxPlayer;
 		Add<JoystickTest>("JoystickTest");
@@ -964,10 +964,10 @@ public class FrameworkTests : GameTestKit
 		Assert.Contains("GUI.Label: | (Axis 2) | (Button2) |", shown);
 	}
 
-	// ---- F13 ApplyShaderToCamera ----
+	// ---- ApplyShaderToCamera ----
 
 	[Fact]
-	public void F13_ApplyShaderToCamera_RendersThroughItsMaterialWithPointFiltering()
+	public void ApplyShaderToCamera_RendersThroughItsMaterialWithPointFiltering()
 	{
 		ApplyShaderToCamera fx = Add<Camera>("Camera").gameObject.AddComponent<ApplyShaderToCamera>();
 		fx.effectMat = new Material(Shader.Find("Pixelate"));
@@ -981,10 +981,10 @@ public class FrameworkTests : GameTestKit
 		render.Invoke(fx, new object[] { null, null });
 	}
 
-	// ---- F14 FigBobObject, and debris (G19 rests on it) ----
+	// ---- FigBobObject, and debris ----
 
 	[Fact]
-	public void F14_BobObject_BobsAroundItsStart()
+	public void BobObject_BobsAroundItsStart()
 	{
 		Add<FigGame>("FigGame");
 		FigBobObject bob = Add<FigBobObject>("Bob", null, 5, 1);

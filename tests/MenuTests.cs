@@ -7,8 +7,9 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The menu jobs M1-M14 of JOBS.md, then the rules they rest on: scene SMW_Menu is built by the host's own
-// scene code and driven by its typed commands (keys as on the keyboard/TV platform) and the store's events.
+// The menus, screen by screen, then navigation, saved defaults, demo and purchase gates and game services: scene
+// SMW_Menu is built by the host's own scene code and driven by its typed commands (keys as on the keyboard/TV
+// platform) and the store's events.
 public class MenuTests : GameTestKit
 {
 	const string Mecha = "com.torsavia.megaworm.mechawojira";
@@ -62,10 +63,10 @@ public class MenuTests : GameTestKit
 		return FigSync.instance.IsItemUnlockedWithID(Mecha);
 	}
 
-	// ---- One test per job ----
+	// ---- The screens ----
 
 	[Fact]
-	public void M1_Boot_ShowsTheMainMenuWithSavedVolumesMenuMusicAndInputOn()
+	public void Boot_ShowsTheMainMenuWithSavedVolumesMenuMusicAndInputOn()
 	{
 		PlayerPrefs.SetFloat("MusicVol", 0.3f);
 		PlayerPrefs.SetFloat("SFXVol", 0.6f);
@@ -82,7 +83,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M2_WormSelect_WojiraSavesTheRegularWormAndShowsTheModes()
+	public void WormSelect_WojiraSavesTheRegularWormAndShowsTheModes()
 	{
 		PlayerPrefs.SetInt("DLC_" + Mecha, 1);
 		PlayerPrefs.SetInt("WormType", (int)WormType.Mecha);
@@ -95,7 +96,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M3_Mode_ShowsBestScoresAndAdventureSavesModeAndLoadsTheGame()
+	public void Mode_ShowsBestScoresAndAdventureSavesModeAndLoadsTheGame()
 	{
 		PlayerPrefs.SetInt("Leaderboard_SMW_MAIN_Adv", 1234);
 		PlayerPrefs.SetInt("Leaderboard_SMW_MAIN_Time", 567);
@@ -112,7 +113,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M4_NewAdventure_NoReturnsToModesYesResetsTheLevelAndStarts()
+	public void NewAdventure_NoReturnsToModesYesResetsTheLevelAndStarts()
 	{
 		PlayerPrefs.SetInt("Level", 5);
 		Boot();
@@ -129,7 +130,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M5_MenuButtons_OpenOptionsAndInfoAndGoBack()
+	public void MenuButtons_OpenOptionsAndInfoAndGoBack()
 	{
 		Boot();
 		Keys("MenuDown", "Fire1");
@@ -143,7 +144,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M6_Options_ControlVolumesAndDebugStatsAreSetShownAndSaved()
+	public void Options_ControlVolumesAndDebugStatsAreSetShownAndSaved()
 	{
 		Boot();
 		Keys("MenuDown", "Fire1", "Fire1", "MenuDown", "MenuLeft", "MenuLeft", "MenuDown", "MenuLeft", "MenuDown", "Fire1");
@@ -169,7 +170,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M7_InfoAndMoreGames_LinksOpenThroughOpenURL()
+	public void InfoAndMoreGames_LinksOpenThroughOpenURL()
 	{
 		Boot();
 		string log = Capture(() => Keys("MenuDown", "MenuRight", "Fire1", "Fire1", "MenuDown", "Fire1", "Fire1"));
@@ -179,7 +180,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M8_Tutorial_PagesMoveByDragsAndKeysAndTheBackButtonWorksFromTheLastPages()
+	public void Tutorial_PagesMoveByDragsAndKeysAndTheBackButtonWorksFromTheLastPages()
 	{
 		Boot();
 		Keys("MenuDown", "MenuRight", "MenuRight", "Fire1");
@@ -206,7 +207,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M9_Exit_ConfirmYesSavesBothStoresAndQuits()
+	public void Exit_ConfirmYesSavesBothStoresAndQuits()
 	{
 		Boot();
 		Keys("MenuDown", "MenuLeft", "Fire1");
@@ -220,7 +221,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M10_DemoUpsell_UnlockLeadsThroughTheSalesPagesToTheWebsite()
+	public void DemoUpsell_UnlockLeadsThroughTheSalesPagesToTheWebsite()
 	{
 		PlayerPrefs.SetInt("DemoMode", 1);
 		Boot();
@@ -243,7 +244,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M11_MechaPage_BuyAndRestoreAnswerUnpaidAndTheItemStaysLocked()
+	public void MechaPage_BuyAndRestoreAnswerUnpaidAndTheItemStaysLocked()
 	{
 		Boot();
 		Keys("Fire1", "MenuRight", "Fire1");
@@ -263,7 +264,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M12_StoreRestore_UnlocksMechaReloadsTheMenuAndMechaCanBePicked()
+	public void StoreRestore_UnlocksMechaReloadsTheMenuAndMechaCanBePicked()
 	{
 		PlayerPrefs.SetInt("Leaderboard_SMW_MAIN_Adv_Mecha", 42);
 		Boot();
@@ -284,7 +285,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M13_GameServices_BoardsOpenWhenSignedInAndScoresAndPercentsAreKept()
+	public void GameServices_BoardsOpenWhenSignedInAndScoresAndPercentsAreKept()
 	{
 		Boot();
 		SMW_MenuMain main = Menu<SMW_MenuMain>("Main");
@@ -310,7 +311,7 @@ public class MenuTests : GameTestKit
 	}
 
 	[Fact]
-	public void M14_SaveAndLoad_SettingsProgressAndUnlocksSurviveARestart()
+	public void SaveAndLoad_SettingsProgressAndUnlocksSurviveARestart()
 	{
 		Boot();
 		SMW_DataManager d = SMW_DataManager.instance;

@@ -3,9 +3,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game-scene jobs G11-G21 of JOBS.md, then the rules they rest on (damage, the ending nuke): SMW_Main is built
-// by the host's scene code, driven by typed commands and the game's own entry points.
-public class GameTests2 : GameTestKit
+// The world around the worm: actors, the boss, present bombs, pause, power-up card, HUD, ending, speech bubbles,
+// effects, skin and analytics, then damage, weakpoints and the ending nuke: SMW_Main is built by the host's scene
+// code, driven by typed commands and the game's own entry points.
+public class WorldTests : GameTestKit
 {
 	static T Find<T>(string name = null) where T : Component
 	{
@@ -46,7 +47,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G11_ActorsWalkRunParachuteDrillDropOthersAndShootBulletsRocketsAndMinesAtTheSurfacingWorm()
+	public void ActorsWalkRunParachuteDrillDropOthersAndShootBulletsRocketsAndMinesAtTheSurfacingWorm()
 	{
 		LoadMain("ShowIntro", 0, "ProgressionName", "Standard_Adventure", "Level", 3);
 		SMW_Player worm = Hatch();
@@ -94,7 +95,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G12_EachStageAttacksBeforeItsWeakpointsCanFall_MinesBounceAndHurtOnContact_BeamsHurt_TheSantaHeadBringsTheEndScreen()
+	public void EachStageAttacksBeforeItsWeakpointsCanFall_MinesBounceAndHurtOnContact_BeamsHurt_TheSantaHeadBringsTheEndScreen()
 	{
 		LoadMain("ProgressionName", "Standard_Adventure", "Stage", 2, "Level", 3);
 		SMW_Player worm = Hatch();
@@ -157,7 +158,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G13_PresentBombFallsLandsRaisesItsColumnCountsDown_LeapingThroughTheColumnHurtsAndDeflectsTheWorm()
+	public void PresentBombFallsLandsRaisesItsColumnCountsDown_LeapingThroughTheColumnHurtsAndDeflectsTheWorm()
 	{
 		LoadMain("ShowIntro", 0);
 		SMW_Player worm = Hatch();
@@ -199,7 +200,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G14_PauseShowsBestAndLevelResumesAndExitSavesTheLevelAndLoadsTheMenu()
+	public void PauseShowsBestAndLevelResumesAndExitSavesTheLevelAndLoadsTheMenu()
 	{
 		LoadMain("ProgressionName", "Standard_Demo", "Level", 2, "Leaderboard_SMW_MAIN_Adv", 5000);
 		SMW_Player worm = Hatch();
@@ -232,7 +233,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G15_PowerUpCardShowsItsTextsAndPausesUntilDismissed()
+	public void PowerUpCardShowsItsTextsAndPausesUntilDismissed()
 	{
 		LoadMain("Level", 2);
 		SMW_Player worm = Hatch();
@@ -255,7 +256,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G16_HudShowsScoreQueuedNotificationsRisingBonusTextHealthColoursCounterCutsceneAndButtonLabels()
+	public void HudShowsScoreQueuedNotificationsRisingBonusTextHealthColoursCounterCutsceneAndButtonLabels()
 	{
 		LoadMain("ShowIntro", 0, "EmpLevel", 1);
 		SMW_HUDManager hud = SMW_HUDManager.instance;
@@ -312,7 +313,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G17_StageOnesLastLevelBringsTheBomberWhoseNukeLeadsThroughTheEndPagesUnlocksMechaResetsTheLevelAndExits()
+	public void StageOnesLastLevelBringsTheBomberWhoseNukeLeadsThroughTheEndPagesUnlocksMechaResetsTheLevelAndExits()
 	{
 		LoadMain("ProgressionName", "Standard_Adventure", "Stage", 1, "Level", 3);
 		SMW_Player worm = Hatch();
@@ -356,7 +357,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G18_SpeechBubblesFromARunningHumanAndTheRedneckTriggers()
+	public void SpeechBubblesFromARunningHumanAndTheRedneckTriggers()
 	{
 		LoadMain("ShowIntro", 0);
 		SMW_Player worm = Hatch();
@@ -389,7 +390,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G19_PooledFxDebrisParticlesEmpRingAndFadingFloatingText()
+	public void PooledFxDebrisParticlesEmpRingAndFadingFloatingText()
 	{
 		LoadMain("ShowIntro", 0, "EmpLevel", 1);
 		SMW_Player worm = Hatch();
@@ -426,7 +427,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G20_SkinManagerAppliesClassic()
+	public void SkinManagerAppliesClassic()
 	{
 		LoadMain();
 		SMW_SkinManager skin = SMW_SkinManager.instance;
@@ -438,7 +439,7 @@ public class GameTests2 : GameTestKit
 	}
 
 	[Fact]
-	public void G21_AnalyticsEventsArePrintedOnlyWhileAnalyticsIsOn()
+	public void AnalyticsEventsArePrintedOnlyWhileAnalyticsIsOn()
 	{
 		LoadMain("ShowIntro", 0);
 		SMW_Player worm = Hatch();
@@ -454,7 +455,7 @@ public class GameTests2 : GameTestKit
 		Assert.DoesNotContain("GA event", Capture(() => SMW_HUDManager.instance.endScreen.Show()));
 	}
 
-	// ---- Rules the jobs rest on ----
+	// ---- Damage, weakpoints and the ending nuke ----
 
 	// Damage: a super bomb deals twice its damage without changing it, so a pooled bomb hits as hard again; a tank or
 	// homing rocket takes its damage once per hit.
@@ -492,7 +493,7 @@ public class GameTests2 : GameTestKit
 		// Two contacts before a rocket is gone hurt once.
 		foreach (GameObject launcher in new[] { MainPrefabs.rocketTank, MainPrefabs.launcher })
 		{
-			GameObject shot = (GameObject)UnityEngine.Object.Instantiate(launcher.GetComponent<SMW_ActorBase>().vars.GetVar("ProjectilePrefab").Prefab());
+			GameObject shot = UnityEngine.Object.Instantiate(launcher.GetComponent<SMW_ActorBase>().vars.GetVar("ProjectilePrefab").Prefab());
 			before = worm.health;
 			shot.SendMessage("OnTriggerEnter", worm.mouthRigidbody.GetComponent<Collider>());
 			shot.SendMessage("OnTriggerEnter", worm.mouthRigidbody.GetComponent<Collider>());

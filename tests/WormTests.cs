@@ -5,10 +5,11 @@ using UnityEngine;
 using WellFired;
 using Xunit;
 
-// The game-scene jobs G1-G10 of JOBS.md, then the rules they rest on: SMW_Main is built by the host's own scene
-// code and driven by its typed commands; where a long flight would only lead up to it, the worm and the actors
-// are put in place through their own fields and the game's code runs from there.
-public class GameTests1 : GameTestKit
+// The worm, from the intro and the egg to slow motion high in the sky, then progression, wrapping, health and its
+// saved abilities: SMW_Main is built by the host's own scene code and driven by its typed commands; where a long
+// flight would only lead up to it, the worm and the actors are put in place through their own fields and the game's
+// code runs from there.
+public class WormTests : GameTestKit
 {
 	// SMW_Main on fresh saved data without the intro (unless saved otherwise), the egg cracked: the worm and the
 	// spawner run.
@@ -66,10 +67,10 @@ public class GameTests1 : GameTestKit
 		return done();
 	}
 
-	// ---- One test per job ----
+	// ---- From the intro to slow motion in the sky ----
 
 	[Fact]
-	public void G1_IntroPlaysBubblesCameraAndSound_SkipGoesToShootingThenEgg_TimeAttackGoesStraightToTheEgg()
+	public void IntroPlaysBubblesCameraAndSound_SkipGoesToShootingThenEgg_TimeAttackGoesStraightToTheEgg()
 	{
 		LoadMain();
 		SMW_CutsceneControl cs = SMW_CutsceneControl.instance;
@@ -103,7 +104,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G2_FourPressesCrackTheEgg_ThenWormSpawnerAndMusicStart()
+	public void FourPressesCrackTheEgg_ThenWormSpawnerAndMusicStart()
 	{
 		LoadMain("ShowIntro", 0);
 		SMW_Egg egg = SMW_CutsceneControl.instance.egg.GetComponent<SMW_Egg>();
@@ -121,7 +122,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G3_SteersLaunchesFliesLands_GasOnA_CameraAndSkyFollow_CompassModeTurnsToTheHeldWay_BothModesSteerInTheAir()
+	public void SteersLaunchesFliesLands_GasOnA_CameraAndSkyFollow_CompassModeTurnsToTheHeldWay_BothModesSteerInTheAir()
 	{
 		SMW_Player worm = Start();
 		SMW_Sky sky = Live<SMW_Sky>()[0];
@@ -173,12 +174,12 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G4_EatingInTheAirBuildsUpCombosThenScoresOnLanding_HumansGrowTheWormAndRaiseTheLevel_FromBelowTheTruckIsTossed()
+	public void EatingInTheAirBuildsUpCombosThenScoresOnLanding_HumansGrowTheWormAndRaiseTheLevel_FromBelowTheTruckIsTossed()
 	{
 		SMW_Player worm = Start();
 		List<SMW_ActorBase> humans = Actors(SMW_ActorBaseType.Human);
 		SMW_ActorBase cow = Actors(SMW_ActorBaseType.Animal)[0];
-		GameObject cow2 = (GameObject)UnityEngine.Object.Instantiate(cow.gameObject);
+		GameObject cow2 = UnityEngine.Object.Instantiate(cow.gameObject);
 		cow2.transform.parent = SMW_Spawner.instance.critterGroup;
 		SMW_ActorBase[] row = { humans[0], cow, cow2.GetComponent<SMW_ActorBase>(), humans[1] };
 		int buildUp = row.Sum(Points), length = worm.length, level = SMW_Spawner.instance.cLevel;
@@ -215,7 +216,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G5_HealthDrainsAndShotsHurt_AtZeroTheWormDiesRetryShowsTheScore_RetryReloads()
+	public void HealthDrainsAndShotsHurt_AtZeroTheWormDiesRetryShowsTheScore_RetryReloads()
 	{
 		SMW_Player worm = Start();
 		int health = worm.health;
@@ -244,7 +245,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G6_SpitInTheAir_AcidByDefaultKillsAHuman_SavedFireHurtsATruck()
+	public void SpitInTheAir_AcidByDefaultKillsAHuman_SavedFireHurtsATruck()
 	{
 		SMW_Player worm = Start();
 		SMW_ActorBase human = Actors(SMW_ActorBaseType.Human)[0];
@@ -273,7 +274,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G7_MeteorHeadingDown_LandingTossesCrittersNearIt_TheTruckBlowsUpForABonus()
+	public void MeteorHeadingDown_LandingTossesCrittersNearIt_TheTruckBlowsUpForABonus()
 	{
 		SMW_Player worm = Start();
 		SMW_ActorBase truck = Actors(SMW_ActorBaseType.Vehicle)[0];
@@ -296,7 +297,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G8_CrystalChargesTheGem_BFiresTheEMP_TossesCrittersNearDestroysBulletsSlowsTime()
+	public void CrystalChargesTheGem_BFiresTheEMP_TossesCrittersNearDestroysBulletsSlowsTime()
 	{
 		SMW_Player worm = Start("EmpLevel", 1);
 		SMW_TailGem gem = Assert.Single(worm.tailGems);
@@ -323,7 +324,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G9_MechaBeamOnAInTheAirKillsWhatItTouches_OffOnRelease()
+	public void MechaBeamOnAInTheAirKillsWhatItTouches_OffOnRelease()
 	{
 		SMW_Player worm = Start("DLC_com.torsavia.megaworm.mechawojira", 1, "WormType", (int)WormType.Mecha);
 		SMW_ActorBase human = Actors(SMW_ActorBaseType.Human)[0];
@@ -341,7 +342,7 @@ public class GameTests1 : GameTestKit
 	}
 
 	[Fact]
-	public void G10_HighInTheSkyTimeSlowsMusicPausesSfxPitchFollows_BackDownAllResumes()
+	public void HighInTheSkyTimeSlowsMusicPausesSfxPitchFollows_BackDownAllResumes()
 	{
 		SMW_Player worm = Start();
 		AudioObject sfx = AudioController.GetPlayingAudioObjects().First(a => a.category == "SFX");
@@ -362,7 +363,7 @@ public class GameTests1 : GameTestKit
 		Assert.False(stars.activeSelf);
 	}
 
-	// ---- The rules the jobs rest on ----
+	// ---- The rules underneath ----
 
 	[Fact]
 	public void Progression_GrowthFromTheLevelData_LevelUpAppliesItsSpawnsAndProps_SavedLevelStartsThere_NotInTimeAttack()
@@ -397,8 +398,8 @@ public class GameTests1 : GameTestKit
 		Assert.Equal(1, SMW_Spawner.instance.cLevel);
 	}
 
-	// Issue 11: the history and the tail moved by 2560 plus the overshoot, so the tail left the head's path at
-	// every wrap.
+	// At a wrap the history and the tail move by exactly 2560, not 2560 plus the overshoot, so the tail keeps to the
+	// head's path.
 	[Fact]
 	public void Wrap_PastEitherEdgeTheTailMovesWithTheHeadByExactly2560()
 	{
@@ -446,7 +447,7 @@ public class GameTests1 : GameTestKit
 		Assert.Equal(77, FigSync.instance.GetLeadboardScoreWithName("SMW_MAIN_Time"));
 	}
 
-	// Issue 9: the getters of these saved abilities returned false or 0, so none could be used.
+	// The getters of these saved abilities give what is saved, so each can be used.
 	[Fact]
 	public void SavedAbilities_EachChangesWhatTheWormDoesInTheAir()
 	{
@@ -487,7 +488,7 @@ public class GameTests1 : GameTestKit
 		Assert.InRange(worm.speed, 11, 13);
 	}
 
-	// Issue 11: the missile's life never grew, so it left a trail every pump instead of every third.
+	// The missile's life grows, so it leaves a trail every third pump, not every pump.
 	[Fact]
 	public void MechaB_MissilesTrailEveryThirdPump_OverchargedGemsSpaceJump()
 	{
@@ -513,7 +514,7 @@ public class GameTests1 : GameTestKit
 		Assert.All(worm.tailGems, g => Assert.False(g.isOverCharged || g.isCharged));
 	}
 
-	// Issue 11: the remaining count was taken from the drops alive, not from the drops made.
+	// The remaining count is taken from the drops made, not from the drops alive.
 	[Fact]
 	public void TimedSpawnDrop_RemainingIsTotalMaxLessDropsMade_NoneAfterTheTotal()
 	{
