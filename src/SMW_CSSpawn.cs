@@ -24,13 +24,13 @@ public class SMW_CSSpawn : MonoBehaviour
         {
             // Each point is a polar offset with an integer angle of 0–359 degrees and a radius of
             // 1–200. For example, angle 90 and radius 100 land about 100 units straight above.
-            float randX = UnityEngine.Random.Range(0, 360);
-            float randY = UnityEngine.Random.Range(1f, 200);
+            float randAngle = UnityEngine.Random.Range(0, 360);
+            float randRadius = UnityEngine.Random.Range(1f, 200);
             float toX = transform.position.x;
             float toY = transform.position.y;
 
-            toX += Mathf.Cos(randX * Mathf.Deg2Rad) * randY;
-            toY += Mathf.Sin(randX * Mathf.Deg2Rad) * randY;
+            toX += Mathf.Cos(randAngle * Mathf.Deg2Rad) * randRadius;
+            toY += Mathf.Sin(randAngle * Mathf.Deg2Rad) * randRadius;
             PoolManager.Pools["ExplosionFX"].Spawn(prefabExplosion.transform, new Vector3(toX, toY, 0), Quaternion.identity);
         }
 	}  
