@@ -400,9 +400,9 @@ public class SMW_HUDManager : MonoSingleton<SMW_HUDManager>
 		{
 			if(!isBonus)
 			{
-				int a = SMW_Player.instance.humansBeforeGrow - SMW_Player.instance.humansCurrent;
+				int humansLeft = SMW_Player.instance.humansBeforeGrow - SMW_Player.instance.humansCurrent;
 			
-				labelHumanCount.text = "X" + a.ToString("D2");
+				labelHumanCount.text = "X" + humansLeft.ToString("D2");
 				spriteHumanCount.GetComponent<FigTween>().PlayEvent("ShakeSprite");
 			}
 		}
