@@ -449,14 +449,14 @@ public class SMW_GiantRobot : SMW_ActorBase
 				{
 					if(spawnXVariance > 0)
 					{
-						int temp = Random.Range(-spawnXVariance, spawnXVariance);
+						int xOffset = Random.Range(-spawnXVariance, spawnXVariance);
 						
-						if(temp > 0)
-							temp += 30;
+						if(xOffset > 0)
+							xOffset += 30;
 						else
-							temp += -30;
+							xOffset += -30;
 						
-						Vector3 tempSpawn = new Vector3(spawnLoc.position.x + temp, spawnLoc.position.y, spawnLoc.position.z);
+						Vector3 tempSpawn = new Vector3(spawnLoc.position.x + xOffset, spawnLoc.position.y, spawnLoc.position.z);
 						PoolManager.Pools["Bullet"].Spawn(sObject.transform, tempSpawn, Quaternion.Euler(spawnLoc.eulerAngles));
 					}else
 						PoolManager.Pools["Bullet"].Spawn(sObject.transform, spawnLoc.position, Quaternion.Euler(spawnLoc.eulerAngles));
