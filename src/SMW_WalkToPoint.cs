@@ -6,7 +6,7 @@ public class SMW_WalkToPoint : USEventBase {
 	public Transform target;
 	
 	public override void FireEvent() {
-		SMW_CutsceneActor component=AffectedObject.GetComponent<SMW_CutsceneActor>();
+		SMW_CutsceneActor actor=AffectedObject.GetComponent<SMW_CutsceneActor>();
 
 	}
 	
