@@ -32,10 +32,10 @@ public class SMW_CSTossCookie : MonoBehaviour
                     GameObject myObj = (GameObject)Instantiate(prefabCan,
                         new Vector3(-48, 25, 0),
                         Quaternion.Euler(new Vector3(0, 0, 50)));
-                    SMW_WrapTransform m = myObj.GetComponent<SMW_WrapTransform>();
-                    m.xSpeed = -2 + (-1.5f * UnityEngine.Random.value);
-                    m.ySpeed = 1.5f;
-                    m.spin = 15 + 30 * UnityEngine.Random.value;
+                    SMW_WrapTransform myMove = myObj.GetComponent<SMW_WrapTransform>();
+                    myMove.xSpeed = -2 + (-1.5f * UnityEngine.Random.value);
+                    myMove.ySpeed = 1.5f;
+                    myMove.spin = 15 + 30 * UnityEngine.Random.value;
                 }
                 break;
         }
