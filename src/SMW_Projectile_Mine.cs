@@ -86,7 +86,7 @@ public class SMW_Projectile_Mine : SMW_WrapTransform
 			// Falling type
 			if(isParachute)
 			{
-				int speed = 1;
+				int swaySpeed = 1;
 				
 				// This makes it sway due to parachute
 				CSin += 1.5f * FigGame.instance.speedPercent * deltaTime;
@@ -99,7 +99,7 @@ public class SMW_Projectile_Mine : SMW_WrapTransform
 				myTransform.eulerAngles = new Vector3(0f, 0f, Mathf.Sin(CSin) * 35);
 						
 				// Sway with vX
-				vX += Mathf.Sin(CSin) * (FigGame.instance.speedPercent * speed * deltaTime);
+				vX += Mathf.Sin(CSin) * (FigGame.instance.speedPercent * swaySpeed * deltaTime);
 			}
 			
 			// See if we've hit the ground.
