@@ -69,7 +69,7 @@ public class SMW_MenuPause : FigMenu
 	private void ShowHighScore()
 	{
 		//ShowScore
-		string name = "SMW_";
+		string leaderboardName = "SMW_";
 		string level = "00";
 		
 		//Adventure
@@ -77,11 +77,11 @@ public class SMW_MenuPause : FigMenu
 		{	
 			if(SMW_DataManager.instance.wormType == WormType.Wojira)
 			{
-				name = "SMW_MAIN_Adv";
+				leaderboardName = "SMW_MAIN_Adv";
 			}
 			else if(SMW_DataManager.instance.wormType == WormType.Mecha)
 			{
-				name = "SMW_MAIN_Adv_Mecha";
+				leaderboardName = "SMW_MAIN_Adv_Mecha";
 			}
 			
 			level = SMW_DataManager.instance.level.ToString();
@@ -91,21 +91,21 @@ public class SMW_MenuPause : FigMenu
 		{	
 			if(SMW_DataManager.instance.wormType == WormType.Wojira)
 			{
-				name = "SMW_MAIN_Time";
+				leaderboardName = "SMW_MAIN_Time";
 			}
 			else if(SMW_DataManager.instance.wormType == WormType.Mecha)
 			{
-				name = "SMW_MAIN_Time_Mecha";
+				leaderboardName = "SMW_MAIN_Time_Mecha";
 			}
 			
 			level = "Time";
 			LevelObject.SetActive(false);
 		}
 		
-		Debug.Log("Showing Leaderboard for: "+name);
-		currentLeaderBoard = name;
+		Debug.Log("Showing Leaderboard for: "+leaderboardName);
+		currentLeaderBoard = leaderboardName;
 		
-		highScore.text	= FigSync.instance.GetLeadboardScoreWithName(name).ToString();
+		highScore.text	= FigSync.instance.GetLeadboardScoreWithName(leaderboardName).ToString();
 		currentLevel.text = level;
 	}
 
