@@ -115,7 +115,7 @@ public class SMW_ActorBase : FigNodeStateMachineActor
 	{
 		maxHP = HP;
 		
-		if((int)FigQualityManager.instance.currentQuality < 2)
+		if(FigQualityManager.instance.currentQuality < FigQualityLevel.High)
 		{
 			for(int i = 0; i < debrisCounts.Length; i++)
 			{
@@ -946,7 +946,7 @@ public class SMW_ActorBase : FigNodeStateMachineActor
 	{
 		if(isOnCamera)
 		{
-			if((int)wrapTrans.currentQuality >= 2)
+			if(wrapTrans.currentQuality >= SMW_GraphicsQuality.High)
 			{
 				MonoSingleton<SMW_FXManager>.instance.Play("Explosion", transform.position, null, 3);
 			}
