@@ -300,9 +300,7 @@ public class SMW_ActorBase : FigNodeStateMachineActor
 				hurtTimer = 0;
 			}
 			
-			Color cColor = Color.Lerp(Color.white, Color.red, hurtTimer/20.0f);
-			
-			sprite.color = cColor;
+			sprite.color = Color.Lerp(Color.white, Color.red, hurtTimer/20.0f);
 		}
 		
 		collisionTagsThisFrame.Clear();
@@ -718,8 +716,7 @@ public class SMW_ActorBase : FigNodeStateMachineActor
 	
 	public void ScreenShake_Action()
 	{
-		float cShakeAmount = GetVar("ShakeAmount").Float();
-		SMW_PlayerCamera.instance.ScreenShake(cShakeAmount);
+		SMW_PlayerCamera.instance.ScreenShake(GetVar("ShakeAmount").Float());
 	}
 	
 	public string[] SpeechBubble_Action_Vars()
@@ -1009,7 +1006,7 @@ public class SMW_ActorBase : FigNodeStateMachineActor
 		
 		if(!string.IsNullOrEmpty(cAchName))
 		{
-			FigSync.instance.SetAchievementPercentWithName(cAchName, Mathf.Ceil(100.0f/(float)cAchTotal), true);
+			FigSync.instance.SetAchievementPercentWithName(cAchName, Mathf.Ceil(100.0f/cAchTotal), true);
 		}
 	}
 	
@@ -1373,8 +1370,7 @@ public class SMW_ActorBase : FigNodeStateMachineActor
 				float cAngleX = cPlayerTransform.position.x - turret.transform.position.x;
 				float cAngleY = cPlayerTransform.position.y - turret.transform.position.y;
 				float cAngleZ = Mathf.Atan2(cAngleY, cAngleX);
-				float cRad = cAngleZ;
-				float cAngleDeg = cRad * Mathf.Rad2Deg;
+				float cAngleDeg = cAngleZ * Mathf.Rad2Deg;
 				
 				if(cAngleDeg > 0)
 				{
