@@ -1618,7 +1618,7 @@ public class SMW_Player : FigPumpObject
 			}
 		}
 
-		float cTopSpeed = (float) (topSpeed - lowSpeed) * cLengthMult + lowSpeed;
+		float cTopSpeed = (topSpeed - lowSpeed) * cLengthMult + lowSpeed;
 		float cSetLowSpeed = lowSpeed;
 
 		//Move
@@ -1630,7 +1630,7 @@ public class SMW_Player : FigPumpObject
 
 			if(dashCounter >= dashDelay - dashLength)
 			{
-				cTopSpeed = (float)((dashTopSpeed - dashLowSpeed) * cLengthMult + dashLowSpeed);
+				cTopSpeed = (dashTopSpeed - dashLowSpeed) * cLengthMult + dashLowSpeed;
 				cSetLowSpeed = dashLowSpeed;
 			}
 
@@ -1779,7 +1779,7 @@ public class SMW_Player : FigPumpObject
 				double percent = dt / history[won - 1].distance;
 				float newX = (float) (history[won - 1].xPos - percent * (history[won - 1].xPos - history[won].xPos));
 				float newY = (float) (history[won - 1].yPos - percent * (history[won - 1].yPos - history[won].yPos));
-				tailSegments[i].transform.position = new Vector3((float) newX, (float) newY, tailSegments[0].transform.position.z + (float)i / (float) lengthMax);
+				tailSegments[i].transform.position = new Vector3(newX, newY, tailSegments[0].transform.position.z + (float)i / (float) lengthMax);
 				
 				if(useHighlights)
 				{
@@ -1793,7 +1793,7 @@ public class SMW_Player : FigPumpObject
 					
 					float cda =  Mathf.Atan2(cdy, cdx);
 					
-					float cdirection = (float) ((cda * Mathf.Rad2Deg) + 270);
+					float cdirection = (cda * Mathf.Rad2Deg) + 270;
 
 					if(tailSegments[i].lastAngle != cdirection)
 					{
@@ -1808,7 +1808,7 @@ public class SMW_Player : FigPumpObject
 					
 					float cda =  Mathf.Atan2(cdy, cdx);
 					
-					float cdirection = (float) ((cda * Mathf.Rad2Deg) + 270);
+					float cdirection = (cda * Mathf.Rad2Deg) + 270;
 
 					if(tailSegments[i].lastAngle != cdirection)
 					{
